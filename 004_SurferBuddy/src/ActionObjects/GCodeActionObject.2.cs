@@ -1,0 +1,46 @@
+using System.Windows.Forms;
+
+
+using OpenTK;
+using OpenTK.Input;
+using OpenTK.Graphics;
+using OpenTK.Graphics.OpenGL;
+
+using System.Drawing.Imaging;
+
+namespace SurferBuddy.ActionObjects
+{
+    /// <summary>
+    /// Shape kind kept on each Segment so the source element type stays known.
+    /// </summary>
+    public enum SHARP_TYPE
+    {
+        POINT,
+        LINE,
+        MLINE,
+        CIRCLE,
+        ARC,
+        ELLIPSE,
+        SPLINE,
+        POLYLINE,
+        LWPOLYLINE,
+        PATH,
+        SOLID,
+        HATCH,
+        WITHOUT,
+        RECTANGLE,
+        TEXT,
+        MTEXT,
+    }
+    /// <summary>
+    /// File format of a loaded action object; the SVG loader sets SVG.
+    /// </summary>
+    public enum OBJECT_TYPE
+    {
+        GCODE,
+        DXF,
+        SVG,
+        STL,
+        POINTCLOUD
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+using SurferBuddy.Properties;
+
+namespace SurferBuddy.Controls{
+	public class SuferbuffdyDataGrid : DataGridView{
+		public string DataSourceCSVFile {
+			get {
+				return dataSourceCSVfile;
+			}
+			set {
+				// Setting the same path again returns early, so no second Changed handler is
+				// attached for it.
+				if (dataSourceCSVfile == value) return;
+				dataSourceCSVfile = value;
+				// Watches only this file name in its directory, and only for last-write changes.
+				fileSystemWatcher.Path = Path.GetDirectoryName(dataSourceCSVfile);
+				fileSystemWatcher.Filter = Path.GetFileName(dataSourceCSVfile);
+				fileSystemWatcher.NotifyFilter = System.IO.NotifyFilters.LastWrite;
+				fileSystemWatcher.Changed += FileSystemWatcher_Changed;
+				// Events are enabled only if the file exists when the path is set.
+				if (System.IO.File.Exists(dataSourceCSVfile)) {
+					fileSystemWatcher.EnableRaisingEvents = true;
+				} else {
+					fileSystemWatcher.EnableRaisingEvents = false;
+				}
+			}
+		}
+		private string  dataSourceCSVfile = "";
+
+		private FileSystemWatcher fileSystemWatcher = new FileSystemWatcher();
+
+		public SuferbuffdyDataGrid(): base() {
+			
+		}
+
+		private DateTime watchEventRaisedDate;
+		private void FileSystemWatcher_Changed(object sender, FileSystemEventArgs e) {
+			// The value is in seconds. One save can raise Changed several times, so events within
+			// one second of the last reload are dropped.
+			double ms = (DateTime.Now - watchEventRaisedDate).TotalSeconds;
+			if (ms < 1) return;
+			frmMain.main.ShowBalloonText(e.Name + " changed, reloading database.");
+			if (ReloadRequestEvent != null) ReloadRequestEvent(this, e);
+			watchEventRaisedDate = DateTime.Now;
+
+		}
+
+		public delegate void RequestReloadEventHandler(object sender, EventArgs e);
+		public event RequestReloadEventHandler ReloadRequestEvent;
+	}
+
+
+}
