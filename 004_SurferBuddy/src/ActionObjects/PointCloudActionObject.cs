@@ -1,5 +1,3 @@
-using Cyotek.Windows.Forms;
-using netDxf.Blocks;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using SurferBuddy.PreviewControls;
@@ -565,7 +563,7 @@ namespace SurferBuddy.ActionObjects
         public void calculate()
         {
             var levels = level;
-            double[][] m = MatrixA.MatrixCreate(levels, levels);
+            double[][] m = RBFInterpolation.MatrixCreate(levels, levels);
             for (int i = 0; i < level; i++)
             {
                 for (int j = 0; j < level; j++)
@@ -578,15 +576,15 @@ namespace SurferBuddy.ActionObjects
             }
 
             double[][] C;
-            C = MatrixA.MatrixCreate(levels, 1);
+            C = RBFInterpolation.MatrixCreate(levels, 1);
             for (int i = 0; i < level; i++)
             {
                 C[i][0] = vecs[i].Z;
             }
-            double[][] inverse = MatrixA.MatrixInverse(m);
+            double[][] inverse = RBFInterpolation.MatrixInverse(m);
             // The weights W solve A·W = Z, which makes the surface pass through every sample
             // height.
-            W = MatrixA.MatrixProduct(inverse, C);
+            W = RBFInterpolation.MatrixProduct(inverse, C);
             for (int i = 0; i < level; i++)
             {
                var z = this.GetZ(vecs[i].X, vecs[i].Y);

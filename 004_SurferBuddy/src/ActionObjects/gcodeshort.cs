@@ -369,7 +369,7 @@ namespace SurferBuddy.ActionObjects
                 parse(Encoding.ASCII.GetString(text));
                 return;
             }
-            if (Mode == PARSE_MODE.PointCloud)
+            if (Mode == PARSE_MODE.POINTCLOUD)
             {
                 parsePointCloud(Encoding.ASCII.GetString(text));
             }

@@ -1,4 +1,5 @@
 using SurferBuddy.AbstractClasses;
+using Action = SurferBuddy.AbstractClasses.Action;
 using SurferBuddy.Attributes;
 using SurferBuddy.Enums;
 using System;

@@ -2,10 +2,10 @@ using System;
 
 namespace SurferBuddy.Attributes{
     /// <summary>
-    /// Methods only. AllowMultiple lets one method carry several actions, each with its own name,
+    /// Action classes and methods. AllowMultiple lets one method carry several actions, each with its own name,
     /// default flag and group types.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Method,AllowMultiple=true)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method,AllowMultiple=true)]
 	public class ActionAttributes:Attribute{
 		public ActionAttributes() { }
 		

@@ -173,7 +173,7 @@ namespace SurferBuddy.PreviewControls
 
         private static string GetH1TagContent(string html)
         {
-            HtmlDocument doc = new HtmlDocument();
+            HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml(html);
 
             var h1Node = doc.DocumentNode.SelectSingleNode("//h1");
@@ -187,7 +187,7 @@ namespace SurferBuddy.PreviewControls
         private static List<string> GetImageLinksFromHtml(string host, string html)
         {
             var result = new List<string>();
-            var doc = new HtmlDocument();
+            var doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml(html);
 
             // Find all image nodes

@@ -159,7 +159,7 @@ namespace SurferBuddy.PreviewControls
             GL.Enable(EnableCap.Blend);
             GL.LineWidth(2.0f);
             GL.Hint(HintTarget.LineSmoothHint, HintMode.Nicest);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
             GL.Rotate(rotX, 1, 0, 0);
             GL.Rotate(rotZ, 0, 0, 1);
 
