@@ -40,6 +40,12 @@ namespace SurferBuddy
                 lvFiles.Groups.Add(groups[groupType]);
             }
             actionTypes = FindActionTypes();
+            CreateBrowserTab();
+            CreatePrintQueTab();
+            CreateGalleryTabs();
+            CreateAppsTab();
+            CreateLanguageMenu();
+            CreateGitMenu();
 
             string componentFolder = RegSettings.SurferBuddy["ComponentFolder"];
             OpenFolder(Directory.Exists(componentFolder) ? componentFolder : Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
@@ -167,6 +173,54 @@ namespace SurferBuddy
             RegSettings.SurferBuddy["ComponentFolder"] = folder;
             OpenFolder(folder);
             TALK("Component folder: " + folder);
+        }
+
+        #endregion
+
+        #region Browser
+
+        private void CreateBrowserTab()
+        {
+        }
+
+        #endregion
+
+        #region Print queue
+
+        private void CreatePrintQueTab()
+        {
+        }
+
+        #endregion
+
+        #region Gallery and quick view
+
+        private void CreateGalleryTabs()
+        {
+        }
+
+        #endregion
+
+        #region Apps
+
+        private void CreateAppsTab()
+        {
+        }
+
+        #endregion
+
+        #region Language
+
+        private void CreateLanguageMenu()
+        {
+        }
+
+        #endregion
+
+        #region Git
+
+        private void CreateGitMenu()
+        {
         }
 
         #endregion
