@@ -54,7 +54,7 @@ namespace CustomToolsExample
             form.Controls.Add(vt100);
 
             // ToolStripSearchButton: searches its Url for the text beside it.
-            ToolStripTextBox query = new ToolStripTextBox { Text = "CustomTools", AutoSize = false, Size = new Size(200, 25) };
+            ToolStripTextBox query = new ToolStripTextBox { Text = "CustomTools" };
             ToolStripSearchButton search = new ToolStripSearchButton { Text = "Search", Url = "https://duckduckgo.com/?q=" };
             ToolStripStatusLabel status = new ToolStripStatusLabel();
             search.Click += (sender, e) =>
