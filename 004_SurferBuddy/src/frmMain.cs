@@ -211,16 +211,111 @@ namespace SurferBuddy
 
         #region Language
 
+        private Languages.MultiLangProvider multiLang;
+        private ToolStripMenuItem saveBaseLanguageMenuItem;
+
         private void CreateLanguageMenu()
         {
+            saveBaseLanguageMenuItem = new ToolStripMenuItem("Write English base file", null, (s, e) =>
+            {
+                string file = Path.Combine(multiLang.LangFolder, "English.txt");
+                multiLang.SaveAllOriginalTextToFile(file);
+                TALK("Written: " + file);
+            });
+            languageToolStripMenuItem.DropDownItems.Add(saveBaseLanguageMenuItem);
+            // The window's texts are read once it is complete, so the other menus and tabs are in.
+            Load += (s, e) => FillLanguageMenu();
+        }
+
+        private void FillLanguageMenu()
+        {
+            multiLang = new Languages.MultiLangProvider(new List<Form> { this }, "Language");
+            int index = 0;
+            foreach (string language in new[] { "English" }.Concat(multiLang.Languages))
+            {
+                languageToolStripMenuItem.DropDownItems.Insert(index++, new ToolStripMenuItem(language, null, (s, e) =>
+                {
+                    multiLang.TextLanguage = language;
+                    multiLang.ToolTipLanguage = language;
+                }));
+            }
+            languageToolStripMenuItem.DropDownItems.Insert(index, new ToolStripSeparator());
         }
 
         #endregion
 
         #region Git
 
+        private readonly GitManager gitManager = new GitManager();
+
         private void CreateGitMenu()
         {
+            gitToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[]
+            {
+                new ToolStripMenuItem("Clone...", null, (s, e) => GitClone()) { ToolTipText = "Clone a repository into the empty component folder" },
+                new ToolStripMenuItem("Pull", null, (s, e) => GitPull()) { ToolTipText = "Merge the remote's changes into the component folder" },
+                new ToolStripMenuItem("Commit...", null, (s, e) => GitCommit()) { ToolTipText = "Commit all changes of the component folder" },
+                new ToolStripMenuItem("Push", null, (s, e) => RunGit(git => git.Push())) { ToolTipText = "Send the commits to the remote" },
+            });
+        }
+
+        /// <summary>
+        /// Asks one line through the InputBox; false when cancelled.
+        /// </summary>
+        private static bool AskGit(string message, out string answer)
+        {
+            bool ok = CustomTools.InputBox.ShowDialog(message, "Git", CustomTools.InputBox.Icon.Question, CustomTools.InputBox.Buttons.OKCancel, CustomTools.InputBox.Type.TextBox, null) == DialogResult.OK;
+            answer = CustomTools.InputBox.ResultValue;
+            return ok;
+        }
+
+        private void GitClone()
+        {
+            if (!AskGit("Repository URL to clone into the component folder:", out string url)) return;
+            RunGit(git => git.Clone(url));
+        }
+
+        private void GitCommit()
+        {
+            if (AskGit("Commit message:", out string message) && AskGit("Author name:", out string name)
+                && AskGit("Author e-mail:", out string email) && AskGit("Password for push (empty if none):", out string password))
+            {
+                RunGit(git => git.Commit(message, name, email, password));
+            }
+        }
+
+        private void GitPull()
+        {
+            // Pull signs its merge with the author of the last commit: ask one if none was given yet.
+            if (gitManager.userName == null)
+            {
+                if (!AskGit("Author name:", out string name) || !AskGit("Author e-mail:", out string email)) return;
+                gitManager.userName = name;
+                gitManager.userEmail = email;
+            }
+            RunGit(git => git.Pull());
+        }
+
+        /// <summary>
+        /// Runs a GitManager job on the component folder and tells the user what it reported.
+        /// </summary>
+        private void RunGit(System.Action<GitManager> job)
+        {
+            gitManager.repoPath = RegSettings.SurferBuddy["ComponentFolder"];
+            TextWriter console = Console.Out;
+            StringWriter report = new StringWriter();
+            Console.SetOut(report);
+            try
+            {
+                job(gitManager);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            console.Write(report);
+            TALK(report.ToString().Trim());
+            if (Directory.Exists(currentFolder)) OpenFolder(currentFolder);
         }
 
         #endregion
