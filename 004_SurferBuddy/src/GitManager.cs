@@ -83,8 +83,8 @@ namespace SurferBuddy
                         CredentialsProvider = (_url, _user, _cred) =>
                         new UsernamePasswordCredentials
                         {
-                            Username = "git-user@example.com",
-                            Password = "YOUR_GIT_PASSWORD",
+                            Username = userName,
+                            Password = userPassword,
                         }
                     };
                     // The branch must exist locally and track a remote. A null name matches no
