@@ -23,25 +23,6 @@ typedef int (*SetPixelFn)(void *, int, int, uint32_t);
 typedef int (*CreateHiconFn)(void *, void **);
 typedef int (*DisposeImageFn)(void *);
 
-/* The path may come as UTF-16 or as UTF-8, depending on how the runtime marshals CharSet.Auto. */
-static void to_utf8(const char *in, char *out, size_t size)
-{
-    if (in[0] != 0 && in[1] == 0) {
-        const uint16_t *w = (const uint16_t *)in;
-        size_t n = 0;
-        for (; *w && n + 4 < size; w++) {
-            uint32_t c = *w;
-            if (c < 0x80) out[n++] = (char)c;
-            else if (c < 0x800) { out[n++] = 0xC0 | (c >> 6); out[n++] = 0x80 | (c & 0x3F); }
-            else { out[n++] = 0xE0 | (c >> 12); out[n++] = 0x80 | ((c >> 6) & 0x3F); out[n++] = 0x80 | (c & 0x3F); }
-        }
-        out[n] = 0;
-    } else {
-        strncpy(out, in, size - 1);
-        out[size - 1] = 0;
-    }
-}
-
 static int in_page(int x, int y, int s)
 {
     return x >= s / 8 && x < s - s / 8 && y >= 0 && y < s;
@@ -55,7 +36,6 @@ static int in_folder(int x, int y, int s)
 
 uintptr_t SHGetFileInfo(const char *pszPath, uint32_t attributes, SHFILEINFO_HEAD *psfi, uint32_t size, uint32_t flags)
 {
-    char path[4096];
     struct stat st;
     void *gdiplus, *bitmap = NULL, *icon = NULL;
     int s = (flags & SHGFI_SMALLICON) ? 16 : 32;
@@ -63,8 +43,8 @@ uintptr_t SHGetFileInfo(const char *pszPath, uint32_t attributes, SHFILEINFO_HEA
 
     psfi->hIcon = NULL;
     if (!pszPath || !(flags & SHGFI_ICON)) return 0;
-    to_utf8(pszPath, path, sizeof path);
-    if (stat(path, &st) != 0) return 0;
+    /* No CharSet on the DllImport: the path comes as an ANSI string, UTF-8 under Mono. */
+    if (stat(pszPath, &st) != 0) return 0;
 
     gdiplus = dlopen("libgdiplus.so.0", RTLD_NOW);
     if (!gdiplus) gdiplus = dlopen("libgdiplus.so", RTLD_NOW);
