@@ -25,8 +25,9 @@ namespace SurferBuddy.Actions
                     if (FileExists(path))
                     {
                         // Hands the path to the shell, which opens it with the program tied to its
-                        // type.
-                        System.Diagnostics.Process.Start(path);
+                        // type. Mono's shell start never reaches xdg-open, so there it is called.
+                        if (Type.GetType("Mono.Runtime") != null) System.Diagnostics.Process.Start("xdg-open", "\"" + path + "\"");
+                        else System.Diagnostics.Process.Start(path);
                     }
                 }
                 else

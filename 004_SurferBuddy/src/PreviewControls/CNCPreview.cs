@@ -37,6 +37,7 @@ namespace SurferBuddy.PreviewControls
             Font = new Font("Courier New", 16, FontStyle.Bold);
             StreamReader freader = new StreamReader(path);
             string Atext = freader.ReadToEnd();
+            freader.Close();
             // Text before the first newline followed by N is dropped. A file whose only N line is
             // the very first line has no preceding newline, so it counts as having no code.
             var nIndex = Atext.IndexOf("\nN", 0);
@@ -123,7 +124,7 @@ namespace SurferBuddy.PreviewControls
                 if (Atext[charIndex] == ')' || Atext[charIndex] == '(')
                 {
                     charIndex++;
-                    while (Atext[charIndex] != '\n')
+                    while (charIndex < Atext.Length && Atext[charIndex] != '\n')
                     {
                         charIndex++;
                         if (charIndex > Atext.Length - 1)
@@ -166,6 +167,7 @@ namespace SurferBuddy.PreviewControls
                 {
                     SelectionStart = charIndex;
                     charIndex++;
+                    if (charIndex == Atext.Length) return;
                     // G, M/S/T and F words scan at most five characters after the letter. "G1 X5"
                     // selects "G1 ", and the scan stops at X.
                     for (i = 0; i < 5; i++)

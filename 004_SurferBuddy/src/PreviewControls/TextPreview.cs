@@ -28,6 +28,7 @@ namespace SurferBuddy.PreviewControls
             // says otherwise.
             StreamReader freader = new StreamReader(path);
             string Atext = freader.ReadToEnd();
+            freader.Close();
             Text = Atext;
         }
 
