@@ -22,6 +22,14 @@ namespace SurferBuddy
             { ".gif", typeof(ImagePreview) }, { ".bmp", typeof(ImagePreview) }, { ".tiff", typeof(ImagePreview) },
             { ".nc", typeof(CNCPreview) }, { ".tap", typeof(CNCPreview) }, { ".cnc", typeof(CNCPreview) },
             { ".htm", typeof(HtmlPreview) }, { ".html", typeof(HtmlPreview) },
+            { ".doc", typeof(WordPreview) }, { ".docx", typeof(WordPreview) },
+            { ".xls", typeof(ExcelPreview) }, { ".xlsx", typeof(ExcelPreview) },
+            { ".ppt", typeof(PowerPointPreview) }, { ".pptx", typeof(PowerPointPreview) },
+            { ".mp3", typeof(MediaPreview) }, { ".wav", typeof(MediaPreview) }, { ".wma", typeof(MediaPreview) },
+            { ".ogg", typeof(MediaPreview) }, { ".m4a", typeof(MediaPreview) }, { ".flac", typeof(MediaPreview) },
+            { ".mid", typeof(MediaPreview) }, { ".mp4", typeof(MediaPreview) }, { ".avi", typeof(MediaPreview) },
+            { ".wmv", typeof(MediaPreview) }, { ".mpg", typeof(MediaPreview) }, { ".mpeg", typeof(MediaPreview) },
+            { ".mov", typeof(MediaPreview) }, { ".mkv", typeof(MediaPreview) },
         };
 
         public FileGroup Group { get; }

@@ -35,7 +35,7 @@ namespace SurferBuddy.PreviewControls
 
             //Go to the path where the html document is saved
             //and preview it using the web browser control
-            Url = new Uri(Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + guid.ToString() + ".html");
+            Url = new Uri(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + guid.ToString() + ".html"));
         }
 
         #endregion
@@ -68,7 +68,7 @@ namespace SurferBuddy.PreviewControls
                     Microsoft.Office.Core.MsoTriState.msoFalse);
 
                 //Save the document as HTML
-                string saveAsFileName = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + g.ToString() + ".html";
+                string saveAsFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + g.ToString() + ".html");
 
                 presentation.SaveAs(saveAsFileName,
                     Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsHTML,

@@ -33,7 +33,7 @@ namespace SurferBuddy.PreviewControls
 
             //Go to the path where the html document is saved
             //and preview it using the web browser control
-            this.Url = new Uri(Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + guid.ToString() + ".html");
+            this.Url = new Uri(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + guid.ToString() + ".html"));
         }
 
         #endregion
@@ -67,7 +67,7 @@ namespace SurferBuddy.PreviewControls
                     ref optionalValue, ref optionalValue, ref optionalValue, ref optionalValue,
                     ref optionalValue, ref optionalValue, ref optionalValue);
                 //Save the document as HTML
-                object saveAsFileName = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + g.ToString() + ".html";
+                object saveAsFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + g.ToString() + ".html");
                 object saveFormat = Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatHTML;
 
                 document.SaveAs(ref saveAsFileName, ref saveFormat,
