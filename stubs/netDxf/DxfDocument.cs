@@ -131,7 +131,7 @@ namespace netDxf
                 case 4: r = x; b = c; break;
                 case 5: r = c; b = x; break;
             }
-            return Color.FromArgb((int)Math.Round((r + m) * 255), (int)Math.Round((g + m) * 255), (int)Math.Round((b + m) * 255));
+            return Color.FromArgb((int)((r + m) * 255), (int)((g + m) * 255), (int)((b + m) * 255));
         }
     }
 }
