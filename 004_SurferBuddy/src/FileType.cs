@@ -22,6 +22,7 @@ namespace SurferBuddy
             { ".gif", typeof(ImagePreview) }, { ".bmp", typeof(ImagePreview) }, { ".tiff", typeof(ImagePreview) },
             { ".nc", typeof(CNCPreview) }, { ".tap", typeof(CNCPreview) }, { ".cnc", typeof(CNCPreview) },
             { ".htm", typeof(HtmlPreview) }, { ".html", typeof(HtmlPreview) },
+            { ".dxf", typeof(DxfViewer) },
         };
 
         public FileGroup Group { get; }

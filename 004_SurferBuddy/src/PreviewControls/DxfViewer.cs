@@ -1,4 +1,5 @@
 using SurferBuddy.ActionObjects;
+using SurferBuddy.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,7 +11,7 @@ using System.Windows.Forms;
 
 namespace SurferBuddy.PreviewControls
 {
-    public class DxfViewer : UserControl
+    public class DxfViewer : UserControl, IPreview
     {
         private delegate void ChangeCtrlVisibleDelegate(Control ctrl, bool visible);
         private delegate void ChangeCtrlHeightDelegate(Control ctrl, int val);
@@ -86,6 +87,11 @@ namespace SurferBuddy.PreviewControls
             SourceFilePath = szfilename;
             RequestLoadFile = true;
             return true;
+        }
+
+        public void Preview(string path)
+        {
+            LoadFile(path);
         }
         private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
