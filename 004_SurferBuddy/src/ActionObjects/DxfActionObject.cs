@@ -339,7 +339,8 @@ namespace SurferBuddy.ActionObjects
 			
 			float bulge = 0.0f;
 			int idx = 0, idxLines = 0;
-			foreach (netDxf.Entities.LwPolylineVertex iter in obj.Vertexes)
+			// A closed polyline comes back to its first vertex, through the last vertex's bulge.
+			foreach (netDxf.Entities.LwPolylineVertex iter in obj.IsClosed ? obj.Vertexes.Concat(obj.Vertexes.Take(1)) : obj.Vertexes)
 			{
 				if (0 == idx)
 				{
@@ -358,18 +359,12 @@ namespace SurferBuddy.ActionObjects
 						double angle = 4 * Math.Atan(bulge);
 						double MidArg = Math.Sqrt( (cameraPos3d.X - tp.X) *(cameraPos3d.X - tp.X)  + (cameraPos3d.Y - tp.Y) * (cameraPos3d.Y - tp.Y)  ) / 2;
 						double r = Math.Abs(MidArg / Math.Sin(angle / 2));						
-						double x2 = Math.Sqrt(r * r - MidArg * MidArg);
-						// This is the slope of the chord. When both vertices share an X value it
-						// divides by zero, and the center then depends on how the infinity carries
-						// through.
-						double x3 = (tp.Y - cameraPos3d.Y) / (tp.X - cameraPos3d.X);
-						double c = 1.0f;
-						if (cameraPos3d.X < tp.X)
-							c = 1;
-						else
-							c = -1;
-						double CenterX = ( tp.X + cameraPos3d.X) / 2 + c * x2 * x3 / Math.Sqrt(x3 * x3 + 1);
-						double CenterY = ( tp.Y + cameraPos3d.Y) / 2 - c * x2 * 1 / Math.Sqrt(x3 * x3 + 1);
+						// x2 is how far the center lies right of the chord (seen from the start
+						// vertex): positive for a clockwise (negative) bulge under a half circle,
+						// negative for a counter-clockwise one.
+						double x2 = -MidArg / Math.Tan(angle / 2);
+						double CenterX = ( tp.X + cameraPos3d.X) / 2 + x2 * (tp.Y - cameraPos3d.Y) / (2 * MidArg);
+						double CenterY = ( tp.Y + cameraPos3d.Y) / 2 - x2 * (tp.X - cameraPos3d.X) / (2 * MidArg);
 						// Atan only returns -90..90 degrees. The 180 added below puts the start
 						// angle in the left half-plane when the start point lies left of the
 						// center.
@@ -399,18 +394,12 @@ namespace SurferBuddy.ActionObjects
 						s.lines.Add(line);
 						idxLines++;
 					}
-
-					// The bulge is stored on the vertex where an arc begins, so the value is kept
-					// and used when the next vertex is reached.
-					bulge = (float)iter.Bulge;
 				}
 
+				// The bulge is stored on the vertex where an arc begins, so the value is kept
+				// and used when the next vertex is reached.
+				bulge = (float)iter.Bulge;
 				idx++;
-			}
-			if (obj.IsClosed)
-			{
-				GLLine line = new GLLine(cameraPos3d, FirstPos3d);
-				s.lines.Add(line);				
 			}
 
 			s.idxStart = LineCount;
