@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using SurferBuddy.ActionObjects;
+using SurferBuddy.Enums;
+using SurferBuddy.PreviewControls;
+using Xunit;
+
+namespace SurferBuddy.Tests
+{
+    [Collection("UI")]
+    public class DxfTests
+    {
+        /// <summary>
+        /// Group code / value pairs: a layer table and one entity of each kind the viewer draws.
+        /// The closed LWPOLYLINE goes (10,10) (40,10) (40,30) (10,30) with bulges 0.4, -0.4, 0, 0.4.
+        /// </summary>
+        private static string Drawing()
+        {
+            object[] p =
+            {
+                0, "SECTION", 2, "TABLES", 0, "TABLE", 2, "LAYER", 0, "LAYER", 2, "0", 62, 7,
+                0, "LAYER", 2, "POLY", 62, 30, 0, "ENDTAB", 0, "ENDSEC", 0, "SECTION", 2, "ENTITIES",
+                0, "LINE", 62, 1, 10, 0, 20, 0, 11, 140, 21, 0,
+                0, "CIRCLE", 62, 5, 10, 20, 20, 60, 40, 10,
+                0, "ARC", 62, 3, 10, 50, 20, 60, 40, 10, 50, 0, 51, 180,
+                0, "ELLIPSE", 62, 6, 10, 80, 20, 60, 11, 15, 21, 0, 40, 0.5, 41, 0, 42, 6.283185,
+                0, "LWPOLYLINE", 8, "POLY", 90, 4, 70, 1, 10, 10, 20, 10, 42, 0.4, 10, 40, 20, 10, 42, -0.4,
+                10, 40, 20, 30, 10, 10, 20, 30, 42, 0.4,
+                0, "POLYLINE", 62, 4, 66, 1, 70, 0, 0, "VERTEX", 10, 60, 20, 10, 0, "VERTEX", 10, 70, 20, 25,
+                0, "VERTEX", 10, 80, 20, 10, 0, "SEQEND",
+                0, "SPLINE", 420, 0x996633, 70, 8, 73, 3, 10, 10, 20, 80, 10, 50, 20, 95, 10, 90, 20, 80,
+                0, "SOLID", 62, 40, 10, 110, 20, 10, 11, 130, 21, 10, 12, 110, 22, 30, 13, 130, 23, 30,
+                0, "HATCH", 62, 140, 10, 0, 20, 0, 2, "SOLID", 70, 1, 91, 1, 92, 1, 93, 3,
+                72, 1, 10, 110, 20, 40, 11, 130, 21, 40, 72, 1, 10, 130, 20, 40, 11, 130, 21, 60,
+                72, 1, 10, 130, 20, 60, 11, 110, 21, 40, 97, 0, 75, 0,
+                0, "TEXT", 62, 1, 10, 110, 20, 75, 40, 6, 1, "TEXT",
+                0, "MTEXT", 62, 5, 10, 110, 20, 100, 40, 5, 71, 1, 1, "{\\fArial|b1;M}\\PTEXT",
+                0, "ENDSEC", 0, "EOF",
+            };
+            return string.Join("\n", p.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture))) + "\n";
+        }
+
+        [Fact]
+        public void ReaderGivesTheModelSpaceEntitiesInTheirColours()
+        {
+            using (TempFolder temp = new TempFolder())
+            {
+                File.WriteAllText(temp.Path("a.dxf"), Drawing());
+                netDxf.DxfDocument doc = netDxf.DxfDocument.Load(temp.Path("a.dxf"));
+                netDxf.Blocks.Block block = (netDxf.Blocks.Block)doc.Layers.GetReferences("0").Single();
+                Assert.Equal(new[] { "Line", "Circle", "Arc", "Ellipse", "LwPolyline", "Polyline", "Spline", "Solid", "Hatch", "Text", "MText" },
+                    block.Entities.Select(e => e.GetType().Name));
+                Assert.Equal(new[] { 0xFF0000, 0x0000FF, 0x00FF00, 0xFF00FF, 0xFF7F00, 0x00FFFF, 0x996633, 0xFFBF00, 0x00BFFF, 0xFF0000, 0x0000FF },
+                    block.Entities.Select(e => e.Color.ToColor().ToArgb() & 0xFFFFFF));
+                var poly = (netDxf.Entities.LwPolyline)block.Entities[4];
+                Assert.Equal(new[] { 0.4, -0.4, 0, 0.4 }, poly.Vertexes.Select(v => v.Bulge));
+                Assert.Equal(3, ((netDxf.Entities.Hatch)block.Entities[8]).BoundaryPaths[0].Edges.Count);
+                Assert.Equal(3, ((netDxf.Entities.Polyline)block.Entities[5]).Vertexes.Count);
+
+                File.WriteAllText(temp.Path("b.dxf"), "not a drawing");
+                Assert.Null(netDxf.DxfDocument.Load(temp.Path("b.dxf")));
+            }
+        }
+
+        [Fact]
+        public void BulgeArcsEndAtTheirVertices()
+        {
+            using (TempFolder temp = new TempFolder())
+            {
+                File.WriteAllText(temp.Path("a.dxf"), Drawing());
+                DxfActionObject dxf = new DxfActionObject();
+                Assert.True(dxf.LoadFile(temp.Path("a.dxf")));
+                Segment poly = dxf.segments.Single(s => s.Type == SHARP_TYPE.LWPOLYLINE);
+                // Each vertex in turn is where the path arrives, back to the first.
+                float[,] vertices = { { 40, 10 }, { 40, 30 }, { 10, 30 }, { 10, 10 } };
+                int at = 0;
+                foreach (GLLine line in poly.lines)
+                    if (at < 4 && Math.Abs(line.p2.X - vertices[at, 0]) < 0.05 && Math.Abs(line.p2.Y - vertices[at, 1]) < 0.05)
+                        at++;
+                Assert.Equal(4, at);
+                // A bulge b bows a chord c out by b*c/2: 6 below the first edge (30 long), 4 left
+                // of the last (20 long) and, for -0.4, 4 inward from the second.
+                Assert.Equal(4, poly.lines.Min(l => l.p2.Y), 1);
+                Assert.Equal(6, poly.lines.Min(l => l.p2.X), 1);
+                Assert.Equal(36, poly.lines.Where(l => l.p2.X > 30 && l.p2.Y > 12 && l.p2.Y < 28).Min(l => l.p2.X), 1);
+            }
+        }
+
+        [Fact]
+        public void DxfFilePreviewsInDxfViewer()
+        {
+            using (TempFolder temp = new TempFolder())
+            using (frmMain form = new frmMain())
+            {
+                form.Show();
+                File.WriteAllText(temp.Path("a.dxf"), Drawing());
+                File.WriteAllText(temp.Path("b.dxf"), "not a drawing");
+                Assert.Equal(11, ShowInPreview(form, temp.Path("a.dxf")).actionObject.segments.Count);
+                DxfViewer empty = ShowInPreview(form, temp.Path("b.dxf"));
+                Assert.Empty(empty.actionObject.segments);
+                empty.DrawToBitmap(new System.Drawing.Bitmap(200, 200), new System.Drawing.Rectangle(0, 0, 200, 200));
+            }
+        }
+
+        /// <summary>
+        /// Runs the default (Preview) action on the file, then lets the viewer's timer and worker
+        /// load it. A message box left open by a failure is closed so the test cannot hang.
+        /// </summary>
+        private static DxfViewer ShowInPreview(frmMain form, string path)
+        {
+            using (System.Windows.Forms.Timer guard = new System.Windows.Forms.Timer { Interval = 5000 })
+            {
+                guard.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) f.Close(); };
+                guard.Start();
+                new Actions.Preview().DoAction(path, new FileType(GroupTypes.File, path), form);
+            }
+            DxfViewer viewer = (DxfViewer)form.Controls.Find("pnlPreview", true)[0].Controls[0];
+            DateTime end = DateTime.Now.AddSeconds(3);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return viewer;
+        }
+    }
+}
