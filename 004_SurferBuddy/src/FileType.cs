@@ -30,6 +30,7 @@ namespace SurferBuddy
             { ".mid", typeof(MediaPreview) }, { ".mp4", typeof(MediaPreview) }, { ".avi", typeof(MediaPreview) },
             { ".wmv", typeof(MediaPreview) }, { ".mpg", typeof(MediaPreview) }, { ".mpeg", typeof(MediaPreview) },
             { ".mov", typeof(MediaPreview) }, { ".mkv", typeof(MediaPreview) },
+            { ".dxf", typeof(DxfViewer) },
         };
 
         public FileGroup Group { get; }
