@@ -104,9 +104,7 @@ namespace SurferBuddy.ActionObjects
             float oldx, oldy, oldz, newx, newy, newz;
 
             float cc = GS.z;
-            float dd = GS.z;
-            if (GS.hasI)
-                dd = GS.i;
+            float dd = LastGcodeZ;
             desiredz = cc - dd;
 
             if (GS.hasZ == false)
@@ -929,6 +927,7 @@ namespace SurferBuddy.ActionObjects
                                 {
                                     this.G92OffsetX = 0.0F;
                                 }
+                                LastGcodeX = GS.x;
                             }
                             if (GS.hasY)
                             {
@@ -937,14 +936,16 @@ namespace SurferBuddy.ActionObjects
                                 {
                                     this.G92OffsetY = 0.0F;
                                 }
+                                LastGcodeY = GS.y;
                             }
                             if (GS.hasZ)
                             {
-                                this.G92OffsetZ =  GS.z - LastGcodeZ;
+                                this.G92OffsetZ = -1.0F * (GS.z - LastGcodeZ);
                                 if ((GS.z == 0.0F))
                                 {
                                     this.G92OffsetZ = 0.0F;
                                 }
+                                LastGcodeZ = GS.z;
                             }
                             break;
                         case (int)oldGCODE_COMMAND.xCW_HELIX:

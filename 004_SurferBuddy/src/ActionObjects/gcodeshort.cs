@@ -102,9 +102,8 @@ namespace SurferBuddy.ActionObjects
         public void Dispose() { }
         public int HEADINDEX
         {
-            // HeadIndex holds an already converted slot, and this maps it once more. An absent
-            // HeadIndex (-99999) comes back as 0.
-            get { return convertToHeadIndex(HeadIndex); }
+            // HeadIndex already holds the converted slot (-99999 when absent).
+            get { return HeadIndex; }
             set { HeadIndex = value; }
         }
         /// <summary>

@@ -1,0 +1,70 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using OpenTK;
+using SurferBuddy.ActionObjects;
+using Xunit;
+
+namespace SurferBuddy.Tests
+{
+    public class ThreeDViewerTests
+    {
+        static ActionObject Load(string path)
+        {
+            string name = new Dictionary<string, string> { { ".gcode", "GCode" }, { ".stl", "Stl" }, { ".svg", "Svg" }, { ".pcd", "PointCloud" } }[Path.GetExtension(path)];
+            ActionObject o = (ActionObject)Activator.CreateInstance(typeof(ActionObject).Assembly.GetType("SurferBuddy.ActionObjects." + name + "ActionObject"));
+            if (o is StlActionObject) o.LoadFile(path, 400, 320); else o.LoadFile(path);
+            return o;
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static void Bounds(ActionObject o, float xMin, float xMax, float yMin, float yMax, float zMin, float zMax)
+        {
+            Assert.Equal(new[] { xMin, xMax, yMin, yMax, zMin, zMax }, new[] { o.XMin, o.XMax, o.YMin, o.YMax, o.ZMin, o.ZMax }.Select(v => (float)Math.Round(v, 2)));
+        }
+
+        [Fact]
+        public void LayeredGCodeGivesOnePathPerToolAndLayersInRuns()
+        {
+            using (TempFolder temp = new TempFolder())
+            {
+                string path = temp.Path("part.gcode");
+                File.WriteAllLines(path, new[] { "M790", "T0", "G1 X10 Y10 Z0.3 F1200", "G1 X30 Y10 E1", "G1 X30 Y30 E2", "G1 X10 Y30 E3", "G1 X10 Y10 E4",
+                    "T7", "G1 X50 Y10", "G1 X70 Y10 E5", "G1 X70 Y30 E6", "M790", "T0", "G1 X10 Y10 Z0.6", "G1 X30 Y10 E7", "G1 X30 Y30 E8" });
+                ActionObject o = Load(path);
+                Bounds(o, 10, 70, 10, 30, 0.3f, 0.6f);
+                Assert.Equal(1, Field<int>(o, "LayerCounter"));
+                // T7 is head 6 (converted once, not twice).
+                Assert.Equal(new[] { 0, 6 }, Enumerable.Range(0, 15).Where(i => Field<bool[]>(o, "HeadsUsed")[i]));
+                var heads = Field<LinkedList<GCodePath>[]>(o, "segments");
+                Assert.Equal(new[] { 5, 3 }, heads[0].Single().pointsLists.Select(l => l.Count));
+                Assert.Equal(new[] { 3 }, heads[6].Single().pointsLists.Select(l => l.Count));
+            }
+        }
+
+        [Fact]
+        public void NcGCodeDrawsArcsHelixAndKeepsPlaceThroughG92()
+        {
+            using (TempFolder temp = new TempFolder())
+            {
+                string path = temp.Path("mill.gcode");
+                File.WriteAllLines(path, new[] { "G0 X0 Y0 Z5", "G1 Z0 F600", "G3 X20 Y0 I10 J0 Z4", "G1 X20 Y20", "G92 X5 Z2", "G1 X10 Z3" });
+                ActionObject o = Load(path);
+                var lines = Field<List<GCodeLine>>(o, "ncLines");
+                Assert.Equal(1 + 90 + 1 + 1, lines.Count);
+                Assert.Single(Field<IList>(o, "travelMoves"));
+                // The helix climbs from Z 0 to 4 (not Z - I) under the half circle through (10, -10).
+                Bounds(o, 0, 25, -10, 20, 0, 5);
+                // After G92 the next line starts where the tool is, and Z moves the same way as X.
+                Assert.Equal(new[] { 20, 20, 4, 25, 20, 5f }, new[] { lines.Last().p1, lines.Last().p2 }.SelectMany(p => new[] { p.X, p.Y, p.Z }).Select(v => (float)Math.Round(v, 2)));
+            }
+        }
+    }
+}
