@@ -66,5 +66,26 @@ namespace SurferBuddy.Tests
                 Assert.Equal(new[] { 20, 20, 4, 25, 20, 5f }, new[] { lines.Last().p1, lines.Last().p2 }.SelectMany(p => new[] { p.X, p.Y, p.Z }).Select(v => (float)Math.Round(v, 2)));
             }
         }
+
+        [Fact]
+        public void SvgShapesBecomeLinesWherePathsReallyStart()
+        {
+            using (TempFolder temp = new TempFolder())
+            {
+                string path = temp.Path("plate.svg");
+                // A group with an attribute of its own but no "z" is a plain group at height 0.
+                File.WriteAllText(path, "<svg xmlns='http://www.w3.org/2000/svg' width='200' height='200'><g data-part='plate'>"
+                    + "<path d='M 10 10 L 50 10 L 50 50'/><path d='m 60 10 l 40 0 l 0 40 z'/><line x1='0' y1='0' x2='100' y2='0' stroke='black'/>"
+                    + "<rect x='10' y='60' width='30' height='20'/><circle cx='100' cy='100' r='20'/><polyline points='0,150 50,150 50,190'/></g></svg>");
+                ActionObject o = Load(path);
+                List<Segment> segments = Field<List<Segment>>(o, "segments");
+                // Drawn lines (Svg's polyline path repeats its first point).
+                Assert.Equal(new[] { 2, 3, 1, 4, 2 }, segments.Where(g => g.Type != SHARP_TYPE.CIRCLE).Select(g => g.lines.Count(l => l.p1 != l.p2)));
+                Assert.Equal(segments.Sum(g => g.lines.Count), o.LineCount);
+                Assert.True(segments.Single(g => g.Type == SHARP_TYPE.CIRCLE).lines.Count > 8);
+                Assert.Equal(new[] { 10, 10, 50, 10f, 60, 10, 100, 10, 100, 50, 60, 10 },
+                    new[] { segments[0].lines[0], segments[1].lines[0], segments[1].lines[2] }.SelectMany(l => new[] { l.p1.X, l.p1.Y, l.p2.X, l.p2.Y }));
+            }
+        }
     }
 }

@@ -68,11 +68,10 @@ namespace SurferBuddy.ActionObjects
                 {
                     if (child.Children.Count > 0)
                     {
-                        if (child.CustomAttributes != null && child.CustomAttributes.Count > 0)
+                        if (child.CustomAttributes != null && child.CustomAttributes.ContainsKey("z"))
                         {
                             // A layer's height comes from its "z" attribute and is scaled by a
-                            // million; a missing or non-numeric value throws and fails the whole
-                            // load.
+                            // million; a non-numeric value throws and fails the whole load.
                             zValue = float.Parse(child.CustomAttributes["z"]) * 1000000;
                             HasLayer = true;
                         }
@@ -140,6 +139,9 @@ namespace SurferBuddy.ActionObjects
                     case "Svg.SvgPolygon":
                         processSvgPolygonInfo((SvgPolygon)item, zValue);
                         break;
+                    case "Svg.SvgPolyline":
+                        processSvgPolylineInfo((SvgPolyline)item, zValue);
+                        break;
                 }
             }
         }
@@ -186,59 +188,13 @@ namespace SurferBuddy.ActionObjects
         {
             Segment tmpSegment = new Segment();
             tmpSegment.Type = SHARP_TYPE.PATH;
-            GraphicsPath graphOut = new GraphicsPath();
+            // Svg 3.4.7 leaves SvgPathSegment.Start unset and End relative for lower-case
+            // commands, so the path comes whole from the library.
+            GraphicsPath graphOut = item.Path(SvgRenderer.FromNull());
             List<PointF> pts = new List<PointF>();
             PointF c, s;
             c = new PointF();
             s = new PointF();
-            foreach (SvgPathSegment path in item.PathData)
-            {
-
-                // The piece kind is read from the first letter of its text form.
-                if (path.ToString().Substring(0, 1) == "M")
-                {
-                    // A new move closes off the open run as its own figure, so there is no
-                    // connecting line across the jump.
-                    if (pts.Count > 0)
-                    {
-                        GraphicsPath gp = new GraphicsPath();
-                        gp.AddLines(pts.ToArray());
-                        graphOut.AddPath(gp, false);
-                        
-                    }
-                    pts.Clear();
-                    pts.Add(path.Start);
-                    // Remembers the start of the subpath so a close command can return to it.
-                    c = path.Start;
-                    s = path.Start;
-                }
-                else if (path.ToString().Substring(0, 1) == "L" || path.ToString().Substring(0, 1) == "Q" || path.ToString().Substring(0, 1) == "C")
-                {
-                    GetPathDataToPath(pts, path);
-                    s = path.Start;
-                }
-                else if (path.ToString().Substring(0, 1) == "z")
-                {
-                    // Closing adds the subpath start again, drawing the final edge back to it.
-                    pts.Add(c);
-                    if (pts.Count > 0)
-                    {
-                        GraphicsPath gp = new GraphicsPath();
-                        gp.AddLines(pts.ToArray());
-                        
-                        graphOut.AddPath(gp, false);
-                    }
-                        
-                    pts.Clear();
-                }
-
-            }
-            if (pts.Count > 0)
-            {
-                GraphicsPath gp = new GraphicsPath();
-                gp.AddLines(pts.ToArray());
-                graphOut.AddPath(gp, false);
-            }
 
             if(item.Transforms != null)
             {
@@ -256,6 +212,7 @@ namespace SurferBuddy.ActionObjects
                 if (graphOut.PathTypes[i] == 0)
                 {
                     s = graphOut.PathPoints[i];
+                    c = s;
                 }
                 else
                 {
@@ -263,8 +220,7 @@ namespace SurferBuddy.ActionObjects
                     s = graphOut.PathPoints[i];
                     if (graphOut.PathTypes[i] == 161 || graphOut.PathTypes[i] == 129 || graphOut.PathTypes[i] == 163 || graphOut.PathTypes[i] == 131)
                     {
-                        tmpSegment.lines.Add(new GLLine(s, graphOut.PathPoints[i], zValue));
-                        s = graphOut.PathPoints[i];
+                        tmpSegment.lines.Add(new GLLine(s, c, zValue));
                     }
                 }
             }
