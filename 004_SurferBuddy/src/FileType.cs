@@ -22,6 +22,7 @@ namespace SurferBuddy
             { ".gif", typeof(ImagePreview) }, { ".bmp", typeof(ImagePreview) }, { ".tiff", typeof(ImagePreview) },
             { ".nc", typeof(CNCPreview) }, { ".tap", typeof(CNCPreview) }, { ".cnc", typeof(CNCPreview) },
             { ".htm", typeof(HtmlPreview) }, { ".html", typeof(HtmlPreview) },
+            { ".gcode", typeof(ThreeDViewer) }, { ".stl", typeof(ThreeDViewer) }, { ".svg", typeof(ThreeDViewer) }, { ".pcd", typeof(ThreeDViewer) },
         };
 
         public FileGroup Group { get; }

@@ -4,20 +4,23 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using OpenTK;
 using SurferBuddy.ActionObjects;
+using SurferBuddy.PreviewControls;
 using Xunit;
 
 namespace SurferBuddy.Tests
 {
     public class ThreeDViewerTests
     {
+        // As the viewer loads a file (ProcessLoadFile is what its timer starts in the background).
         static ActionObject Load(string path)
         {
-            string name = new Dictionary<string, string> { { ".gcode", "GCode" }, { ".stl", "Stl" }, { ".svg", "Svg" }, { ".pcd", "PointCloud" } }[Path.GetExtension(path)];
-            ActionObject o = (ActionObject)Activator.CreateInstance(typeof(ActionObject).Assembly.GetType("SurferBuddy.ActionObjects." + name + "ActionObject"));
-            if (o is StlActionObject) o.LoadFile(path, 400, 320); else o.LoadFile(path);
-            return o;
+            ThreeDViewer viewer = new ThreeDViewer();
+            viewer.LoadFile(path);
+            Assert.True(viewer.ProcessLoadFile());
+            return viewer.actionObject;
         }
 
         static T Field<T>(object o, string name)
@@ -85,6 +88,75 @@ namespace SurferBuddy.Tests
                 Assert.True(segments.Single(g => g.Type == SHARP_TYPE.CIRCLE).lines.Count > 8);
                 Assert.Equal(new[] { 10, 10, 50, 10f, 60, 10, 100, 10, 100, 50, 60, 10 },
                     new[] { segments[0].lines[0], segments[1].lines[0], segments[1].lines[2] }.SelectMany(l => new[] { l.p1.X, l.p1.Y, l.p2.X, l.p2.Y }));
+            }
+        }
+
+        [Fact]
+        public void StlCubeReadsAsciiAndBinaryAndSitsMidBed()
+        {
+            using (TempFolder temp = new TempFolder())
+            {
+                float[] c = { 0, 0, 0, 20, 0, 0, 20, 20, 0, 0, 20, 0, 0, 0, 20, 20, 0, 20, 20, 20, 20, 0, 20, 20 };
+                int[] f = { 0, 2, 1, 0, 3, 2, 4, 5, 6, 4, 6, 7, 0, 1, 5, 0, 5, 4, 1, 2, 6, 1, 6, 5, 2, 3, 7, 2, 7, 6, 3, 0, 4, 3, 4, 7 };
+                File.WriteAllText(temp.Path("ascii.stl"), "solid cube\n" + string.Concat(Enumerable.Range(0, 12).Select(t => "facet normal 0 0 0\nouter loop\n"
+                    + string.Concat(Enumerable.Range(0, 3).Select(k => "vertex " + string.Join(" ", c.Skip(3 * f[3 * t + k]).Take(3)) + "\n")) + "endloop\nendfacet\n")) + "endsolid cube\n");
+                using (BinaryWriter w = new BinaryWriter(File.Create(temp.Path("binary.stl"))))
+                {
+                    w.Write(new byte[80]);
+                    w.Write(12);
+                    for (int t = 0; t < 12; t++)
+                    {
+                        w.Write(new byte[12]);
+                        for (int k = 0; k < 9; k++) w.Write(c[3 * f[3 * t + k / 3] + k % 3]);
+                        w.Write((short)0);
+                    }
+                }
+                foreach (string name in new[] { "ascii.stl", "binary.stl" })
+                {
+                    StlActionObject o = (StlActionObject)Load(temp.Path(name));
+                    Assert.Equal(12, o.listMesh.Count);
+                    Bounds(o, 0, 20, 0, 20, 0, 20);
+                    Assert.Equal(new[] { 190f, 150f }, new[] { o.xOffset, o.yOffset });
+                    Assert.Equal(new Vector3(0, 0, -1), o.listMesh[0].normal);
+                }
+            }
+        }
+    }
+}
+
+namespace SurferBuddy.Tests
+{
+    [Collection("UI")]
+    public class ThreeDViewerPreviewTests
+    {
+        [Fact]
+        public void PointCloudPreviewIsTriangulatedAndDrawn()
+        {
+            using (TempFolder temp = new TempFolder())
+            using (frmMain form = new frmMain())
+            {
+                string path = temp.Path("scan.pcd");
+                File.WriteAllLines(path, Enumerable.Range(0, 25).Select(i => "X" + i % 5 * 10 + " Y" + i / 5 * 10 + " Z" + (i % 5) * (i / 5)));
+                form.Show();
+                new SurferBuddy.Actions.Preview().DoAction(path, new FileType(Enums.GroupTypes.File, path), form);
+                ThreeDViewer viewer = (ThreeDViewer)form.Controls.Find("pnlPreview", true)[0].Controls[0];
+                // The viewer loads on its timer and draws on the next paint.
+                for (DateTime end = DateTime.Now.AddSeconds(30); !(viewer.actionObject?.hasBuf ?? false) && DateTime.Now < end; )
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                ActionObject o = viewer.actionObject;
+                Assert.True(o.hasBuf);
+                Assert.Equal(new[] { 0, 40, 0, 40, 0, 16f }, new[] { o.XMin, o.XMax, o.YMin, o.YMax, o.ZMin, o.ZMax });
+                int triangles = ((List<Mesh>)o.GetType().GetField("listMesh").GetValue(o)).Count;
+                Assert.Equal(32, triangles);
+                // One index per drawn vertex, three per triangle.
+                int[] indices = (int[])o.GetType().GetField("indices", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+                Assert.Equal(Enumerable.Range(0, 3 * triangles), indices);
+
+                ((ToolStripMenuItem)typeof(ThreeDViewer).GetField("toolStripMenuItemBottom", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer)).PerformClick();
+                Assert.Equal(new[] { -90f, 180f }, new[] { viewer.rotX, viewer.rotZ });
             }
         }
     }

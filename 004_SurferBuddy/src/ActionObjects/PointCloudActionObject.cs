@@ -296,7 +296,7 @@ namespace SurferBuddy.ActionObjects
             {
                 indices = null;
             }
-            indices = new int[(LIST_COUNT * 3) * 3];
+            indices = new int[LIST_COUNT * 3];
             var facet = new float[(LIST_COUNT * 3) * 3];
             // Each vertex takes 2 texture coordinates, so 6 floats per triangle.
             float[] tex = new float[LIST_COUNT * 3 * 2];
@@ -372,17 +372,9 @@ namespace SurferBuddy.ActionObjects
 
                     // Indices are sequential because vertices are not shared between triangles.
                     // That is also why each triangle can carry its own normal.
-                    indices[counter] = (counter);
-                    indices[counter + 1] = (counter + 1);
-                    indices[counter + 2] = (counter + 2);
-
-                    indices[counter + 3] = (counter + 3);
-                    indices[counter + 4] = (counter + 4);
-                    indices[counter + 5] = (counter + 5);
-
-                    indices[counter + 6] = (counter + 6);
-                    indices[counter + 7] = (counter + 7);
-                    indices[counter + 8] = (counter + 8);
+                    indices[i * 3] = (i * 3);
+                    indices[i * 3 + 1] = (i * 3 + 1);
+                    indices[i * 3 + 2] = (i * 3 + 2);
 
                     EdgeIndices[countt++] = (count++);
                     EdgeIndices[countt++] = (count++);
@@ -517,7 +509,7 @@ namespace SurferBuddy.ActionObjects
             GL.BindBuffer(BufferTarget.ArrayBuffer, buf[3]);
             GL.TexCoordPointer(2, TexCoordPointerType.Float, 0, IntPtr.Zero);
             GL.BindBuffer(BufferTarget.ElementArrayBuffer, buf[2]);
-            // The count is the number of indices, 9 per triangle, taken from the last buffer
+            // The count is the number of indices, 3 per triangle, taken from the last buffer
             // build.
             GL.DrawElements(BeginMode.Triangles, indices.Length, DrawElementsType.UnsignedInt, 0);
 

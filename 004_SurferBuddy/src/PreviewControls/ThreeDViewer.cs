@@ -3,6 +3,7 @@ using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using SurferBuddy.ActionObjects;
 using SurferBuddy.Controls;
+using SurferBuddy.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -11,7 +12,7 @@ using System.Windows.Forms;
 
 namespace SurferBuddy.PreviewControls
 {
-    public class ThreeDViewer : UserControl
+    public class ThreeDViewer : UserControl, IPreview
     {
         /// <summary>
         /// Static, so every viewer shares one print volume. The camera distance is derived from
@@ -460,7 +461,6 @@ namespace SurferBuddy.PreviewControls
             viewCenter.Y = (PrintAreaDepth * 0);
             viewCenter.Z = 0 * PrintAreaHeight;
             RequestRedraw = true;
-            rotZ = 90;
 
             zoom = 1;
             userPosition.X = 0 * PrintAreaWidth;
@@ -548,6 +548,11 @@ namespace SurferBuddy.PreviewControls
             this.SourceFilePath = szfilename;
             RequestLoadFile = true;
             return true;
+        }
+
+        public void Preview(string path)
+        {
+            LoadFile(path);
         }
         private void timerRequest_Tick(object sender, EventArgs e)
         {
