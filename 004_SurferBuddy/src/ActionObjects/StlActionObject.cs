@@ -172,6 +172,9 @@ namespace SurferBuddy.ActionObjects
             GL.BindBuffer(BufferTarget.ArrayBuffer, 0);
             GL.BindBuffer(BufferTarget.ElementArrayBuffer, 0);
             GL.Disable(EnableCap.Normalize);
+            // The bed after it is drawn unlit in white.
+            GL.Disable(EnableCap.Lighting);
+            GL.Color4(Color.White);
         }
 
         public override void Dispose()

@@ -189,8 +189,9 @@ namespace SurferBuddy.ActionObjects
             Segment tmpSegment = new Segment();
             tmpSegment.Type = SHARP_TYPE.PATH;
             // Svg 3.4.7 leaves SvgPathSegment.Start unset and End relative for lower-case
-            // commands, so the path comes whole from the library.
+            // commands, so the path comes whole from the library, its curves flattened.
             GraphicsPath graphOut = item.Path(SvgRenderer.FromNull());
+            graphOut.Flatten();
             List<PointF> pts = new List<PointF>();
             PointF c, s;
             c = new PointF();

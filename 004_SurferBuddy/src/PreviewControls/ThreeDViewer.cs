@@ -598,6 +598,9 @@ namespace SurferBuddy.PreviewControls
         {
             string extension = Path.GetExtension(SourceFilePath).ToUpper();
             bool isLoaded = false;
+            // The cases below load into this local; the viewer's field takes the object only once
+            // it is loaded, so a paint meanwhile never draws a half-read file.
+            ActionObject actionObject = null;
             switch (extension)
             {
                 default:
@@ -647,6 +650,7 @@ namespace SurferBuddy.PreviewControls
             }
             if (isLoaded == true)
             {
+                this.actionObject = actionObject;
                 RequestRedraw = true;
 
             }
