@@ -20,9 +20,9 @@ namespace SurferBuddy
             { ".cfg", typeof(TextPreview) }, { ".md", typeof(TextPreview) },
             { ".jpg", typeof(ImagePreview) }, { ".jpeg", typeof(ImagePreview) }, { ".png", typeof(ImagePreview) },
             { ".gif", typeof(ImagePreview) }, { ".bmp", typeof(ImagePreview) }, { ".tiff", typeof(ImagePreview) },
+            { ".gcode", typeof(ThreeDViewer) }, { ".stl", typeof(ThreeDViewer) }, { ".svg", typeof(ThreeDViewer) }, { ".pcd", typeof(ThreeDViewer) },
             { ".nc", typeof(CNCPreview) }, { ".tap", typeof(CNCPreview) }, { ".cnc", typeof(CNCPreview) },
             { ".htm", typeof(HtmlPreview) }, { ".html", typeof(HtmlPreview) },
-            { ".gcode", typeof(ThreeDViewer) }, { ".stl", typeof(ThreeDViewer) }, { ".svg", typeof(ThreeDViewer) }, { ".pcd", typeof(ThreeDViewer) },
         };
 
         public FileGroup Group { get; }
