@@ -12,6 +12,7 @@ using Xunit;
 
 namespace SurferBuddy.Tests
 {
+    [Collection("UI")]
     public class ThreeDViewerTests
     {
         // As the viewer loads a file (ProcessLoadFile is what its timer starts in the background).
