@@ -3,6 +3,7 @@ using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using SurferBuddy.ActionObjects;
 using SurferBuddy.Controls;
+using SurferBuddy.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -11,7 +12,7 @@ using System.Windows.Forms;
 
 namespace SurferBuddy.PreviewControls
 {
-    public class ThreeDViewer : UserControl
+    public class ThreeDViewer : UserControl, IPreview
     {
         /// <summary>
         /// Static, so every viewer shares one print volume. The camera distance is derived from
@@ -460,7 +461,6 @@ namespace SurferBuddy.PreviewControls
             viewCenter.Y = (PrintAreaDepth * 0);
             viewCenter.Z = 0 * PrintAreaHeight;
             RequestRedraw = true;
-            rotZ = 90;
 
             zoom = 1;
             userPosition.X = 0 * PrintAreaWidth;
@@ -549,6 +549,11 @@ namespace SurferBuddy.PreviewControls
             RequestLoadFile = true;
             return true;
         }
+
+        public void Preview(string path)
+        {
+            LoadFile(path);
+        }
         private void timerRequest_Tick(object sender, EventArgs e)
         {
             // The load waits until the worker is idle. The flag is cleared before starting, so a
@@ -593,6 +598,9 @@ namespace SurferBuddy.PreviewControls
         {
             string extension = Path.GetExtension(SourceFilePath).ToUpper();
             bool isLoaded = false;
+            // The cases below load into this local; the viewer's field takes the object only once
+            // it is loaded, so a paint meanwhile never draws a half-read file.
+            ActionObject actionObject = null;
             switch (extension)
             {
                 default:
@@ -642,6 +650,7 @@ namespace SurferBuddy.PreviewControls
             }
             if (isLoaded == true)
             {
+                this.actionObject = actionObject;
                 RequestRedraw = true;
 
             }
