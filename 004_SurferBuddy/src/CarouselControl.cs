@@ -464,6 +464,9 @@ namespace SurferBuddy
             // single file with an image extension is accepted.
             var sourceClass = (CarouselControl)e.Data.GetData(typeof(CarouselControl));
             var fileDrops = (string[])e.Data.GetData(DataFormats.FileDrop);
+            // Only this carousel's own drag keeps its image: anything else starts with none, so
+            // a file that is not an image cannot drop an earlier image again.
+            if (sourceClass != this) dragImage = null;
             if (sourceClass != null)
             {
                 dragImage = sourceClass.GetDraggingImage();

@@ -96,6 +96,7 @@ namespace SurferBuddy
             }
             lvFiles.EndUpdate();
             Text = "SurferBuddy - " + folder;
+            AddPartImagesToGallery(folder);
         }
 
         private void AddEntry(string text, string path, GroupTypes groupType)
@@ -195,16 +196,138 @@ namespace SurferBuddy
 
         #region Gallery and quick view
 
+        private CarouselControl carousel;
+        private ImagePane imagePane;
+        private string galleryFolder;
+
         private void CreateGalleryTabs()
         {
+            carousel = new CarouselControl();
+            carousel.SelectPart = SelectPart;
+            carousel.OpenFile = ShowInQuickView;
+            tabGallery.Controls.Add(carousel);
+            imagePane = new ImagePane { Dock = DockStyle.Fill };
+            tabQuickView.Controls.Add(imagePane);
+        }
+
+        /// <summary>
+        /// Adds the images of a part folder (one holding a Properties file) to the gallery with its
+        /// part number and description. Only when the browser moves to another folder: OpenFolder
+        /// also lists the same folder again after every action.
+        /// </summary>
+        private void AddPartImagesToGallery(string folder)
+        {
+            if (folder == galleryFolder) return;
+            galleryFolder = folder;
+            string properties = Path.Combine(folder, "Properties");
+            if (!File.Exists(properties)) return;
+            string[] part = DeSerializeArray(properties);
+            // Each image goes in at the current place, pushing the others right: the last one
+            // added is shown first, so they are added backwards.
+            foreach (string file in Directory.GetFiles(folder).OrderByDescending(f => f))
+            {
+                if (new FileType(GroupTypes.File, file).PreviewType == typeof(PreviewControls.ImagePreview))
+                {
+                    carousel.AddImage(file, part[0], part[1]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Selects the part's folder (the part number is its name) in the component folder.
+        /// </summary>
+        private void SelectPart(string part)
+        {
+            OpenFolder(RegSettings.SurferBuddy["ComponentFolder"]);
+            foreach (DocExpListViewItem item in lvFiles.Items)
+            {
+                if (item.FileType.Group.GroupType == GroupTypes.Folder && item.Text == part)
+                {
+                    item.Selected = true;
+                    item.EnsureVisible();
+                    lvFiles.Focus();
+                }
+            }
+        }
+
+        private void ShowInQuickView(string path)
+        {
+            tabControl1.SelectedTab = tabQuickView;
+            // Under Mono the wheel goes to the focused control's side: out of the file list, so
+            // that it reaches the pane.
+            tabControl1.Focus();
+            imagePane.Image = Image.FromFile(path);
         }
 
         #endregion
 
         #region Apps
 
+        private Panel pnlApps;
+
+        private string AppsFile
+        {
+            get { return Path.Combine(appDataPath, "apps.csv"); }
+        }
+
+        /// <summary>
+        /// One AppItem row per line of apps.csv (key,label,path,url), under an Add button.
+        /// </summary>
         private void CreateAppsTab()
         {
+            pnlApps = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
+            Button btnAddApp = new Button { Text = "Add", Dock = DockStyle.Top, Height = 40 };
+            btnAddApp.Click += (s, e) =>
+            {
+                AddAppItem(new Panels.AppItemObject());
+                SaveApps();
+            };
+            tabApps.Controls.Add(pnlApps);
+            tabApps.Controls.Add(btnAddApp);
+            if (!File.Exists(AppsFile)) return;
+            foreach (string[] fields in new CsvFile(AppsFile).Load().Where(f => f.Length >= 4))
+            {
+                AddAppItem(new Panels.AppItemObject(fields[0], fields[1], fields[2], fields[3]));
+            }
+        }
+
+        private void AddAppItem(Panels.AppItemObject setting)
+        {
+            Panels.AppItem item = new Panels.AppItem { Dock = DockStyle.Top };
+            item.SetSetting(setting);
+            item.OnDeleteItem = OnDeleteItem;
+            item.OpenWebBrowserWithURL = OpenWebBrowserWithURL;
+            // After the item's own handler, which copies the text into its setting.
+            item.textBoxEXELocation.TextChanged += (s, e) => SaveApps();
+            pnlApps.Controls.Add(item);
+            // Docked rows stack in reverse z-order: to the front keeps the newest at the bottom.
+            item.BringToFront();
+        }
+
+        private void OnDeleteItem(string key)
+        {
+            Panels.AppItem item = AppItems.First(i => i.setting.key == key);
+            pnlApps.Controls.Remove(item);
+            item.Dispose();
+            SaveApps();
+        }
+
+        /// <summary>
+        /// The rows from the top down.
+        /// </summary>
+        private IEnumerable<Panels.AppItem> AppItems
+        {
+            get { return pnlApps.Controls.Cast<Panels.AppItem>().Reverse(); }
+        }
+
+        private void SaveApps()
+        {
+            new CsvFile(AppsFile).Save(AppItems.Select(i => new[] { i.setting.ToString() }).ToList());
+        }
+
+        private void OpenWebBrowserWithURL(string url)
+        {
+            tabControl1.SelectedTab = tabBrowser;
         }
 
         #endregion

@@ -19,8 +19,8 @@ namespace SurferBuddy.Panels
         public System.Windows.Forms.TextBox textBoxEXELocation;
 
         public AppItemObject setting { get; set; }
-        private string URL = "";
-        public string ApplicationPath = "";
+        private string URL => setting.url;
+        public string ApplicationPath => setting.path;
         private DateTime lastEXEClick = DateTime.Now;
         private DateTime lastWEBClick = DateTime.Now;
         private bool chooseFolder = false;
@@ -55,7 +55,7 @@ namespace SurferBuddy.Panels
         public string GetFileDecription(string path)
         {
             var extractedIcon = System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
-            if (extractedIcon.FileDescription != string.Empty)
+            if (!string.IsNullOrEmpty(extractedIcon.FileDescription))
             {
                 return extractedIcon.FileDescription;
             }
@@ -169,6 +169,7 @@ namespace SurferBuddy.Panels
             this.buttonExecute.UseCompatibleTextRendering = true;
             this.buttonExecute.UseVisualStyleBackColor = true;
             this.buttonExecute.Click += new System.EventHandler(this.buttonExecute_Click);
+            this.buttonExecute.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonExecute_MouseDown);
             // 
             // btnDelete
             // 
@@ -197,6 +198,7 @@ namespace SurferBuddy.Panels
             this.buttonGOTOURL.TabIndex = 59;
             this.buttonGOTOURL.UseVisualStyleBackColor = true;
             this.buttonGOTOURL.Click += new System.EventHandler(this.buttonGOTOURL_Click);
+            this.buttonGOTOURL.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonGOTOURL_MouseDown);
             // 
             // LabelApplicationName
             // 
