@@ -179,8 +179,13 @@ namespace SurferBuddy
 
         #region Browser
 
+        public PreviewControls.ChromeViewPanel ChromBrowser;
+
         private void CreateBrowserTab()
         {
+            ChromBrowser = new PreviewControls.ChromeViewPanel();
+            ChromBrowser.Dock = DockStyle.Fill;
+            tabBrowser.Controls.Add(ChromBrowser);
         }
 
         #endregion

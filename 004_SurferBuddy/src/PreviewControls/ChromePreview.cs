@@ -1,6 +1,7 @@
 using HtmlAgilityPack;
 using Microsoft.Web.WebView2.Core;
 using SurferBuddy.Controls;
+using SurferBuddy.Dialogs;
 using SurferBuddy.Properties;
 using System;
 using System.Collections.Generic;
