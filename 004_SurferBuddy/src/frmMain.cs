@@ -258,9 +258,9 @@ namespace SurferBuddy
         private void ShowInQuickView(string path)
         {
             tabControl1.SelectedTab = tabQuickView;
-            // Under Mono the wheel goes to the focused control's side: out of the file list, so
-            // that it reaches the pane.
-            tabControl1.Focus();
+            // Under Mono the wheel goes to the focused control (and on to its parents), not to
+            // the one under the mouse.
+            imagePane.Focus();
             imagePane.Image = Image.FromFile(path);
         }
 
@@ -332,6 +332,7 @@ namespace SurferBuddy
 
         private void OpenWebBrowserWithURL(string url)
         {
+            ChromBrowser.Url = url;
             tabControl1.SelectedTab = tabBrowser;
         }
 
