@@ -253,7 +253,7 @@ namespace SurferBuddy.PreviewControls
         private void btnAddPart_Click(object sender, EventArgs e)
         {
             Uri uri = new Uri(Url);
-            string baseUrl = uri.Scheme + "://" + uri.Host;
+            string baseUrl = uri.Scheme + "://" + uri.Authority;
 
             List<string> imageUrls = GetImageLinksFromHtml(baseUrl, HTML);
 
