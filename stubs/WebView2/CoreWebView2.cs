@@ -121,6 +121,8 @@ namespace Microsoft.Web.WebView2.Core
                 }
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
                 request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
+                // The engine's own connections: not queued behind the program's own web requests.
+                request.ConnectionGroupName = "WebView2";
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 using (StreamReader reader = new StreamReader(response.GetResponseStream(), EncodingOf(response.ContentType)))
                 {

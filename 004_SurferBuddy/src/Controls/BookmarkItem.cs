@@ -58,7 +58,7 @@ namespace SurferBuddy.Controls {
 		private static void loadIcon(Object param) {
 			try {
 				BookmarkItem bi = (BookmarkItem)param;
-				System.IO.Stream s = WebRequest.Create(bi.bookMark.favicon_url).GetResponse().GetResponseStream();
+				System.IO.Stream s = new System.IO.MemoryStream(new WebClient().DownloadData(bi.bookMark.favicon_url));
 				bi.icon = Image.FromStream(s);
 				// Only the width is checked; any icon not 16 wide is scaled to 16x16.
 				if (bi.icon.Width != 16) {

@@ -29,6 +29,8 @@ namespace SurferBuddy.Dialogs
         public void Initialize(string title, int max)
         {
             Text = title;
+            // A title gives the window a caption bar, which takes its height from the client area.
+            ClientSize = new Size(460, 70);
             progressBar.Maximum = Math.Max(max, 1);
         }
 

@@ -136,7 +136,7 @@ namespace SurferBuddy.PreviewControls
             }
             try
             {
-                Stream stream = WebRequest.Create(favicon_url).GetResponse().GetResponseStream();
+                Stream stream = new MemoryStream(new WebClient().DownloadData(favicon_url));
 
                 favicon = Image.FromStream(stream);
 
