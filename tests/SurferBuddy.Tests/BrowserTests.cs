@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using SurferBuddy.Controls;
+using SurferBuddy.Dialogs;
+using SurferBuddy.PreviewControls;
+using Xunit;
+
+namespace SurferBuddy.Tests
+{
+    [Collection("UI")]
+    public class BrowserTests
+    {
+        [Fact]
+        public void BookmarkIsKeptAndReloaded()
+        {
+            string csv = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SurferBuddy", "bookmark.csv");
+            string saved = File.Exists(csv) ? File.ReadAllText(csv) : null;
+            File.Delete(csv);
+            try
+            {
+                using (TestSite site = new TestSite(new Dictionary<string, byte[]> { ["/a.html"] = Page("<title>Page A</title>") }))
+                using (frmMain form = new frmMain())
+                {
+                    ChromePreview page = Open(form, site.Root + "/a.html");
+                    AnswerDialogs(() => Click(page, "btnBookMark"), dialog =>
+                    {
+                        dialog.Controls.Find("textBox", true)[0].Text = "Tip, A";
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    });
+                    Assert.True(page.Bookmarked);
+                    using (frmMain again = new frmMain())
+                    {
+                        BookMark mark = Assert.Single(again.ChromBrowser.BookMarks);
+                        Assert.Equal(("Tip  A", site.Root + "/a.html"), (mark.text, mark.url));
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(csv);
+                if (saved != null) File.WriteAllText(csv, saved);
+            }
+        }
+
+        [Fact]
+        public void ImageLinksAreFoundInAPage()
+        {
+            string html = "<img src=\"/img/a.png?w=1\"><img src=\"/img/a.png\"><img src=\"http://other/b.JPG\"><img src=\"/c.svg\">"
+                + "<a href=\"/img/d.gif\">drawing</a><a href=\"/x.html\">other</a>";
+            object links = typeof(ChromePreview).GetMethod("GetImageLinksFromHtml", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { "http://127.0.0.1:8080", html });
+            Assert.Equal(new[] { "http://127.0.0.1:8080/img/a.png", "http://other/b.JPG", "http://127.0.0.1:8080/img/d.gif" }, links);
+        }
+
+        /// <summary>
+        /// With no images to download the progress dialog closes at once; the part form still
+        /// opens with the page's heading and writes the part that DeSerializeArray reads back.
+        /// </summary>
+        [Fact]
+        public void AddPartWritesThePartThatIsReadBack()
+        {
+            string before = RegSettings.SurferBuddy["ComponentFolder"];
+            try
+            {
+                using (TempFolder parts = new TempFolder())
+                using (TestSite site = new TestSite(new Dictionary<string, byte[]> { ["/part.html"] = Page("<title>Plain</title><h2> Nylon spacer </h2>") }))
+                using (frmMain form = new frmMain())
+                {
+                    RegSettings.SurferBuddy["ComponentFolder"] = parts.Root;
+                    ChromePreview page = Open(form, site.Root + "/part.html");
+                    string description = null;
+                    AnswerDialogs(() => Click(page, "btnAddPart"), dialog =>
+                    {
+                        if (!(dialog is CreateWebPartForm)) return;
+                        description = dialog.Controls.Find("textDescription", true)[0].Text;
+                        dialog.Controls.Find("textPartNumber", true)[0].Text = "SP-5";
+                        Click(dialog, "btnOK");
+                    });
+                    Assert.Equal("Nylon spacer", description);
+                    string[] properties = frmMain.DeSerializeArray(Path.Combine(parts.Root, "SP-5", "Properties"));
+                    Assert.Equal(new[] { "SP-5", "Nylon spacer", site.Root + "/part.html" }, properties);
+                }
+            }
+            finally
+            {
+                RegSettings.SurferBuddy["ComponentFolder"] = before;
+            }
+        }
+
+        static ChromePreview Open(frmMain form, string url)
+        {
+            form.Show();
+            TabPage tab = (TabPage)form.Controls.Find("tabBrowser", true)[0];
+            ((TabControl)tab.Parent).SelectedTab = tab;
+            form.ChromBrowser.Url = url;
+            ChromePreview page = form.ChromBrowser.SelectedPage;
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while ((string.IsNullOrEmpty(page.HTML) || page.Url != url) && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.Equal(url, page.Url);
+            return page;
+        }
+
+        static void Click(Control parent, string name)
+        {
+            ((Button)parent.Controls.Find(name, true)[0]).PerformClick();
+        }
+
+        /// <summary>
+        /// Runs click while a timer hands each modal dialog to answer; dialogs still open after 20 s
+        /// are closed (and the test fails) so that it never hangs.
+        /// </summary>
+        static void AnswerDialogs(System.Action click, Action<Form> answer)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            bool timedOut = false;
+            HashSet<Form> answered = new HashSet<Form>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        if (DateTime.Now > end)
+                        {
+                            timedOut = true;
+                            dialog.Close();
+                        }
+                        else if (!(dialog is Progressor) && answered.Add(dialog)) answer(dialog);
+                    }
+                };
+                timer.Start();
+                click();
+            }
+            Assert.False(timedOut, "a dialog stayed open");
+        }
+
+        static byte[] Page(string body)
+        {
+            return Encoding.UTF8.GetBytes("<html><head></head><body>" + body + "</body></html>");
+        }
+
+    }
+
+    /// <summary>Files served on 127.0.0.1 (a free port) while the test runs.</summary>
+    sealed class TestSite : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        readonly Dictionary<string, byte[]> files;
+
+        public string Root { get; }
+
+        public TestSite(Dictionary<string, byte[]> files)
+        {
+            this.files = files;
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Root = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            listener.Prefixes.Add(Root + "/");
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        void Serve()
+        {
+            while (true)
+            {
+                HttpListenerContext context;
+                try { context = listener.GetContext(); }
+                catch (Exception) { return; }
+                context.Response.StatusCode = files.TryGetValue(context.Request.Url.AbsolutePath, out byte[] body) ? 200 : 404;
+                context.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0);
+                context.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
+    }
+}
