@@ -96,7 +96,7 @@ namespace Microsoft.Web.WebView2.Core
             Task.Run(() =>
             {
                 Page page = Fetch(address);
-                SendOrPostCallback show = _ => { if (id == navigation) Show(page); };
+                SendOrPostCallback show = _ => { if (id == navigation && !view.IsDisposed) Show(page); };
                 if (ui != null) ui.Post(show, null);
                 else view.BeginInvoke(show, new object[] { null });
             });
