@@ -96,7 +96,7 @@ namespace Microsoft.Web.WebView2.Core
             Task.Run(() =>
             {
                 Page page = Fetch(address);
-                SendOrPostCallback show = _ => { if (id == navigation) Show(page); };
+                SendOrPostCallback show = _ => { if (id == navigation && !view.IsDisposed) Show(page); };
                 if (ui != null) ui.Post(show, null);
                 else view.BeginInvoke(show, new object[] { null });
             });
@@ -121,6 +121,8 @@ namespace Microsoft.Web.WebView2.Core
                 }
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
                 request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
+                // The engine's own connections: not queued behind the program's own web requests.
+                request.ConnectionGroupName = "WebView2";
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 using (StreamReader reader = new StreamReader(response.GetResponseStream(), EncodingOf(response.ContentType)))
                 {
