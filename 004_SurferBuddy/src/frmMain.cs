@@ -172,6 +172,7 @@ namespace SurferBuddy
         {
             RegSettings.SurferBuddy["ComponentFolder"] = folder;
             OpenFolder(folder);
+            LoadPrintQue();
             TALK("Component folder: " + folder);
         }
 
@@ -187,8 +188,29 @@ namespace SurferBuddy
 
         #region Print queue
 
+        public Panels.PrintQuePanel printQuePanel;
+
+        /// <summary>
+        /// The print queue panel in its tab; its lists load once the component folder exists.
+        /// </summary>
         private void CreatePrintQueTab()
         {
+            printQuePanel = new Panels.PrintQuePanel { Dock = DockStyle.Fill };
+            tabPrintQue.Controls.Add(printQuePanel);
+            LoadPrintQue();
+        }
+
+        private void LoadPrintQue()
+        {
+            if (Directory.Exists(RegSettings.SurferBuddy["ComponentFolder"])) printQuePanel.LoadData();
+        }
+
+        /// <summary>
+        /// The to-print list's file in the component folder.
+        /// </summary>
+        public string GetParts2OrderFileName()
+        {
+            return printQuePanel.GetCSVPath(Panels.PrintQuePanel.PrintQuePath);
         }
 
         #endregion
@@ -280,11 +302,29 @@ namespace SurferBuddy
                     }
                 }
             }
-            grid.DataSource = table;
+            BindTable(grid, table);
+            // Mono's grid loses track of columns and rows that code adds to its table (the print
+            // queue does): it is bound to the table again then.
+            table.Columns.CollectionChanged += (s, e) => { if (grid.DataSource == table) BindTable(grid, table); };
+            table.RowChanged += (s, e) => { if (e.Action == DataRowAction.Add && grid.DataSource == table) BindTable(grid, table); };
             if (grid is SuferbuffdyDataGrid watchedGrid)
             {
                 watchedGrid.DataSourceCSVFile = path;
             }
+        }
+
+        /// <summary>
+        /// Binds the table to the grid afresh. The row the grid keeps for a new entry is dropped
+        /// first, and the columns size themselves only once bound: Mono's grid fails otherwise.
+        /// </summary>
+        private static void BindTable(DataGridView grid, DataTable table)
+        {
+            if (grid.DataSource != null) grid.BindingContext?[grid.DataSource].CancelCurrentEdit();
+            DataGridViewAutoSizeColumnsMode autoSize = grid.AutoSizeColumnsMode;
+            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
+            grid.DataSource = null;
+            grid.DataSource = table;
+            grid.AutoSizeColumnsMode = autoSize;
         }
 
         /// <summary>

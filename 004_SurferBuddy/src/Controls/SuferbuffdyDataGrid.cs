@@ -35,6 +35,21 @@ namespace SurferBuddy.Controls{
 			
 		}
 
+		// Mono's grid takes a data-bound row out of its own list only, and not always the right
+		// one: removing a row deletes its item from the bound table, which the grid follows.
+		protected override DataGridViewRowCollection CreateRowsInstance() {
+			return new BoundRowCollection(this);
+		}
+
+		private class BoundRowCollection : DataGridViewRowCollection {
+			public BoundRowCollection(DataGridView dataGridView) : base(dataGridView) {
+			}
+
+			public override void RemoveAt(int index) {
+				if (this[index].DataBoundItem is System.Data.DataRowView item) item.Delete(); else base.RemoveAt(index);
+			}
+		}
+
 		private DateTime watchEventRaisedDate;
 		private void FileSystemWatcher_Changed(object sender, FileSystemEventArgs e) {
 			// The value is in seconds. One save can raise Changed several times, so events within

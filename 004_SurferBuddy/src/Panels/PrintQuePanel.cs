@@ -6,6 +6,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using CustomTools;
 using SurferBuddy.Controls;
 
 namespace SurferBuddy.Panels
@@ -416,7 +417,7 @@ namespace SurferBuddy.Panels
                     // The file is saved unsorted and no new row is added.
                     if (FirstCellValue == partName && SecondCellValue == MaterialToPrintFrom)
                     {
-                        frmMain.main.TALK(rowCount + " pieces Already on Print List, Press Undo to remove last quantity ");
+                        frmMain.main.TALK(DGVParts2Order.Rows[counter].Cells[0].Value + " pieces Already on Print List, Press Undo to remove last quantity ");
 
                         // Convert.ToInt32 throws if the quantity cell is not a whole number.
                         int Count2Order = Convert.ToInt32(DGVParts2Order.Rows[counter].Cells[0].Value.ToString());
@@ -557,6 +558,37 @@ namespace SurferBuddy.Panels
         private void toolStripButtonIncreement_Click(object sender, EventArgs e)
         {
             Increase2DecreaseQty(true);
+        }
+
+        /// <summary>
+        /// Adds the part folder selected in the browser (else the folder it shows) with the
+        /// quantity and material asked from the user.
+        /// </summary>
+        private void toolStripButton52_Click(object sender, EventArgs e)
+        {
+            DocExpListViewItem item = frmMain.main.SelectedEntry;
+            string partFolder = item != null && item.FileType.Group.GroupType == Enums.GroupTypes.Folder ? item.Path : frmMain.main.CurrentFolder;
+            if (InputBox.ShowDialog("Quantity to print", "Add " + Path.GetFileName(partFolder), InputBox.Icon.Question, InputBox.Buttons.OKCancel, InputBox.Type.TextBox, null) != DialogResult.OK
+                || !int.TryParse(InputBox.ResultValue, out int quantity))
+            { return; }
+            if (InputBox.ShowDialog("Material to print from", "Add " + Path.GetFileName(partFolder), InputBox.Icon.Question, InputBox.Buttons.OKCancel, InputBox.Type.TextBox, null) != DialogResult.OK)
+            { return; }
+            AddPartToPrintQue(Path.GetFileName(partFolder), quantity, InputBox.ResultValue);
+        }
+
+        private void tsbSaveCSVFilePurchasing_Click(object sender, EventArgs e)
+        {
+            frmMain.main.SaveCsvFile(DGVParts2Order, GetCSVPath(PrintQuePath));
+        }
+
+        private void TSBSaveToPartsOrdered_Click(object sender, EventArgs e)
+        {
+            frmMain.main.SaveCsvFile(DGVPartsOrdered, GetCSVPath(PrintQueOrderedPath));
+        }
+
+        private void TSBSaveToPartsReceived_Click(object sender, EventArgs e)
+        {
+            frmMain.main.SaveCsvFile(DGVPartsReceived, GetCSVPath(PrintQueReceivedPath));
         }
 
         private void reloadBtn2_Click(object sender, EventArgs e)
