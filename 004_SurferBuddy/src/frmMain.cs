@@ -202,6 +202,13 @@ namespace SurferBuddy
         {
             printQuePanel = new Panels.PrintQuePanel { Dock = DockStyle.Fill };
             tabPrintQue.Controls.Add(printQuePanel);
+            // Under Mono a grid whose columns size themselves fails each time it binds its table (the
+            // panel sizes them after each change), and no text taller than its row is drawn.
+            foreach (DataGridView grid in new DataGridView[] { printQuePanel.DGVParts2Order, printQuePanel.DGVPartsOrdered, printQuePanel.DGVPartsReceived })
+            {
+                grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
+                grid.RowTemplate.Height = grid.AlternatingRowsDefaultCellStyle.Font.Height + 9;
+            }
             LoadPrintQue();
         }
 
@@ -307,29 +314,14 @@ namespace SurferBuddy
                     }
                 }
             }
-            BindTable(grid, table);
-            // Mono's grid loses track of columns and rows that code adds to its table (the print
-            // queue does): it is bound to the table again then.
-            table.Columns.CollectionChanged += (s, e) => { if (grid.DataSource == table) BindTable(grid, table); };
-            table.RowChanged += (s, e) => { if (e.Action == DataRowAction.Add && grid.DataSource == table) BindTable(grid, table); };
+            grid.DataSource = table;
+            // Mono's grid does not follow columns added to its table later (the print queue gives an
+            // empty list its columns): it is bound to the table again then.
+            table.Columns.CollectionChanged += (s, e) => { if (grid.DataSource == table) { grid.DataSource = null; grid.DataSource = table; } };
             if (grid is SuferbuffdyDataGrid watchedGrid)
             {
                 watchedGrid.DataSourceCSVFile = path;
             }
-        }
-
-        /// <summary>
-        /// Binds the table to the grid afresh. The row the grid keeps for a new entry is dropped
-        /// first, and the columns size themselves only once bound: Mono's grid fails otherwise.
-        /// </summary>
-        private static void BindTable(DataGridView grid, DataTable table)
-        {
-            if (grid.DataSource != null) grid.BindingContext?[grid.DataSource].CancelCurrentEdit();
-            DataGridViewAutoSizeColumnsMode autoSize = grid.AutoSizeColumnsMode;
-            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
-            grid.DataSource = null;
-            grid.DataSource = table;
-            grid.AutoSizeColumnsMode = autoSize;
         }
 
         /// <summary>

@@ -35,6 +35,12 @@ namespace SurferBuddy.Controls{
 			
 		}
 
+		// Mono's grid adds an item to its bound table as soon as the new-row line is entered, shows
+		// it as one more row and keeps it, blank, when left: a bound grid adds no item there.
+		protected override void OnUserAddedRow(DataGridViewRowEventArgs e) {
+			if (DataSource == null) base.OnUserAddedRow(e);
+		}
+
 		// Mono's grid takes a data-bound row out of its own list only, and not always the right
 		// one: removing a row deletes its item from the bound table, which the grid follows.
 		protected override DataGridViewRowCollection CreateRowsInstance() {
@@ -46,7 +52,7 @@ namespace SurferBuddy.Controls{
 			}
 
 			public override void RemoveAt(int index) {
-				if (this[index].DataBoundItem is System.Data.DataRowView item) item.Delete(); else base.RemoveAt(index);
+				if (!this[index].IsNewRow && this[index].DataBoundItem is System.Data.DataRowView item) item.Delete(); else base.RemoveAt(index);
 			}
 		}
 

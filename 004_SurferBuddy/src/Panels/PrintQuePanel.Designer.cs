@@ -246,7 +246,7 @@ namespace SurferBuddy.Panels
             this.TSMI3dPrinterList.Size = new System.Drawing.Size(142, 28);
             this.TSMI3dPrinterList.Text = "3D Printer list";
             this.TSMI3dPrinterList.ToolTipText = "mark as ordered from below";
-            this.TSMI3dPrinterList.Click += new System.EventHandler(this.TSMI3dPrinterList_Click);
+            this.TSMI3dPrinterList.DropDownOpening += new System.EventHandler(this.TSMI3dPrinterList_Click);
             // 
             // toolStripButtonDecreement
             // 

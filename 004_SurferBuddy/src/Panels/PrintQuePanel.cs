@@ -496,7 +496,7 @@ namespace SurferBuddy.Panels
                         break;
                     }
                 }
-                if (wasSelected)
+                if (wasSelected && !row.IsNewRow)
                 {
                     DGVParts2Order.Rows.RemoveAt(row.Index);
                 }
@@ -529,7 +529,7 @@ namespace SurferBuddy.Panels
                     break;
                 }
             }
-            if (selectedrowindex == -1)
+            if (selectedrowindex == -1 || DGVParts2Order.Rows[selectedrowindex].IsNewRow)
             { return; }
             DataGridViewRow selectedRow = DGVParts2Order.Rows[selectedrowindex];
             int qty = 0;
