@@ -42,7 +42,8 @@ namespace SurferBuddy.Controls{
 		}
 
 		// Mono's grid takes a data-bound row out of its own list only, and not always the right
-		// one: removing a row deletes its item from the bound table, which the grid follows.
+		// one: removing a row deletes its item from the bound table, which the grid follows. An
+		// edit under way is ended first, or the grid misses the next row added to the table.
 		protected override DataGridViewRowCollection CreateRowsInstance() {
 			return new BoundRowCollection(this);
 		}
@@ -52,7 +53,12 @@ namespace SurferBuddy.Controls{
 			}
 
 			public override void RemoveAt(int index) {
-				if (!this[index].IsNewRow && this[index].DataBoundItem is System.Data.DataRowView item) item.Delete(); else base.RemoveAt(index);
+				if (!this[index].IsNewRow && this[index].DataBoundItem is System.Data.DataRowView item) {
+					DataGridView.EndEdit();
+					item.Delete();
+				} else {
+					base.RemoveAt(index);
+				}
 			}
 		}
 

@@ -134,8 +134,10 @@ namespace SurferBuddy.Panels
         {
             string path = GetCSVPath(PrintListPath);
             if (!File.Exists(path)) { return; }
-            // Opens the file with the program Windows associates with .csv.
-            System.Diagnostics.Process.Start(path);
+            // Opens the file with the program Windows associates with .csv. Mono's shell start never
+            // reaches xdg-open, so there it is called, with the path in its own form.
+            if (Type.GetType("Mono.Runtime") != null) System.Diagnostics.Process.Start("xdg-open", "\"" + path.Replace('\\', '/') + "\"");
+            else System.Diagnostics.Process.Start(path);
         }
         private void CreateDefault3dPrinterList(string printerListFilePath)
         {
