@@ -173,6 +173,7 @@ namespace SurferBuddy
         {
             RegSettings.SurferBuddy["ComponentFolder"] = folder;
             OpenFolder(folder);
+            LoadPrintQue();
             TALK("Component folder: " + folder);
         }
 
@@ -193,8 +194,36 @@ namespace SurferBuddy
 
         #region Print queue
 
+        public Panels.PrintQuePanel printQuePanel;
+
+        /// <summary>
+        /// The print queue panel in its tab; its lists load once the component folder exists.
+        /// </summary>
         private void CreatePrintQueTab()
         {
+            printQuePanel = new Panels.PrintQuePanel { Dock = DockStyle.Fill };
+            tabPrintQue.Controls.Add(printQuePanel);
+            // Under Mono a grid whose columns size themselves fails each time it binds its table (the
+            // panel sizes them after each change), and no text taller than its row is drawn.
+            foreach (DataGridView grid in new DataGridView[] { printQuePanel.DGVParts2Order, printQuePanel.DGVPartsOrdered, printQuePanel.DGVPartsReceived })
+            {
+                grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
+                grid.RowTemplate.Height = grid.AlternatingRowsDefaultCellStyle.Font.Height + 9;
+            }
+            LoadPrintQue();
+        }
+
+        private void LoadPrintQue()
+        {
+            if (Directory.Exists(RegSettings.SurferBuddy["ComponentFolder"])) printQuePanel.LoadData();
+        }
+
+        /// <summary>
+        /// The to-print list's file in the component folder.
+        /// </summary>
+        public string GetParts2OrderFileName()
+        {
+            return printQuePanel.GetCSVPath(Panels.PrintQuePanel.PrintQuePath);
         }
 
         #endregion
@@ -505,6 +534,9 @@ namespace SurferBuddy
                 }
             }
             grid.DataSource = table;
+            // Mono's grid does not follow columns added to its table later (the print queue gives an
+            // empty list its columns): it is bound to the table again then.
+            table.Columns.CollectionChanged += (s, e) => { if (grid.DataSource == table) { grid.DataSource = null; grid.DataSource = table; } };
             if (grid is SuferbuffdyDataGrid watchedGrid)
             {
                 watchedGrid.DataSourceCSVFile = path;

@@ -35,6 +35,33 @@ namespace SurferBuddy.Controls{
 			
 		}
 
+		// Mono's grid adds an item to its bound table as soon as the new-row line is entered, shows
+		// it as one more row and keeps it, blank, when left: a bound grid adds no item there.
+		protected override void OnUserAddedRow(DataGridViewRowEventArgs e) {
+			if (DataSource == null) base.OnUserAddedRow(e);
+		}
+
+		// Mono's grid takes a data-bound row out of its own list only, and not always the right
+		// one: removing a row deletes its item from the bound table, which the grid follows. An
+		// edit under way is ended first, or the grid misses the next row added to the table.
+		protected override DataGridViewRowCollection CreateRowsInstance() {
+			return new BoundRowCollection(this);
+		}
+
+		private class BoundRowCollection : DataGridViewRowCollection {
+			public BoundRowCollection(DataGridView dataGridView) : base(dataGridView) {
+			}
+
+			public override void RemoveAt(int index) {
+				if (!this[index].IsNewRow && this[index].DataBoundItem is System.Data.DataRowView item) {
+					DataGridView.EndEdit();
+					item.Delete();
+				} else {
+					base.RemoveAt(index);
+				}
+			}
+		}
+
 		private DateTime watchEventRaisedDate;
 		private void FileSystemWatcher_Changed(object sender, FileSystemEventArgs e) {
 			// The value is in seconds. One save can raise Changed several times, so events within
