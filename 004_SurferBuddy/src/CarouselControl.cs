@@ -435,7 +435,10 @@ namespace SurferBuddy
         private void openFolderToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (listGallery.Count == 0) return;
-            Process.Start(Path.GetDirectoryName(listGallery[currentIndex].FilePath));
+            // Mono's shell start never reaches xdg-open, so there it is called.
+            string folder = Path.GetDirectoryName(listGallery[currentIndex].FilePath);
+            if (Type.GetType("Mono.Runtime") != null) Process.Start("xdg-open", "\"" + folder + "\"");
+            else Process.Start(folder);
         }
 
         private void navigateToPartToolStripMenuItem_Click(object sender, EventArgs e)

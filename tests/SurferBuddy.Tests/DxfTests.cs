@@ -66,6 +66,20 @@ namespace SurferBuddy.Tests
         }
 
         [Fact]
+        public void ThreeDViewerDrawsADxfThroughTheSameReader()
+        {
+            using (TempFolder temp = new TempFolder())
+            {
+                File.WriteAllText(temp.Path("a.dxf"), Drawing());
+                ThreeDViewer viewer = new ThreeDViewer();
+                viewer.LoadFile(temp.Path("a.dxf"));
+                Assert.True(viewer.ProcessLoadFile());
+                DxfActionObject dxf = Assert.IsType<DxfActionObject>(viewer.actionObject);
+                Assert.Contains(dxf.segments, s => s.Type == SHARP_TYPE.LWPOLYLINE);
+            }
+        }
+
+        [Fact]
         public void BulgeArcsEndAtTheirVertices()
         {
             using (TempFolder temp = new TempFolder())
