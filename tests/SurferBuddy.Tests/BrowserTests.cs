@@ -95,6 +95,39 @@ namespace SurferBuddy.Tests
             }
         }
 
+        [Fact]
+        public void TabsOpenPagesSwitchWalkTheHistoryAndClose()
+        {
+            using (TestSite site = new TestSite(new[] { "A", "B", "C" }.ToDictionary(p => "/" + p + ".html", p => Page("<title>Page " + p + "</title>"))))
+            using (frmMain form = new frmMain())
+            {
+                ChromeViewPanel browser = form.ChromBrowser;
+                ChromePreview first = Open(form, site.Root + "/A.html");
+                Type(browser, site.Root + "/B.html", "Page B");
+                Click(browser, "btnAdd");
+                ChromePreview second = browser.SelectedPage;
+                Assert.NotSame(first, second);
+                Type(browser, site.Root + "/C.html", "Page C");
+                Assert.Equal(new[] { "Page B", "Page C" }, browser.ktabPages.Select(t => t.btn.Text));
+
+                ControlEvents.Raise(browser.ktabPages[0].btn, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                Assert.Same(first, browser.SelectedPage);
+                Assert.True(first.Visible && !second.Visible);
+                Assert.Equal(site.Root + "/B.html", browser.Url);
+
+                ToolStrip tools = (ToolStrip)first.Controls.Find("toolStripMain", true)[0];
+                tools.Items["toolStripButtonPrev"].PerformClick();
+                WaitFor(() => first.Url == site.Root + "/A.html" && browser.ktabPages[0].btn.Text == "Page A");
+                tools.Items["toolStripButtonNext"].PerformClick();
+                WaitFor(() => first.Url == site.Root + "/B.html" && browser.ktabPages[0].btn.Text == "Page B");
+
+                Click(browser.ktabPages[0].btn, "btnClose");
+                Assert.Same(second, browser.SelectedPage);
+                Assert.True(first.IsDisposed && second.Visible);
+                Assert.Equal("Page C", Assert.Single(browser.ktabPages).btn.Text);
+            }
+        }
+
         static ChromePreview Open(frmMain form, string url)
         {
             form.Show();
@@ -102,14 +135,29 @@ namespace SurferBuddy.Tests
             ((TabControl)tab.Parent).SelectedTab = tab;
             form.ChromBrowser.Url = url;
             ChromePreview page = form.ChromBrowser.SelectedPage;
+            WaitFor(() => !string.IsNullOrEmpty(page.HTML) && page.Url == url);
+            return page;
+        }
+
+        /// <summary>Pumps the UI thread (pages load there) until done, at most 20 s.</summary>
+        static void WaitFor(Func<bool> done)
+        {
             DateTime end = DateTime.Now.AddSeconds(20);
-            while ((string.IsNullOrEmpty(page.HTML) || page.Url != url) && DateTime.Now < end)
+            while (!done() && DateTime.Now < end)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
-            Assert.Equal(url, page.Url);
-            return page;
+            Assert.True(done(), "not done within 20 s");
+        }
+
+        /// <summary>Types the address and Enter in the shown tab; waits for the title on the tab.</summary>
+        static void Type(ChromeViewPanel browser, string url, string title)
+        {
+            Control address = browser.SelectedPage.Controls.Find("textUrl", true)[0];
+            address.Text = url;
+            ControlEvents.Raise(address, "OnKeyUp", new KeyEventArgs(Keys.Enter));
+            WaitFor(() => browser.ktabPages[browser.SelectedTabIndex].btn.Text == title);
         }
 
         static void Click(Control parent, string name)

@@ -80,7 +80,8 @@ namespace SurferBuddy.Tests
 
     /// <summary>
     /// While it lives, answers each modal dialog: a folder dialog gets the folder and OK (or
-    /// Cancel when the folder is null); a message box is closed and its text kept.
+    /// Cancel when the folder is null); a message box is closed and its text kept. After 20 s
+    /// any other modal dialog is closed (its title kept).
     /// </summary>
     internal sealed class DialogAnswers : IDisposable
     {
@@ -89,6 +90,7 @@ namespace SurferBuddy.Tests
 
         public DialogAnswers(string folder = null)
         {
+            DateTime end = DateTime.Now.AddSeconds(20);
             timer.Tick += (s, e) =>
             {
                 foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !(f is frmMain)).ToList())
@@ -102,6 +104,11 @@ namespace SurferBuddy.Tests
                     else if (dialog.GetType().GetField("msgbox_text", flags) is FieldInfo text)
                     {
                         Messages.Add((string)text.GetValue(dialog));
+                        dialog.Close();
+                    }
+                    else if (dialog.Modal && DateTime.Now > end)
+                    {
+                        Messages.Add(dialog.Text);
                         dialog.Close();
                     }
                 }

@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using SurferBuddy.Controls;
 using SurferBuddy.Panels;
 using Xunit;
+using static SurferBuddy.Tests.ControlEvents;
 
 namespace SurferBuddy.Tests
 {
@@ -16,11 +19,6 @@ namespace SurferBuddy.Tests
     public class GalleryAppsTests
     {
         private const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        private static void Raise(Control control, string method, EventArgs args)
-        {
-            typeof(Control).GetMethod(method, Hidden, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
-        }
 
         private static void Drop(CarouselControl carousel, IDataObject data, int x)
         {
@@ -31,6 +29,92 @@ namespace SurferBuddy.Tests
             Raise(carousel, "OnDragDrop", args);
         }
 
+        /// <summary>
+        /// Part P7 with images 8, 9, ... pixels wide, opened in the file browser.
+        /// </summary>
+        private static CarouselControl OpenPart(frmMain form, TempFolder temp, params string[] images)
+        {
+            for (int i = 0; i < images.Length; i++)
+            {
+                using (Bitmap bitmap = new Bitmap(8 + i, 8)) bitmap.Save(temp.Path(images[i]), ImageFormat.Png);
+            }
+            using (FileStream stream = File.Create(temp.Path("Properties")))
+            {
+                new XmlSerializer(typeof(string[])).Serialize(stream, new[] { "P7", "Hinge" });
+            }
+            form.Show();
+            form.OpenFolder(temp.Root);
+            return (CarouselControl)form.Controls.Find("CarouselControl", true)[0];
+        }
+
+        /// <summary>
+        /// A click in the right quarter brings the next image to the middle.
+        /// </summary>
+        private static void ClickRightQuarter(CarouselControl carousel)
+        {
+            MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, carousel.Width - 5, 10, 0);
+            Raise(carousel, "OnMouseDown", click);
+            Raise(carousel, "OnMouseUp", click);
+        }
+
+        /// <summary>
+        /// Clicks the item of the menu a right-click in the middle opens.
+        /// </summary>
+        private static void RunFromMenu(CarouselControl carousel, string item)
+        {
+            Raise(carousel, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, carousel.Width / 2, carousel.Height / 2, 0));
+            ContextMenuStrip menu = (ContextMenuStrip)typeof(CarouselControl).GetField("contextMenuStrip1", Hidden).GetValue(carousel);
+            Assert.True(menu.Visible);
+            menu.Close();
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+        }
+
+        [Fact]
+        public void QuickViewShowsTheGalleryImage()
+        {
+            using (TempFolder temp = new TempFolder())
+            using (frmMain form = new frmMain())
+            {
+                CarouselControl carousel = OpenPart(form, temp, "a.png", "b.png");
+                ClickRightQuarter(carousel);
+                RunFromMenu(carousel, "Open in QuickView");
+                TabPage quickView = (TabPage)form.Controls.Find("tabQuickView", true)[0];
+                Assert.Same(quickView, ((TabControl)quickView.Parent).SelectedTab);
+                Assert.Equal(new Size(9, 8), quickView.Controls.OfType<ImagePane>().Single().Image.Size);
+            }
+        }
+
+        [Fact]
+        public void ZipAllGoesToTheChosenFolderWithoutUsbDrive()
+        {
+            string directory = Environment.CurrentDirectory;
+            using (TempFolder temp = new TempFolder())
+            using (TempFolder usb = new TempFolder())
+            using (frmMain form = new frmMain())
+            {
+                try
+                {
+                    // images.zip is made here first.
+                    Environment.CurrentDirectory = temp.Root;
+                    CarouselControl carousel = OpenPart(form, temp, "a.png", "b.png");
+                    using (DialogAnswers answers = new DialogAnswers(usb.Root))
+                    {
+                        RunFromMenu(carousel, "Zip All and Ship to USB");
+                        Assert.Equal(new[] { "No USB Jump Drive Found, please browse and select" }, answers.Messages);
+                    }
+                    using (ZipArchive zip = ZipFile.OpenRead(usb.Path("images.zip")))
+                    {
+                        Assert.Equal(new[] { "a.png", "b.png" }, zip.Entries.Select(e => e.Name).OrderBy(n => n));
+                    }
+                    Assert.False(File.Exists(temp.Path("images.zip")));
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = directory;
+                }
+            }
+        }
+
         [Fact]
         public void PartFolderFillsTheGalleryWhereImagesMoveSwapAndGo()
         {
@@ -39,29 +123,19 @@ namespace SurferBuddy.Tests
             {
                 Directory.CreateDirectory(temp.Path("other"));
                 string dropped = Path.Combine(temp.Path("other"), "d.png");
-                foreach (string path in new[] { temp.Path("a.png"), temp.Path("b.png"), temp.Path("c.png"), dropped })
-                {
-                    using (Bitmap bitmap = new Bitmap(8, 8)) bitmap.Save(path, ImageFormat.Png);
-                }
+                using (Bitmap bitmap = new Bitmap(8, 8)) bitmap.Save(dropped, ImageFormat.Png);
                 File.WriteAllText(temp.Path("notes.txt"), "not an image");
-                using (FileStream stream = File.Create(temp.Path("Properties")))
-                {
-                    new XmlSerializer(typeof(string[])).Serialize(stream, new[] { "P7", "Hinge" });
-                }
-                CarouselControl carousel = (CarouselControl)form.Controls.Find("CarouselControl", true)[0];
+                CarouselControl carousel = OpenPart(form, temp, "a.png", "b.png", "c.png");
                 List<GalleryImage> images = (List<GalleryImage>)typeof(CarouselControl).GetField("listGallery", Hidden).GetValue(carousel);
                 Func<string> names = () => string.Join(",", images.Select(i => Path.GetFileName(i.FilePath)));
 
-                form.OpenFolder(temp.Root);
                 form.OpenFolder(temp.Root);
                 Assert.Equal("a.png,b.png,c.png", names());
                 Assert.Equal("P7", carousel.GetCurrentImage().PartNumber);
                 Assert.Equal("Hinge", carousel.GetCurrentImage().Description);
 
-                // A click in the right quarter brings the next image to the middle.
+                ClickRightQuarter(carousel);
                 int right = carousel.Width - 5;
-                Raise(carousel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, right, 10, 0));
-                Raise(carousel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, right, 10, 0));
                 Assert.Equal("b.png", Path.GetFileName(carousel.GetCurrentImage().FilePath));
 
                 // Dragged within the carousel onto its right neighbour: the two swap.

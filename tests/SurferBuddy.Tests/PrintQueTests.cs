@@ -178,6 +178,19 @@ namespace SurferBuddy.Tests
         }
 
         [Fact]
+        public void ColumnsWithLongValuesAreCutToTheLargestWidth()
+        {
+            WithPrintQue((form, panel, temp) =>
+            {
+                form.NUDMaxColumnWidth.Value = 60;
+                panel.AddPartToPrintQue("P-100", 1, new string('M', 80));
+                DataGridViewColumnCollection columns = panel.DGVParts2Order.Columns;
+                Assert.Equal(60, columns["Status ?"].Width);
+                Assert.InRange(columns["Qty"].Width, 1, 59);
+            });
+        }
+
+        [Fact]
         public void SaveButtonsWriteEachGridToItsFile()
         {
             WithPrintQue((form, panel, temp) =>

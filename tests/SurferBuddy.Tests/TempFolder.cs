@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace SurferBuddy.Tests
@@ -33,5 +35,16 @@ namespace SurferBuddy.Tests
     [CollectionDefinition("UI", DisableParallelization = true)]
     public class UICollection
     {
+    }
+
+    internal static class ControlEvents
+    {
+        /// <summary>
+        /// Raises a control's event through its protected On... method, as the user's mouse or keys do.
+        /// </summary>
+        public static void Raise(Control control, string method, EventArgs args)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
+        }
     }
 }
