@@ -329,7 +329,8 @@ namespace SurferBuddy
         {
             Panels.AppItem item = new Panels.AppItem { Dock = DockStyle.Top };
             item.SetSetting(setting);
-            item.OnDeleteItem = OnDeleteItem;
+            // Rows made with Add and a typed path share the key "": the row deletes itself.
+            item.OnDeleteItem = key => OnDeleteItem(item);
             item.OpenWebBrowserWithURL = OpenWebBrowserWithURL;
             // After the item's own handler, which copies the text into its setting.
             item.textBoxEXELocation.TextChanged += (s, e) => SaveApps();
@@ -338,9 +339,8 @@ namespace SurferBuddy
             item.BringToFront();
         }
 
-        private void OnDeleteItem(string key)
+        private void OnDeleteItem(Panels.AppItem item)
         {
-            Panels.AppItem item = AppItems.First(i => i.setting.key == key);
             pnlApps.Controls.Remove(item);
             item.Dispose();
             SaveApps();

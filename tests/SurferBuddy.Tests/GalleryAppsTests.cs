@@ -180,9 +180,15 @@ namespace SurferBuddy.Tests
                         Assert.Equal("http://localhost/tool", item.textBoxEXELocation.Text);
                         // A file with no version resource is labelled by its name.
                         Assert.Equal("tool", item.GetFileDecription(tool));
+                        // A second row with a typed path: both rows keep the key "".
+                        Raise(form.Controls.Find("tabApps", true)[0].Controls.OfType<Button>().Single(b => b.Text == "Add"), "OnClick", EventArgs.Empty);
+                        form.Controls.Find("AppItem", true).Cast<AppItem>().Single(i => i != item).textBoxEXELocation.Text = "/nonexistent/app-b";
                     }
                     using (frmMain form = new frmMain())
                     {
+                        // The second row's delete button removes that row only.
+                        Raise(form.Controls.Find("AppItem", true).Cast<AppItem>().Single(i => i.setting.path == "/nonexistent/app-b").btnDelete, "OnClick", EventArgs.Empty);
+                        Assert.DoesNotContain("app-b", File.ReadAllText(appsFile));
                         AppItem item = (AppItem)form.Controls.Find("AppItem", true).Single();
                         Assert.Equal(tool, item.setting.path);
                         Assert.Equal("http://localhost/tool", item.setting.url);
