@@ -40,6 +40,8 @@ namespace SurferBuddy
                 lvFiles.Groups.Add(groups[groupType]);
             }
             actionTypes = FindActionTypes();
+            // A preview shows on its tab, as quick view and the apps' URL do on theirs.
+            pnlPreview.ControlAdded += (s, e) => tabControl1.SelectedTab = tabPreview;
             CreateBrowserTab();
             CreatePrintQueTab();
             CreateGalleryTabs();

@@ -63,8 +63,9 @@ namespace SurferBuddy.Tests
         }
 
         /// <summary>
-        /// Writes the file, double-clicks it in the browser (Preview, the default action) and
-        /// checks the control put in the preview pane (null: none) and the messages shown.
+        /// Writes the file, double-clicks it in the browser (Preview, the default action) with the
+        /// last tab shown and checks the control shown in the preview pane, which must have come
+        /// forward (null: none), and the messages shown.
         /// </summary>
         public static void PreviewFile(TempFolder temp, string name, Action<string> write, Action<Control, List<string>> check)
         {
@@ -72,8 +73,10 @@ namespace SurferBuddy.Tests
             using (frmMain form = Start(temp.Root))
             using (DialogAnswers answers = new DialogAnswers())
             {
+                TabControl tabs = (TabControl)form.pnlPreview.Parent.Parent;
+                tabs.SelectedIndex = tabs.TabCount - 1;
                 DoubleClick(form, name);
-                check(form.pnlPreview.Controls.Count > 0 ? form.pnlPreview.Controls[0] : null, answers.Messages);
+                check(form.pnlPreview.Controls.Count > 0 && tabs.SelectedTab == form.pnlPreview.Parent ? form.pnlPreview.Controls[0] : null, answers.Messages);
             }
         }
     }

@@ -71,6 +71,24 @@ namespace SurferBuddy.Tests
                 Assert.Equal("leaf", File.ReadAllText(temp.Path("dest/tree/deep/leaf.txt")));
                 Assert.True(File.Exists(temp.Path("src/f.txt")));
                 Assert.True(File.Exists(temp.Path("src/tree/deep/leaf.txt")));
+
+                // Into the folder that holds it, the copy would be the folder itself: refused, kept.
+                Assert.Equal(new[] { "An error occured while copying" }, RunOn(temp.Path("src"), "tree", "Copy", temp.Path("src")));
+                Assert.Equal("leaf", File.ReadAllText(temp.Path("src/tree/deep/leaf.txt")));
+            }
+        }
+
+        /// <summary>
+        /// Runs the menu action on an entry of folder, answering the folder dialog with destFolder
+        /// (null: Cancel); returns the messages shown.
+        /// </summary>
+        private static List<string> RunOn(string folder, string text, string action, string destFolder)
+        {
+            using (frmMain form = Start(folder))
+            using (DialogAnswers answers = new DialogAnswers(destFolder))
+            {
+                RunFromMenu(form, text, action);
+                return answers.Messages;
             }
         }
 
@@ -86,13 +104,12 @@ namespace SurferBuddy.Tests
                 Assert.False(Directory.Exists(temp.Path("src/tree")));
 
                 File.WriteAllText(temp.Path("src/g.txt"), "g");
-                using (frmMain form = Start(temp.Path("src")))
-                using (DialogAnswers cancel = new DialogAnswers(null))
-                {
-                    RunFromMenu(form, "g.txt", "Move");
-                    Assert.Equal(new[] { "Please select a destination folder." }, cancel.Messages);
-                    Assert.True(File.Exists(temp.Path("src/g.txt")));
-                }
+                Assert.Equal(new[] { "Please select a destination folder." }, RunOn(temp.Path("src"), "g.txt", "Move", null));
+                Assert.True(File.Exists(temp.Path("src/g.txt")));
+
+                // Into one of its own folders the copy would never end: refused, the tree kept.
+                Assert.Equal(new[] { "An error occured while moving" }, RunOn(temp.Path("dest"), "tree", "Move", temp.Path("dest/tree/deep")));
+                Assert.Equal(new[] { "leaf.txt" }, Array.ConvertAll(Directory.GetFileSystemEntries(temp.Path("dest/tree/deep")), Path.GetFileName));
             }
         }
 

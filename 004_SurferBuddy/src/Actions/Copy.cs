@@ -49,11 +49,15 @@ namespace SurferBuddy.Actions
 
         /// <summary>
         /// Copies the folder tree into destFolder under its own name; throws when nothing was
-        /// copied, so a move does not go on to delete the source.
+        /// copied, so a move does not go on to delete the source, and when the copy would be the
+        /// folder itself (FileUtil first deletes it) or lie inside it (a copy without end).
         /// </summary>
         public void CopyDirectory(string source, string destFolder)
         {
             string dest = Path.Combine(destFolder, Path.GetFileName(source.TrimEnd('/', '\\')));
+            string Folder(string folder) => Path.GetFullPath(folder).TrimEnd('/', '\\') + Path.DirectorySeparatorChar;
+            if (Folder(dest).StartsWith(Folder(source), StringComparison.OrdinalIgnoreCase))
+                throw new IOException("Cannot copy " + source + " into itself");
             if (Utils.FileUtil.CopyDirectory(source, dest) != 0)
                 throw new IOException("Could not copy " + source);
         }
