@@ -63,11 +63,13 @@ namespace CustomToolsExample
                 status.Text = "Opening " + url;
                 try
                 {
-                    Process.Start(url);
+                    // Mono's shell start never reaches xdg-open, so there it is called, as the program's Open does.
+                    if (Type.GetType("Mono.Runtime") != null) Process.Start("xdg-open", "\"" + url + "\"");
+                    else Process.Start(url);
                 }
                 catch (Win32Exception ex)
                 {
-                    // No program here opens web addresses (Mono finds no browser).
+                    // No program here opens web addresses.
                     status.Text += ": " + ex.Message;
                 }
             };

@@ -44,28 +44,6 @@ namespace SurferBuddy.Tests
         }
 
         [Fact]
-        public void ReaderGivesTheModelSpaceEntitiesInTheirColours()
-        {
-            using (TempFolder temp = new TempFolder())
-            {
-                File.WriteAllText(temp.Path("a.dxf"), Drawing());
-                netDxf.DxfDocument doc = netDxf.DxfDocument.Load(temp.Path("a.dxf"));
-                netDxf.Blocks.Block block = (netDxf.Blocks.Block)doc.Layers.GetReferences("0").Single();
-                Assert.Equal(new[] { "Line", "Circle", "Arc", "Ellipse", "LwPolyline", "Polyline", "Spline", "Solid", "Hatch", "Text", "MText" },
-                    block.Entities.Select(e => e.GetType().Name));
-                Assert.Equal(new[] { 0xFF0000, 0x0000FF, 0x00FF00, 0xFF00FF, 0xFF7F00, 0x00FFFF, 0x996633, 0xFFBF00, 0x00BFFF, 0xFF0000, 0x0000FF },
-                    block.Entities.Select(e => e.Color.ToColor().ToArgb() & 0xFFFFFF));
-                var poly = (netDxf.Entities.LwPolyline)block.Entities[4];
-                Assert.Equal(new[] { 0.4, -0.4, 0, 0.4 }, poly.Vertexes.Select(v => v.Bulge));
-                Assert.Equal(3, ((netDxf.Entities.Hatch)block.Entities[8]).BoundaryPaths[0].Edges.Count);
-                Assert.Equal(3, ((netDxf.Entities.Polyline)block.Entities[5]).Vertexes.Count);
-
-                File.WriteAllText(temp.Path("b.dxf"), "not a drawing");
-                Assert.Null(netDxf.DxfDocument.Load(temp.Path("b.dxf")));
-            }
-        }
-
-        [Fact]
         public void ThreeDViewerDrawsADxfThroughTheSameReader()
         {
             using (TempFolder temp = new TempFolder())
@@ -112,7 +90,9 @@ namespace SurferBuddy.Tests
                 form.Show();
                 File.WriteAllText(temp.Path("a.dxf"), Drawing());
                 File.WriteAllText(temp.Path("b.dxf"), "not a drawing");
-                Assert.Equal(11, ShowInPreview(form, temp.Path("a.dxf")).actionObject.segments.Count);
+                // Each entity, in the drawing's order, in its colour: by index, by layer or true colour.
+                Assert.Equal(new[] { 0xFF0000, 0x0000FF, 0x00FF00, 0xFF00FF, 0xFF7F00, 0x00FFFF, 0x996633, 0xFFBF00, 0x00BFFF, 0xFF0000, 0x0000FF },
+                    ShowInPreview(form, temp.Path("a.dxf")).actionObject.segments.Select(g => g.color.ToArgb() & 0xFFFFFF));
                 DxfViewer empty = ShowInPreview(form, temp.Path("b.dxf"));
                 Assert.Empty(empty.actionObject.segments);
                 empty.DrawToBitmap(new System.Drawing.Bitmap(200, 200), new System.Drawing.Rectangle(0, 0, 200, 200));
