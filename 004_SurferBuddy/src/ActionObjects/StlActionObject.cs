@@ -155,7 +155,6 @@ namespace SurferBuddy.ActionObjects
 
         public void DrawObject(Color color)
         {
-            GL.Enable(EnableCap.Lighting);
             GL.Enable(EnableCap.Normalize);
             GL.Color4(color);
             SetGLMaterialColor(color, false);
@@ -172,9 +171,6 @@ namespace SurferBuddy.ActionObjects
             GL.BindBuffer(BufferTarget.ArrayBuffer, 0);
             GL.BindBuffer(BufferTarget.ElementArrayBuffer, 0);
             GL.Disable(EnableCap.Normalize);
-            // The bed after it is drawn unlit in white.
-            GL.Disable(EnableCap.Lighting);
-            GL.Color4(Color.White);
         }
 
         public override void Dispose()

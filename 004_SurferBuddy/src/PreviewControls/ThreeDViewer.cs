@@ -133,7 +133,7 @@ namespace SurferBuddy.PreviewControls
             GL.Enable(EnableCap.Light2);
             GL.Disable(EnableCap.Light3);
             GL.Disable(EnableCap.Light4);
-            GL.Enable(EnableCap.ColorMaterial);
+            GL.Enable(EnableCap.Lighting);
         }
 
         private void GlControl_Paint(object sender, PaintEventArgs e)
