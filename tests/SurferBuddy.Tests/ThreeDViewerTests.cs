@@ -139,14 +139,9 @@ namespace SurferBuddy.Tests
                 string path = temp.Path("scan.pcd");
                 File.WriteAllLines(path, Enumerable.Range(0, 25).Select(i => "X" + i % 5 * 10 + " Y" + i / 5 * 10 + " Z" + (i % 5) * (i / 5)));
                 form.Show();
-                new SurferBuddy.Actions.Preview().DoAction(path, new FileType(Enums.GroupTypes.File, path), form);
-                ThreeDViewer viewer = (ThreeDViewer)form.Controls.Find("pnlPreview", true)[0].Controls[0];
+                ThreeDViewer viewer = Preview(form, path);
                 // The viewer loads on its timer and draws on the next paint.
-                for (DateTime end = DateTime.Now.AddSeconds(30); !(viewer.actionObject?.hasBuf ?? false) && DateTime.Now < end; )
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(20);
-                }
+                Pump(() => viewer.actionObject?.hasBuf ?? false);
                 ActionObject o = viewer.actionObject;
                 Assert.True(o.hasBuf);
                 Assert.Equal(new[] { 0, 40, 0, 40, 0, 16f }, new[] { o.XMin, o.XMax, o.YMin, o.YMax, o.ZMin, o.ZMax });
@@ -158,6 +153,34 @@ namespace SurferBuddy.Tests
 
                 ((ToolStripMenuItem)typeof(ThreeDViewer).GetField("toolStripMenuItemBottom", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer)).PerformClick();
                 Assert.Equal(new[] { -90f, 180f }, new[] { viewer.rotX, viewer.rotZ });
+
+                // A point cloud its loader refuses leaves the next viewer's bed empty, with no
+                // message.
+                File.WriteAllText(temp.Path("empty.pcd"), "");
+                using (DialogAnswers answers = new DialogAnswers())
+                {
+                    ThreeDViewer next = Preview(form, temp.Path("empty.pcd"));
+                    var worker = (System.ComponentModel.BackgroundWorker)typeof(ThreeDViewer).GetField("backgroundWorker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(next);
+                    Pump(() => !next.RequestLoadFile && !worker.IsBusy && !next.RequestRedraw);
+                    Application.DoEvents();
+                    Assert.Null(next.actionObject);
+                    Assert.Empty(answers.Messages);
+                }
+            }
+        }
+
+        static ThreeDViewer Preview(frmMain form, string path)
+        {
+            new SurferBuddy.Actions.Preview().DoAction(path, new FileType(Enums.GroupTypes.File, path), form);
+            return (ThreeDViewer)form.Controls.Find("pnlPreview", true)[0].Controls[0];
+        }
+
+        static void Pump(Func<bool> done)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(30); !done() && DateTime.Now < end; )
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
             }
         }
     }

@@ -612,38 +612,33 @@ namespace SurferBuddy.PreviewControls
                     {
 
                         actionObject = new DxfActionObject();
-                        actionObject.LoadFile(this.SourceFilePath);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath);
                     }
                     break;
                 case ".SVG":
                     {
                         actionObject = new SvgActionObject();
-                        actionObject.LoadFile(this.SourceFilePath);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath);
                     }
                     break;
                 case ".STL":
                     {
                         actionObject = new StlActionObject();
                         // Only the STL loader is given the bed width and depth.
-                        actionObject.LoadFile(this.SourceFilePath, PrintAreaWidth,PrintAreaDepth);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath, PrintAreaWidth,PrintAreaDepth);
                     }
                     break;
                 case ".GCODE":
                     {
                         actionObject = new GCodeActionObject();
-                        actionObject.LoadFile(this.SourceFilePath);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath);
                     }
 
                     break;
                 case ".PCD":
                     {
                         actionObject = new PointCloudActionObject();
-                        actionObject.LoadFile(this.SourceFilePath);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath);
                     }
                     break;
 
@@ -651,9 +646,8 @@ namespace SurferBuddy.PreviewControls
             if (isLoaded == true)
             {
                 this.actionObject = actionObject;
-                RequestRedraw = true;
-
             }
+            RequestRedraw = true;
             return isLoaded;
         }
 
