@@ -155,7 +155,8 @@ namespace SurferBuddy.Tests
                 Assert.Equal(new[] { -90f, 180f }, new[] { viewer.rotX, viewer.rotZ });
 
                 // A point cloud its loader refuses leaves the next viewer's bed empty, with no
-                // message.
+                // message; the replaced viewer lets go of its GL window.
+                Control gl = viewer.Controls.Find("glControl", false)[0];
                 File.WriteAllText(temp.Path("empty.pcd"), "");
                 using (DialogAnswers answers = new DialogAnswers())
                 {
@@ -165,6 +166,7 @@ namespace SurferBuddy.Tests
                     Application.DoEvents();
                     Assert.Null(next.actionObject);
                     Assert.Empty(answers.Messages);
+                    Assert.True(gl.IsDisposed);
                 }
             }
         }

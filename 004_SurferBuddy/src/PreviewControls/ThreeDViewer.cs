@@ -112,6 +112,7 @@ namespace SurferBuddy.PreviewControls
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         public void EnableGLLighting()
