@@ -112,6 +112,7 @@ namespace SurferBuddy.PreviewControls
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         public void EnableGLLighting()
@@ -133,7 +134,7 @@ namespace SurferBuddy.PreviewControls
             GL.Enable(EnableCap.Light2);
             GL.Disable(EnableCap.Light3);
             GL.Disable(EnableCap.Light4);
-            GL.Enable(EnableCap.ColorMaterial);
+            GL.Enable(EnableCap.Lighting);
         }
 
         private void GlControl_Paint(object sender, PaintEventArgs e)
@@ -612,38 +613,33 @@ namespace SurferBuddy.PreviewControls
                     {
 
                         actionObject = new DxfActionObject();
-                        actionObject.LoadFile(this.SourceFilePath);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath);
                     }
                     break;
                 case ".SVG":
                     {
                         actionObject = new SvgActionObject();
-                        actionObject.LoadFile(this.SourceFilePath);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath);
                     }
                     break;
                 case ".STL":
                     {
                         actionObject = new StlActionObject();
                         // Only the STL loader is given the bed width and depth.
-                        actionObject.LoadFile(this.SourceFilePath, PrintAreaWidth,PrintAreaDepth);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath, PrintAreaWidth,PrintAreaDepth);
                     }
                     break;
                 case ".GCODE":
                     {
                         actionObject = new GCodeActionObject();
-                        actionObject.LoadFile(this.SourceFilePath);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath);
                     }
 
                     break;
                 case ".PCD":
                     {
                         actionObject = new PointCloudActionObject();
-                        actionObject.LoadFile(this.SourceFilePath);
-                        isLoaded = true;
+                        isLoaded = actionObject.LoadFile(this.SourceFilePath);
                     }
                     break;
 
@@ -651,9 +647,8 @@ namespace SurferBuddy.PreviewControls
             if (isLoaded == true)
             {
                 this.actionObject = actionObject;
-                RequestRedraw = true;
-
             }
+            RequestRedraw = true;
             return isLoaded;
         }
 
