@@ -171,13 +171,13 @@ namespace SurferBuddy.Tests
             }
         }
 
-        static ThreeDViewer Preview(frmMain form, string path)
+        private static ThreeDViewer Preview(frmMain form, string path)
         {
             new SurferBuddy.Actions.Preview().DoAction(path, new FileType(Enums.GroupTypes.File, path), form);
             return (ThreeDViewer)form.Controls.Find("pnlPreview", true)[0].Controls[0];
         }
 
-        static void Pump(Func<bool> done)
+        private static void Pump(Func<bool> done)
         {
             for (DateTime end = DateTime.Now.AddSeconds(30); !done() && DateTime.Now < end; )
             {

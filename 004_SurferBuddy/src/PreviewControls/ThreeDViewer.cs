@@ -112,6 +112,8 @@ namespace SurferBuddy.PreviewControls
             {
                 components.Dispose();
             }
+            // Mono leaves the drop-down menu's own window when the toolbar goes.
+            if (disposing) toolStripDropDownButton1.DropDown.Dispose();
             base.Dispose(disposing);
         }
 
@@ -593,7 +595,7 @@ namespace SurferBuddy.PreviewControls
 
         /// <summary>
         /// Runs on the worker thread. The type comes from the upper-cased extension; an unknown or
-        /// empty extension leaves actionObject as it was and returns false.
+        /// empty extension, or a file its loader refuses, leaves actionObject as it was and returns false.
         /// </summary>
         public bool ProcessLoadFile()
         {
