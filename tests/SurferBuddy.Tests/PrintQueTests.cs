@@ -17,7 +17,7 @@ namespace SurferBuddy.Tests
     [Collection("UI")]
     public class PrintQueTests
     {
-        private static void WithPrintQue(Action<frmMain, PrintQuePanel, TempFolder> test)
+        private static void WithPrintQue(Action<frmMain, PrintQuePanel, TempFolder> test, params string[] printQue)
         {
             string before = RegSettings.SurferBuddy["ComponentFolder"];
             try
@@ -33,6 +33,7 @@ namespace SurferBuddy.Tests
                             new XmlSerializer(typeof(string[])).Serialize(file, new[] { part, "Part " + part });
                         }
                     }
+                    if (printQue.Length > 0) File.WriteAllLines(temp.Path(PrintQuePanel.PrintQuePath), printQue);
                     form.Show();
                     form.SetComponentFolder(temp.Root);
                     test(form, form.printQuePanel, temp);
@@ -111,7 +112,29 @@ namespace SurferBuddy.Tests
                 string[] file = File.ReadAllLines(temp.Path("PrintQue.csv"));
                 Assert.Equal("Qty,GEPart#,Description,Date Entered,Raw Mat Order Date,Due Date,Date Reqrd,Status ?,Date Ordered,URL", file[0]);
                 Assert.Contains(file, l => l.StartsWith("5,P-100,Part P-100,") && l.EndsWith(",PLA,,URL"));
-            });
+
+                // The list was loaded from a file, so its watcher reloads it after each save: rounds of
+                // add, +, - and save, each left a second for its reload, keep the list and its file whole.
+                DataGridView grid = panel.DGVParts2Order;
+                for (int round = 1; round <= 3; round++)
+                {
+                    Answer("1", "PLA");
+                    Button(panel, "PartsToOrderToolStrip", "toolStripButton52").PerformClick();
+                    grid.CurrentCell = grid.Rows[0].Cells[0];
+                    Button(panel, "PartsToOrderToolStrip", "toolStripButtonIncreement").PerformClick();
+                    grid.CurrentCell = grid.Rows[0].Cells[0];
+                    Button(panel, "PartsToOrderToolStrip", "toolStripButtonDecreement").PerformClick();
+                    Button(panel, "PartsToOrderToolStrip", "tsbSaveCSVFilePurchasing").PerformClick();
+                    for (DateTime end = DateTime.Now.AddSeconds(1.2); DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+                    Assert.Equal(10, grid.Columns.Count);
+                    Assert.Equal(new[] { "1 PETG", (5 + round) + " PLA" }, Column(grid, 0).Zip(Column(grid, 7), (q, m) => q + " " + m).OrderBy(r => r));
+                    Assert.Equal(3, File.ReadAllLines(temp.Path("PrintQue.csv")).Length);
+                }
+                // A change from outside is still reloaded.
+                File.WriteAllLines(temp.Path("PrintQue.csv"), File.ReadAllLines(temp.Path("PrintQue.csv")).Take(2));
+                for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end && grid.Rows.Count > 2; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+                Assert.Single(Column(grid, 1));
+            }, "Qty,GEPart#,Description,Date Entered,Raw Mat Order Date,Due Date,Date Reqrd,Status ?,Date Ordered,URL");
         }
 
         [Fact]

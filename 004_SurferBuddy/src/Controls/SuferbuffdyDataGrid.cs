@@ -18,6 +18,9 @@ namespace SurferBuddy.Controls{
 				fileSystemWatcher.Path = Path.GetDirectoryName(dataSourceCSVfile);
 				fileSystemWatcher.Filter = Path.GetFileName(dataSourceCSVfile);
 				fileSystemWatcher.NotifyFilter = System.IO.NotifyFilters.LastWrite;
+				// Changed comes on the grid's thread, one event at a time: on Mono's pool threads both events of
+				// one save passed the guard below and read the registry at once, which then gave "" (a blank list).
+				fileSystemWatcher.SynchronizingObject = this;
 				fileSystemWatcher.Changed += FileSystemWatcher_Changed;
 				// Events are enabled only if the file exists when the path is set.
 				if (System.IO.File.Exists(dataSourceCSVfile)) {
