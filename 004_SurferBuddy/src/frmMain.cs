@@ -514,11 +514,6 @@ namespace SurferBuddy
         /// </summary>
         public void LoadCsvFile(DataGridView grid, string path)
         {
-            if (grid.InvokeRequired)
-            {
-                grid.Invoke(new MethodInvoker(() => LoadCsvFile(grid, path)));
-                return;
-            }
             DataTable table = new DataTable();
             if (File.Exists(path))
             {
