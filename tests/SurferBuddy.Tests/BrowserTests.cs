@@ -12,6 +12,7 @@ using SurferBuddy.Controls;
 using SurferBuddy.Dialogs;
 using SurferBuddy.PreviewControls;
 using Xunit;
+using static SurferBuddy.Tests.ControlEvents;
 
 namespace SurferBuddy.Tests
 {
@@ -137,18 +138,6 @@ namespace SurferBuddy.Tests
             ChromePreview page = form.ChromBrowser.SelectedPage;
             WaitFor(() => !string.IsNullOrEmpty(page.HTML) && page.Url == url);
             return page;
-        }
-
-        /// <summary>Pumps the UI thread (pages load there) until done, at most 20 s.</summary>
-        static void WaitFor(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done(), "not done within 20 s");
         }
 
         /// <summary>Types the address and Enter in the shown tab; waits for the title on the tab.</summary>

@@ -52,13 +52,7 @@ namespace SurferBuddy.Tests
             Directory.CreateDirectory(temp.Path("dest"));
             File.WriteAllText(temp.Path("src/tree/deep/leaf.txt"), "leaf");
             File.WriteAllText(temp.Path("src/f.txt"), "file");
-            using (frmMain form = Start(temp.Path("src")))
-            using (DialogAnswers answers = new DialogAnswers(temp.Path("dest")))
-            {
-                RunFromMenu(form, "f.txt", action);
-                RunFromMenu(form, "tree", action);
-                return answers.Messages;
-            }
+            return RunOn(temp.Path("src"), temp.Path("dest"), action, "f.txt", "tree");
         }
 
         [Fact]
@@ -73,21 +67,21 @@ namespace SurferBuddy.Tests
                 Assert.True(File.Exists(temp.Path("src/tree/deep/leaf.txt")));
 
                 // Into the folder that holds it, the copy would be the folder itself: refused, kept.
-                Assert.Equal(new[] { "An error occured while copying" }, RunOn(temp.Path("src"), "tree", "Copy", temp.Path("src")));
+                Assert.Equal(new[] { "An error occured while copying" }, RunOn(temp.Path("src"), temp.Path("src"), "Copy", "tree"));
                 Assert.Equal("leaf", File.ReadAllText(temp.Path("src/tree/deep/leaf.txt")));
             }
         }
 
         /// <summary>
-        /// Runs the menu action on an entry of folder, answering the folder dialog with destFolder
-        /// (null: Cancel); returns the messages shown.
+        /// Runs the menu action on entries of folder in turn, answering the folder dialog with
+        /// destFolder (null: Cancel); returns the messages shown.
         /// </summary>
-        private static List<string> RunOn(string folder, string text, string action, string destFolder)
+        private static List<string> RunOn(string folder, string destFolder, string action, params string[] entries)
         {
             using (frmMain form = Start(folder))
             using (DialogAnswers answers = new DialogAnswers(destFolder))
             {
-                RunFromMenu(form, text, action);
+                foreach (string entry in entries) RunFromMenu(form, entry, action);
                 return answers.Messages;
             }
         }
@@ -104,11 +98,11 @@ namespace SurferBuddy.Tests
                 Assert.False(Directory.Exists(temp.Path("src/tree")));
 
                 File.WriteAllText(temp.Path("src/g.txt"), "g");
-                Assert.Equal(new[] { "Please select a destination folder." }, RunOn(temp.Path("src"), "g.txt", "Move", null));
+                Assert.Equal(new[] { "Please select a destination folder." }, RunOn(temp.Path("src"), null, "Move", "g.txt"));
                 Assert.True(File.Exists(temp.Path("src/g.txt")));
 
                 // Into one of its own folders the copy would never end: refused, the tree kept.
-                Assert.Equal(new[] { "An error occured while moving" }, RunOn(temp.Path("dest"), "tree", "Move", temp.Path("dest/tree/deep")));
+                Assert.Equal(new[] { "An error occured while moving" }, RunOn(temp.Path("dest"), temp.Path("dest/tree/deep"), "Move", "tree"));
                 Assert.Equal(new[] { "leaf.txt" }, Array.ConvertAll(Directory.GetFileSystemEntries(temp.Path("dest/tree/deep")), Path.GetFileName));
             }
         }

@@ -132,7 +132,7 @@ namespace SurferBuddy.Tests
                 }
                 // A change from outside is still reloaded.
                 File.WriteAllLines(temp.Path("PrintQue.csv"), File.ReadAllLines(temp.Path("PrintQue.csv")).Take(2));
-                for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end && grid.Rows.Count > 2; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+                ControlEvents.WaitFor(() => grid.Rows.Count <= 2, 2);
                 Assert.Single(Column(grid, 1));
             }, "Qty,GEPart#,Description,Date Entered,Raw Mat Order Date,Due Date,Date Reqrd,Status ?,Date Ordered,URL");
         }

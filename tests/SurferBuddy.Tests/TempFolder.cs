@@ -46,5 +46,17 @@ namespace SurferBuddy.Tests
         {
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
         }
+
+        /// <summary>Pumps the UI thread until done, at most the given seconds.</summary>
+        public static void WaitFor(Func<bool> done, int seconds = 20)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(done(), "not done within " + seconds + " s");
+        }
     }
 }

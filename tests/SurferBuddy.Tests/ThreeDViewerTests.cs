@@ -9,6 +9,7 @@ using OpenTK;
 using SurferBuddy.ActionObjects;
 using SurferBuddy.PreviewControls;
 using Xunit;
+using static SurferBuddy.Tests.ControlEvents;
 
 namespace SurferBuddy.Tests
 {
@@ -141,7 +142,7 @@ namespace SurferBuddy.Tests
                 form.Show();
                 ThreeDViewer viewer = Preview(form, path);
                 // The viewer loads on its timer and draws on the next paint.
-                Pump(() => viewer.actionObject?.hasBuf ?? false);
+                WaitFor(() => viewer.actionObject?.hasBuf ?? false, 30);
                 ActionObject o = viewer.actionObject;
                 Assert.True(o.hasBuf);
                 Assert.Equal(new[] { 0, 40, 0, 40, 0, 16f }, new[] { o.XMin, o.XMax, o.YMin, o.YMax, o.ZMin, o.ZMax });
@@ -162,7 +163,7 @@ namespace SurferBuddy.Tests
                 {
                     ThreeDViewer next = Preview(form, temp.Path("empty.pcd"));
                     var worker = (System.ComponentModel.BackgroundWorker)typeof(ThreeDViewer).GetField("backgroundWorker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(next);
-                    Pump(() => !next.RequestLoadFile && !worker.IsBusy && !next.RequestRedraw);
+                    WaitFor(() => !next.RequestLoadFile && !worker.IsBusy && !next.RequestRedraw, 30);
                     Application.DoEvents();
                     Assert.Null(next.actionObject);
                     Assert.Empty(answers.Messages);
@@ -175,15 +176,6 @@ namespace SurferBuddy.Tests
         {
             new SurferBuddy.Actions.Preview().DoAction(path, new FileType(Enums.GroupTypes.File, path), form);
             return (ThreeDViewer)form.Controls.Find("pnlPreview", true)[0].Controls[0];
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            for (DateTime end = DateTime.Now.AddSeconds(30); !done() && DateTime.Now < end; )
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
         }
     }
 }
