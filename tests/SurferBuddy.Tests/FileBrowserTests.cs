@@ -206,16 +206,17 @@ namespace SurferBuddy.Tests
         }
 
         [Theory]
-        [InlineData("%\nN10 G0 X1 (")]
-        [InlineData("%\nN10 X1 G")]
-        public void CncPreviewTakesTextEndingInAParenthesisOrAG(string gcode)
+        [InlineData("%\nN10 G0 X1 (", "\nN10 G0 X1 (")]
+        [InlineData("%\nN10 X1 G", "\nN10 X1 G")]
+        [InlineData("N10 G0 X1\nN20 G1 X5", "N10 G0 X1\nN20 G1 X5")]
+        public void CncPreviewTakesTextStartingWithAnNLineOrEndingInAParenthesisOrAG(string gcode, string shown)
         {
             using (TempFolder temp = new TempFolder())
             {
                 PreviewFile(temp, "end.nc", p => File.WriteAllText(p, gcode), (preview, messages) =>
                 {
                     Assert.Empty(messages);
-                    Assert.Equal(gcode.Substring(1), preview.Text);
+                    Assert.Equal(shown, preview.Text);
                 });
             }
         }

@@ -38,9 +38,9 @@ namespace SurferBuddy.PreviewControls
             StreamReader freader = new StreamReader(path);
             string Atext = freader.ReadToEnd();
             freader.Close();
-            // Text before the first newline followed by N is dropped. A file whose only N line is
-            // the very first line has no preceding newline, so it counts as having no code.
-            var nIndex = Atext.IndexOf("\nN", 0);
+            // Text before the first line that starts with N is dropped; a file that starts with an
+            // N line is kept whole.
+            var nIndex = Atext.StartsWith("N") ? 0 : Atext.IndexOf("\nN", 0);
             if (nIndex < 0)
             {
                 Text = "No Valid G-CODE FOUND";
