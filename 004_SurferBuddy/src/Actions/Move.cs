@@ -16,7 +16,7 @@ namespace SurferBuddy.Actions
         {
             try
             {
-                FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+                using FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
                 // The dialog result is not read; cancelling leaves SelectedPath empty, which ends
                 // in the error branch below.
                 folderBrowserDialog.ShowDialog();
