@@ -11,9 +11,6 @@ namespace SurferBuddy.PreviewControls
     /// </summary>
     public class WordPreview : WebBrowser , IPreview
     {
-        // The HTML file shown; it is deleted with the control.
-        private string htmlPath;
-
         public WordPreview()
             : base()
         {
@@ -36,23 +33,10 @@ namespace SurferBuddy.PreviewControls
 
             //Go to the path where the html document is saved
             //and preview it using the web browser control
-            htmlPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + guid.ToString() + ".html");
-            this.Url = new Uri(htmlPath);
+            this.Url = new Uri(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + guid.ToString() + ".html"));
         }
 
         #endregion
-
-        protected override void Dispose(bool disposing)
-        {
-            base.Dispose(disposing);
-            // The page is no longer shown: it and the folder of pictures Word writes beside it go.
-            if (disposing && htmlPath != null)
-            {
-                System.IO.File.Delete(htmlPath);
-                string filesFolder = System.IO.Path.ChangeExtension(htmlPath, null) + "_files";
-                if (System.IO.Directory.Exists(filesFolder)) System.IO.Directory.Delete(filesFolder, true);
-            }
-        }
 
         /// <summary>
         /// This method converts the word document to an html document.  The html document
