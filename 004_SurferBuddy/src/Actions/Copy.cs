@@ -15,7 +15,7 @@ namespace SurferBuddy.Actions
         {
             try
             {
-                FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+                using FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
                 folderBrowserDialog.ShowDialog();
                 if (!string.IsNullOrEmpty(folderBrowserDialog.SelectedPath))
                 {
