@@ -364,9 +364,6 @@ namespace SurferBuddy.ActionObjects
                 this.PrintTime += dist / velocity;
 
             }
-            double circumference = Math.PI * 2 * Radius;
-            this.RegularMoveLength += circumference;
-            this.PrintTime += circumference / velocity;
             // Bounds come from centre ± radius, so they cover the true circle and not just the
             // chord ends.
             this.XMax = this.XMax > CenterX + G92OffsetX + Radius ? this.XMax : CenterX + G92OffsetX + Radius;
