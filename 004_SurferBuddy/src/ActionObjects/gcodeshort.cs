@@ -438,7 +438,7 @@ namespace SurferBuddy.ActionObjects
             bool ret = false;
             int indextoprock = 0;
             // Each recognised letter closes the previous word and opens a new one. Characters with
-            // no case (lowercase letters, K, tabs) are skipped without closing the word, so their
+            // no case (lowercase letters, tabs) are skipped without closing the word, so their
             // digits join the current number.
             foreach (char ch in GcodeLine)
             {
@@ -492,6 +492,11 @@ namespace SurferBuddy.ActionObjects
                     case 'J':
                         ret |= ProcessLastArgument(CmdChar, LastArgument);
                         CmdChar = 'J';
+                        LastArgument = "";
+                        break;
+                    case 'K':
+                        ret |= ProcessLastArgument(CmdChar, LastArgument);
+                        CmdChar = 'K';
                         LastArgument = "";
                         break;
                     case 'G':
