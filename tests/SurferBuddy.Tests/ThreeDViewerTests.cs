@@ -69,6 +69,15 @@ namespace SurferBuddy.Tests
                 Bounds(o, 0, 25, -10, 20, 0, 5);
                 // After G92 the next line starts where the tool is, and Z moves the same way as X.
                 Assert.Equal(new[] { 20, 20, 4, 25, 20, 5f }, new[] { lines.Last().p1, lines.Last().p2 }.SelectMany(p => new[] { p.X, p.Y, p.Z }).Select(v => (float)Math.Round(v, 2)));
+
+                // A K word ends the I before it (the half circle, not a line), and a circle's
+                // length and time are its 36 chords', counted once (lines and arc chords time at 100).
+                File.WriteAllLines(path, new[] { "G1 X0 Y0 F600", "G3X20Y0I10K0J0", "G81 X40 Y0 D10" });
+                o = Load(path);
+                lines = Field<List<GCodeLine>>(o, "ncLines");
+                Bounds(o, 0, 45, -10, 5, 0, 0);
+                Assert.Equal(new[] { lines.Sum(l => l.dist), lines.Take(91).Sum(l => l.dist) / 100 + lines.Skip(91).Sum(l => l.dist) / 10 }.Select(v => Math.Round(v, 3)),
+                    new[] { Field<double>(o, "RegularMoveLength"), Field<double>(o, "PrintTime") }.Select(v => Math.Round(v, 3)));
             }
         }
 
