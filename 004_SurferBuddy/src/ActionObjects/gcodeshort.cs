@@ -377,7 +377,7 @@ namespace SurferBuddy.ActionObjects
 
 
         /// <summary>
-        /// Uses float.Parse with the current culture, so a malformed or culture-mismatched number
+        /// Uses float.Parse with the invariant culture (dot decimals), so a malformed number
         /// throws. A line that is empty or does not start with 'X' leaves every value absent.
         /// </summary>
         public void parsePointCloud(string line)
@@ -401,13 +401,13 @@ namespace SurferBuddy.ActionObjects
                     string val = ii.Substring(1);
                     switch (tag)
                     {
-                        case 'X': x = float.Parse(val); break;
-                        case 'Y': y = float.Parse(val); break;
-                        case 'Z': z = float.Parse(val); break;
-                        case 'E': e = float.Parse(val); break;
-                        case 'F': f = float.Parse(val); break;
+                        case 'X': x = float.Parse(val, CultureInfo.InvariantCulture); break;
+                        case 'Y': y = float.Parse(val, CultureInfo.InvariantCulture); break;
+                        case 'Z': z = float.Parse(val, CultureInfo.InvariantCulture); break;
+                        case 'E': e = float.Parse(val, CultureInfo.InvariantCulture); break;
+                        case 'F': f = float.Parse(val, CultureInfo.InvariantCulture); break;
                         // The G column of a point-cloud line is stored in i.
-                        case 'G': i = float.Parse(val); break;
+                        case 'G': i = float.Parse(val, CultureInfo.InvariantCulture); break;
 
                     }
                 }
