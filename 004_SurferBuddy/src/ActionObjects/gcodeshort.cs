@@ -621,37 +621,37 @@ namespace SurferBuddy.ActionObjects
 
             if (hasX)
             {
-                // Both strings use the current culture's float formatting. If the text spells the
-                // number differently (for example "X010"), the search misses and that word stays
-                // unscaled.
-                oldcmd = "X" + x.ToString();
-                newcmd = "X" + (x * scaleX).ToString();
+                // Both strings use invariant float formatting, as parse reads the text. If the
+                // text spells the number differently (for example "X010"), the search misses and
+                // that word stays unscaled.
+                oldcmd = "X" + x.ToString(CultureInfo.InvariantCulture);
+                newcmd = "X" + (x * scaleX).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
             if (hasY)
             {
-                oldcmd = "Y" + y.ToString();
-                newcmd = "Y" + (y * scaleY).ToString();
+                oldcmd = "Y" + y.ToString(CultureInfo.InvariantCulture);
+                newcmd = "Y" + (y * scaleY).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
 
             if (hasZ)
             {
-                oldcmd = "Z" + z.ToString();
-                newcmd = "Z" + (z * scaleZ).ToString();
+                oldcmd = "Z" + z.ToString(CultureInfo.InvariantCulture);
+                newcmd = "Z" + (z * scaleZ).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
 
             if (hasI)
             {
-                oldcmd = "I" + i.ToString();
-                newcmd = "I" + (i * scaleX).ToString();
+                oldcmd = "I" + i.ToString(CultureInfo.InvariantCulture);
+                newcmd = "I" + (i * scaleX).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
             if (hasJ)
             {
-                oldcmd = "J" + j.ToString();
-                newcmd = "J" + (j * scaleY).ToString();
+                oldcmd = "J" + j.ToString(CultureInfo.InvariantCulture);
+                newcmd = "J" + (j * scaleY).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
             return cmd;
