@@ -377,7 +377,7 @@ namespace SurferBuddy.ActionObjects
 
 
         /// <summary>
-        /// Uses float.Parse with the current culture, so a malformed or culture-mismatched number
+        /// Uses float.Parse with the invariant culture (dot decimals), so a malformed number
         /// throws. A line that is empty or does not start with 'X' leaves every value absent.
         /// </summary>
         public void parsePointCloud(string line)
@@ -401,13 +401,13 @@ namespace SurferBuddy.ActionObjects
                     string val = ii.Substring(1);
                     switch (tag)
                     {
-                        case 'X': x = float.Parse(val); break;
-                        case 'Y': y = float.Parse(val); break;
-                        case 'Z': z = float.Parse(val); break;
-                        case 'E': e = float.Parse(val); break;
-                        case 'F': f = float.Parse(val); break;
+                        case 'X': x = float.Parse(val, CultureInfo.InvariantCulture); break;
+                        case 'Y': y = float.Parse(val, CultureInfo.InvariantCulture); break;
+                        case 'Z': z = float.Parse(val, CultureInfo.InvariantCulture); break;
+                        case 'E': e = float.Parse(val, CultureInfo.InvariantCulture); break;
+                        case 'F': f = float.Parse(val, CultureInfo.InvariantCulture); break;
                         // The G column of a point-cloud line is stored in i.
-                        case 'G': i = float.Parse(val); break;
+                        case 'G': i = float.Parse(val, CultureInfo.InvariantCulture); break;
 
                     }
                 }
@@ -438,7 +438,7 @@ namespace SurferBuddy.ActionObjects
             bool ret = false;
             int indextoprock = 0;
             // Each recognised letter closes the previous word and opens a new one. Characters with
-            // no case (lowercase letters, K, tabs) are skipped without closing the word, so their
+            // no case (lowercase letters, tabs) are skipped without closing the word, so their
             // digits join the current number.
             foreach (char ch in GcodeLine)
             {
@@ -492,6 +492,11 @@ namespace SurferBuddy.ActionObjects
                     case 'J':
                         ret |= ProcessLastArgument(CmdChar, LastArgument);
                         CmdChar = 'J';
+                        LastArgument = "";
+                        break;
+                    case 'K':
+                        ret |= ProcessLastArgument(CmdChar, LastArgument);
+                        CmdChar = 'K';
                         LastArgument = "";
                         break;
                     case 'G':
@@ -616,37 +621,37 @@ namespace SurferBuddy.ActionObjects
 
             if (hasX)
             {
-                // Both strings use the current culture's float formatting. If the text spells the
-                // number differently (for example "X010"), the search misses and that word stays
-                // unscaled.
-                oldcmd = "X" + x.ToString();
-                newcmd = "X" + (x * scaleX).ToString();
+                // Both strings use invariant float formatting, as parse reads the text. If the
+                // text spells the number differently (for example "X010"), the search misses and
+                // that word stays unscaled.
+                oldcmd = "X" + x.ToString(CultureInfo.InvariantCulture);
+                newcmd = "X" + (x * scaleX).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
             if (hasY)
             {
-                oldcmd = "Y" + y.ToString();
-                newcmd = "Y" + (y * scaleY).ToString();
+                oldcmd = "Y" + y.ToString(CultureInfo.InvariantCulture);
+                newcmd = "Y" + (y * scaleY).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
 
             if (hasZ)
             {
-                oldcmd = "Z" + z.ToString();
-                newcmd = "Z" + (z * scaleZ).ToString();
+                oldcmd = "Z" + z.ToString(CultureInfo.InvariantCulture);
+                newcmd = "Z" + (z * scaleZ).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
 
             if (hasI)
             {
-                oldcmd = "I" + i.ToString();
-                newcmd = "I" + (i * scaleX).ToString();
+                oldcmd = "I" + i.ToString(CultureInfo.InvariantCulture);
+                newcmd = "I" + (i * scaleX).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
             if (hasJ)
             {
-                oldcmd = "J" + j.ToString();
-                newcmd = "J" + (j * scaleY).ToString();
+                oldcmd = "J" + j.ToString(CultureInfo.InvariantCulture);
+                newcmd = "J" + (j * scaleY).ToString(CultureInfo.InvariantCulture);
                 cmd = ReplaceFT(cmd, oldcmd, newcmd);
             }
             return cmd;
