@@ -87,9 +87,12 @@ namespace SurferBuddy
                             Password = userPassword,
                         }
                     };
-                    // The branch must exist locally and track a remote. A null name matches no
-                    // branch, so the push fails and returns false.
-                    repo.Network.Push(repo.Branches[branch ?? ""], pushOptions);
+                    // The branch goes to the branch of the same name on the given remote. A null
+                    // or unknown name matches no branch or remote, so the push fails and returns false.
+                    using (var remote = repo.Network.Remotes[remoteName])
+                    {
+                        repo.Network.Push(remote, repo.Branches[branch ?? ""].CanonicalName, pushOptions);
+                    }
 
                     Console.WriteLine($"Successfully pushed to {remoteName}/{branch}");
                 }
@@ -103,7 +106,7 @@ namespace SurferBuddy
         }
 
         // Pull changes from the remote repository
-        public void Pull(string remoteName = "origin", string branch = "main")
+        public bool Pull(string remoteName = "origin", string branch = "main")
         {
             try
             {
@@ -118,16 +121,22 @@ namespace SurferBuddy
                     var author = new Signature(
                         new Identity(userName, userEmail), DateTimeOffset.Now);
 
-                    // Merges the current branch's upstream. Failures are only written to the
-                    // console, so the caller cannot detect them.
-                    Commands.Pull(repo, author, pullOptions);
+                    // Merges the current branch's upstream. A merge that stops on conflicts throws
+                    // nothing: it leaves them in the working folder and is a failed pull.
+                    if (Commands.Pull(repo, author, pullOptions).Status == MergeStatus.Conflicts)
+                    {
+                        Console.WriteLine($"Failed to pull: merge conflicts in {repoPath}");
+                        return false;
+                    }
                     Console.WriteLine($"Successfully pulled changes from {remoteName}/{branch}");
                 }
             }
             catch (Exception ex)
             {
                 Console.WriteLine($"Failed to pull: {ex.Message}");
+                return false;
             }
+            return true;
         }
 
     }

@@ -123,6 +123,15 @@ namespace SurferBuddy.Tests
 
                         MenuItem(form, "gitToolStripMenuItem", "Pull").PerformClick();
                         Assert.True(File.Exists(Path.Combine(parts, "nut.txt")), Status(form));
+
+                        // Both sides change washer.txt: the pull stops on the conflict and says it failed.
+                        File.WriteAllText(Path.Combine(elsewhere.repoPath, "washer.txt"), "their washer");
+                        Assert.True(elsewhere.Commit("Their washer", "Bob", "bob@example.org", ""));
+                        Assert.True(elsewhere.Push());
+                        File.WriteAllText(Path.Combine(parts, "washer.txt"), "my washer");
+                        using (Answer("My washer", "Jane", "jane@example.org", "")) MenuItem(form, "gitToolStripMenuItem", "Commit...").PerformClick();
+                        MenuItem(form, "gitToolStripMenuItem", "Pull").PerformClick();
+                        Assert.StartsWith("Failed to pull", Status(form));
                     }
                 }
                 finally
