@@ -89,6 +89,12 @@ namespace SurferBuddy.Tests
             }
         }
 
+        private static void DoubleClick(DataGridView grid)
+        {
+            typeof(Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+        }
+
         private static void SelectRows(DataGridView grid, params int[] rows)
         {
             grid.ClearSelection();
@@ -142,6 +148,8 @@ namespace SurferBuddy.Tests
         {
             WithPrintQue((form, panel, temp) =>
             {
+                // A double-click in the empty list opens nothing and raises no error.
+                DoubleClick(panel.DGVPartsOrdered);
                 panel.AddPartToPrintQue("P-200", 1, "PLA");
                 panel.AddPartToPrintQue("P-100", 2, "PLA");
                 SelectRows(panel.DGVParts2Order, 0);
@@ -158,6 +166,9 @@ namespace SurferBuddy.Tests
                 Assert.Equal(2, File.ReadAllLines(temp.Path("PrintQueOrdered.csv")).Length);
                 Assert.Equal(2, File.ReadAllLines(temp.Path("PrintQue.csv")).Length);
                 Assert.Equal(new[] { "\"Request\"", "\"Purchase\"" }, History(temp, "P-100"));
+                panel.DGVPartsOrdered.CurrentCell = panel.DGVPartsOrdered.Rows[0].Cells["Due Date"];
+                DoubleClick(panel.DGVPartsOrdered);
+                Application.OpenForms.OfType<DatePicker>().Single().Close();
 
                 SelectRows(panel.DGVPartsOrdered, 0);
                 Clicker.Click(panel.DGVPartsOrdered.ContextMenuStrip);

@@ -472,8 +472,9 @@ namespace SurferBuddy.Panels
         {
             DataGridView dgv = (DataGridView)sender;
             CurrentDateCell = dgv.CurrentCell;
-            // Only columns whose name contains DUE in any case, e.g. "Due Date", open the picker.
-            if (!dgv.Columns[CurrentDateCell.ColumnIndex].Name.ToUpper().Contains("DUE")) { return; }
+            // Only columns whose name contains DUE in any case, e.g. "Due Date", open the picker. An
+            // empty list has no current cell.
+            if (CurrentDateCell == null || !dgv.Columns[CurrentDateCell.ColumnIndex].Name.ToUpper().Contains("DUE")) { return; }
             DatePicker pD = new DatePicker();
             pD.DateSelected = DatePickerSelected;
             pD.Show();
