@@ -10,8 +10,7 @@ namespace SurferBuddy.Controls{
 				return dataSourceCSVfile;
 			}
 			set {
-				// Setting the same path again returns early, so no second Changed handler is
-				// attached for it.
+				// Setting the same path again returns early.
 				if (dataSourceCSVfile == value) return;
 				dataSourceCSVfile = value;
 				// Watches only this file name in its directory, and only for last-write changes.
@@ -21,6 +20,8 @@ namespace SurferBuddy.Controls{
 				// Changed comes on the grid's thread, one event at a time: on Mono's pool threads both events of
 				// one save passed the guard below and read the registry at once, which then gave "" (a blank list).
 				fileSystemWatcher.SynchronizingObject = this;
+				// Taken off first, so a new path leaves one handler, not one more.
+				fileSystemWatcher.Changed -= FileSystemWatcher_Changed;
 				fileSystemWatcher.Changed += FileSystemWatcher_Changed;
 				// Events are enabled only if the file exists when the path is set.
 				if (System.IO.File.Exists(dataSourceCSVfile)) {
@@ -36,6 +37,11 @@ namespace SurferBuddy.Controls{
 
 		public SuferbuffdyDataGrid(): base() {
 			
+		}
+
+		protected override void Dispose(bool disposing) {
+			if (disposing) fileSystemWatcher.Dispose();
+			base.Dispose(disposing);
 		}
 
 		// Mono's grid adds an item to its bound table as soon as the new-row line is entered, shows
