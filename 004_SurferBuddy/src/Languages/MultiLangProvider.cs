@@ -373,14 +373,15 @@ namespace Languages
                             linenumber++;
                             for (; linenumber < filedata.Length; linenumber++)
                             {
-                                // The translation runs on until a blank line or the next msgid,
-                                // which is why entries in the file are separated by an empty line.
+                                // The translation runs on until a blank line or the next msgid.
                                 if (filedata[linenumber] == "" || filedata[linenumber].Substring(0, Math.Min(filedata[linenumber].Length, 6)) == "msgid:")
                                 {
                                     break;
                                 }
                                 value = value + "\r\n" + filedata[linenumber];
                             }
+                            // Back onto the line that ended it, so a msgid there starts the next entry.
+                            linenumber--;
                             multiDict[key] = value;
 
                             // Keys starting with & map to themselves without the &, overriding
@@ -497,10 +498,12 @@ namespace Languages
         public void TranslateForm(Form form)
         {
             // Scans a form opened later on its own, adds its strings to AdditionalText, then swaps
-            // AllObjects back. Setting the language to English and back forces the new controls
+            // AllObjects and AllTooltips back. Setting the language to English and back forces the new controls
             // into the current language.
             var OldAllObjects = AllObjects;
             AllObjects = new List<object>();
+            var OldAllTooltips = AllTooltips;
+            AllTooltips = new List<ToolTip>(OldAllTooltips);
             GetObjectList(form);
             MakeBaseTextFromObjectList();
             foreach (var str in AllOriginalText)
@@ -520,6 +523,7 @@ namespace Languages
 
             AllObjects.Clear();
             AllObjects = OldAllObjects;
+            AllTooltips = OldAllTooltips;
 
         }
     }
