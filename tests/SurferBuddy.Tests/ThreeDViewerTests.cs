@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using OpenTK;
+using OpenTK.Graphics.OpenGL;
 using SurferBuddy.ActionObjects;
 using SurferBuddy.PreviewControls;
 using Xunit;
@@ -154,6 +155,13 @@ namespace SurferBuddy.Tests
 
                 ((ToolStripMenuItem)typeof(ThreeDViewer).GetField("toolStripMenuItemBottom", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer)).PerformClick();
                 Assert.Equal(new[] { -90f, 180f }, new[] { viewer.rotX, viewer.rotZ });
+
+                // Disposing the point cloud, as its viewer does when replaced, frees the height
+                // texture its draw left bound.
+                int texture = GL.GetInteger(GetPName.TextureBinding2D);
+                Assert.True(GL.IsTexture(texture));
+                o.Dispose();
+                Assert.False(GL.IsTexture(texture));
 
                 // A point cloud its loader refuses leaves the next viewer's bed empty, with no
                 // message; the replaced viewer lets go of its GL window.

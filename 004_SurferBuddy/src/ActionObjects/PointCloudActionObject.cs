@@ -17,6 +17,7 @@ namespace SurferBuddy.ActionObjects
     {
         private bool IsM30Code;
         public int[] buf;
+        private int texture;
         protected int[] indices;
         private int EdgeLevel = 1;
         private int EdgeLength = 0;
@@ -42,6 +43,7 @@ namespace SurferBuddy.ActionObjects
             if (hasBuf)
             {
                 GL.DeleteBuffers(7, buf);
+                GL.DeleteTexture(texture);
             }
             hasBuf = false;
             GC.Collect();
@@ -428,15 +430,15 @@ namespace SurferBuddy.ActionObjects
 
                 //prepare texture
                 var imgdata = LoadTexture(textureBitmap);
-                GL.CreateTextures(TextureTarget.Texture2D,1, out buf[4]);
+                GL.CreateTextures(TextureTarget.Texture2D,1, out texture);
                 // The Rgba32f storage must match the 4 floats per pixel produced by LoadTexture
                 // and the Rgba/Float upload below.
-                GL.TextureStorage2D(buf[4], 1, SizedInternalFormat.Rgba32f, textureBitmap.Width, textureBitmap.Height);
-                GL.BindTexture(TextureTarget.Texture2D, buf[4]);
+                GL.TextureStorage2D(texture, 1, SizedInternalFormat.Rgba32f, textureBitmap.Width, textureBitmap.Height);
+                GL.BindTexture(TextureTarget.Texture2D, texture);
                 // The upload covers the full bitmap size at mip level 0, which is the only level
                 // allocated above.
                 GL.TextureSubImage2D(
-                    buf[4], 0,
+                    texture, 0,
                     0, 0, textureBitmap.Width, textureBitmap.Height,
                     OpenTK.Graphics.OpenGL.PixelFormat.Rgba, PixelType.Float, imgdata);
 
@@ -497,7 +499,7 @@ namespace SurferBuddy.ActionObjects
             GL.Enable(EnableCap.Texture2D);
             // The height texture is bound before drawing, and the texture coordinates from buf[3]
             // select the color for each vertex.
-            GL.BindTexture(TextureTarget.Texture2D, buf[4]);
+            GL.BindTexture(TextureTarget.Texture2D, texture);
 
             GL.EnableClientState(ArrayCap.VertexArray);
             GL.EnableClientState(ArrayCap.NormalArray);
