@@ -408,7 +408,6 @@ namespace SurferBuddy.ActionObjects
                     countx += 6;
                 }
 
-                GL.GenBuffers(7, buf);
                 GL.BindBuffer(BufferTarget.ArrayBuffer, buf[0]);
                 GL.BufferData(BufferTarget.ArrayBuffer, (IntPtr)(Points.Length * sizeof(float)), Points, BufferUsageHint.StaticDraw);
                 GL.BindBuffer(BufferTarget.ArrayBuffer, 0);
@@ -421,7 +420,6 @@ namespace SurferBuddy.ActionObjects
                 GL.BufferData(BufferTarget.ElementArrayBuffer, (IntPtr)(indices.Length * sizeof(int)), indices, BufferUsageHint.StaticDraw);
                 GL.BindBuffer(BufferTarget.ElementArrayBuffer, 0);
 
-                GL.GenBuffers(1, out buf[3]);
                 GL.BindBuffer(BufferTarget.ArrayBuffer, buf[3]);
                 GL.BufferData(BufferTarget.ArrayBuffer, (IntPtr)(tex.Length*sizeof(float)), tex, BufferUsageHint.StaticDraw);
                 GL.TexCoordPointer(2, TexCoordPointerType.Float, 8, IntPtr.Zero);
