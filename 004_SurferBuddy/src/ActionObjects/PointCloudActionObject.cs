@@ -55,6 +55,7 @@ namespace SurferBuddy.ActionObjects
             {
                 StreamReader sr = new StreamReader(szpath, Encoding.ASCII);
                 listMesh.Clear();
+                ListVectors.Clear();
                 int counter = 0;
                 string line = "";
                 List<Point3D> points = new List<Point3D>();
