@@ -291,7 +291,7 @@ namespace SurferBuddy.PreviewControls
                     {
                         value = PrintBedWidth;
                     }
-                    else if (i == centerGridLineX)
+                    if (i == centerGridLineX)
                     {
                         System.Drawing.Color CenterMark = System.Drawing.Color.FromArgb(90, 224, 255);
                         SetGLolor(CenterMark);
