@@ -17,6 +17,7 @@ namespace SurferBuddy.ActionObjects
     {
         private bool IsM30Code;
         public int[] buf;
+        private int texture;
         protected int[] indices;
         private int EdgeLevel = 1;
         private int EdgeLength = 0;
@@ -42,6 +43,7 @@ namespace SurferBuddy.ActionObjects
             if (hasBuf)
             {
                 GL.DeleteBuffers(7, buf);
+                GL.DeleteTexture(texture);
             }
             hasBuf = false;
             GC.Collect();
@@ -53,6 +55,7 @@ namespace SurferBuddy.ActionObjects
             {
                 StreamReader sr = new StreamReader(szpath, Encoding.ASCII);
                 listMesh.Clear();
+                ListVectors.Clear();
                 int counter = 0;
                 string line = "";
                 List<Point3D> points = new List<Point3D>();
@@ -406,7 +409,6 @@ namespace SurferBuddy.ActionObjects
                     countx += 6;
                 }
 
-                GL.GenBuffers(7, buf);
                 GL.BindBuffer(BufferTarget.ArrayBuffer, buf[0]);
                 GL.BufferData(BufferTarget.ArrayBuffer, (IntPtr)(Points.Length * sizeof(float)), Points, BufferUsageHint.StaticDraw);
                 GL.BindBuffer(BufferTarget.ArrayBuffer, 0);
@@ -419,7 +421,6 @@ namespace SurferBuddy.ActionObjects
                 GL.BufferData(BufferTarget.ElementArrayBuffer, (IntPtr)(indices.Length * sizeof(int)), indices, BufferUsageHint.StaticDraw);
                 GL.BindBuffer(BufferTarget.ElementArrayBuffer, 0);
 
-                GL.GenBuffers(1, out buf[3]);
                 GL.BindBuffer(BufferTarget.ArrayBuffer, buf[3]);
                 GL.BufferData(BufferTarget.ArrayBuffer, (IntPtr)(tex.Length*sizeof(float)), tex, BufferUsageHint.StaticDraw);
                 GL.TexCoordPointer(2, TexCoordPointerType.Float, 8, IntPtr.Zero);
@@ -428,15 +429,15 @@ namespace SurferBuddy.ActionObjects
 
                 //prepare texture
                 var imgdata = LoadTexture(textureBitmap);
-                GL.CreateTextures(TextureTarget.Texture2D,1, out buf[4]);
+                GL.CreateTextures(TextureTarget.Texture2D,1, out texture);
                 // The Rgba32f storage must match the 4 floats per pixel produced by LoadTexture
                 // and the Rgba/Float upload below.
-                GL.TextureStorage2D(buf[4], 1, SizedInternalFormat.Rgba32f, textureBitmap.Width, textureBitmap.Height);
-                GL.BindTexture(TextureTarget.Texture2D, buf[4]);
+                GL.TextureStorage2D(texture, 1, SizedInternalFormat.Rgba32f, textureBitmap.Width, textureBitmap.Height);
+                GL.BindTexture(TextureTarget.Texture2D, texture);
                 // The upload covers the full bitmap size at mip level 0, which is the only level
                 // allocated above.
                 GL.TextureSubImage2D(
-                    buf[4], 0,
+                    texture, 0,
                     0, 0, textureBitmap.Width, textureBitmap.Height,
                     OpenTK.Graphics.OpenGL.PixelFormat.Rgba, PixelType.Float, imgdata);
 
@@ -497,7 +498,7 @@ namespace SurferBuddy.ActionObjects
             GL.Enable(EnableCap.Texture2D);
             // The height texture is bound before drawing, and the texture coordinates from buf[3]
             // select the color for each vertex.
-            GL.BindTexture(TextureTarget.Texture2D, buf[4]);
+            GL.BindTexture(TextureTarget.Texture2D, texture);
 
             GL.EnableClientState(ArrayCap.VertexArray);
             GL.EnableClientState(ArrayCap.NormalArray);
