@@ -479,10 +479,15 @@ namespace SurferBuddy
                 var imageExtensions = new string[] { ".jpg", ".jpeg", ".png", ".gif", ".tiff", ".bmp", ".svg" };
                 string file = fileDrops[0];
 
-                // The extension is compared lower-cased, so .JPG is accepted too.
+                // The extension is compared lower-cased, so .JPG is accepted too. A file the loader
+                // cannot read (an svg among them) is refused like any other.
                 if (imageExtensions.Contains(Path.GetExtension(file).ToLowerInvariant()))
                 {
-                    dragImage = new GalleryImage(Image.FromFile(file), file);
+                    try
+                    {
+                        dragImage = new GalleryImage(Image.FromFile(file), file);
+                    }
+                    catch { }
                 }
             }
 
@@ -541,9 +546,10 @@ namespace SurferBuddy
             isDraggingOver = false;
             Invalidate();
 
-            // With Alt held the image is moved, so the source carousel drops its copy. File drops
-            // have no source, so nothing is removed.
-            if (ModifierKeys.HasFlag(Keys.Alt))
+            // With Alt held the image is moved, so another source carousel drops its copy. A swap
+            // within this carousel already moved it, and file drops have no source, so nothing is
+            // removed then.
+            if (sourceClass != this && ModifierKeys.HasFlag(Keys.Alt))
             {
                 sourceClass?.RemoveDraggingImage();
             }

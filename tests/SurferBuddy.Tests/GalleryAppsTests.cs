@@ -30,6 +30,16 @@ namespace SurferBuddy.Tests
         }
 
         /// <summary>
+        /// Mono's record of the keys held down, where it finds Alt for Control.ModifierKeys.
+        /// </summary>
+        private static byte[] KeysHeld()
+        {
+            Type x11 = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+            object keyboard = x11.GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return (byte[])keyboard.GetType().GetField("key_state_table", Hidden).GetValue(keyboard);
+        }
+
+        /// <summary>
         /// Part P7 with images 8, 9, ... pixels wide, opened in the file browser.
         /// </summary>
         private static CarouselControl OpenPart(frmMain form, TempFolder temp, params string[] images)
@@ -125,6 +135,7 @@ namespace SurferBuddy.Tests
                 string dropped = Path.Combine(temp.Path("other"), "d.png");
                 using (Bitmap bitmap = new Bitmap(8, 8)) bitmap.Save(dropped, ImageFormat.Png);
                 File.WriteAllText(temp.Path("notes.txt"), "not an image");
+                File.WriteAllText(temp.Path("e.svg"), "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"8\" height=\"8\"/>");
                 CarouselControl carousel = OpenPart(form, temp, "a.png", "b.png", "c.png");
                 List<GalleryImage> images = (List<GalleryImage>)typeof(CarouselControl).GetField("listGallery", Hidden).GetValue(carousel);
                 Func<string> names = () => string.Join(",", images.Select(i => Path.GetFileName(i.FilePath)));
@@ -143,13 +154,30 @@ namespace SurferBuddy.Tests
                 Drop(carousel, new DataObject(carousel), right);
                 Assert.Equal("a.png,c.png,b.png", names());
 
-                // An image file goes in at the middle; a file that is not one adds nothing.
+                // With Alt held (move) the swap back loses no image.
+                const int altKey = 0x12;
+                typeof(CarouselControl).GetField("dragImage", Hidden).SetValue(carousel, carousel.GetCurrentImage());
+                KeysHeld()[altKey] |= 0x80;
+                try
+                {
+                    Assert.Equal(Keys.Alt, Control.ModifierKeys);
+                    Drop(carousel, new DataObject(carousel), right);
+                }
+                finally
+                {
+                    KeysHeld()[altKey] &= 0x7f;
+                }
+                Assert.Equal("a.png,b.png,c.png", names());
+
+                // An image file goes in at the middle; a file that is not one, or an svg the loader
+                // cannot read, adds nothing.
                 Drop(carousel, new DataObject(DataFormats.FileDrop, new[] { dropped }), carousel.Width / 2);
                 Drop(carousel, new DataObject(DataFormats.FileDrop, new[] { temp.Path("notes.txt") }), carousel.Width / 2);
-                Assert.Equal("a.png,d.png,c.png,b.png", names());
+                Drop(carousel, new DataObject(DataFormats.FileDrop, new[] { temp.Path("e.svg") }), carousel.Width / 2);
+                Assert.Equal("a.png,d.png,b.png,c.png", names());
 
                 carousel.RemoveCurrentImage();
-                Assert.Equal("a.png,c.png,b.png", names());
+                Assert.Equal("a.png,b.png,c.png", names());
                 images.ForEach(i => i.Image.Dispose());
             }
         }
