@@ -423,7 +423,8 @@ namespace SurferBuddy
 
             // The dragged image follows the cursor as a 100 pixel square at 70 percent opacity.
             if(dragImage != null && isDraggingOver)
-                g.DrawImage(SetImageOpacity(dragImage.Image, 0.7), dragPos.X - 50, dragPos.Y - 50, 100, 100);
+                using (Image fadedImage = SetImageOpacity(dragImage.Image, 0.7))
+                    g.DrawImage(fadedImage, dragPos.X - 50, dragPos.Y - 50, 100, 100);
         }
 
         private void sendImageToUSBToolStripMenuItem_Click(object sender, EventArgs e)
@@ -641,7 +642,7 @@ namespace SurferBuddy
             SizeF textSize = g.MeasureString(filename, Font);
             float textx = x + margin + ((width - margin - margin - textSize.Width) / 2);
             float texty = y - textSize.Height - 10;
-            g.DrawString(filename, this.Font, new SolidBrush(Color.Gray), textx, texty);
+            g.DrawString(filename, this.Font, Brushes.Gray, textx, texty);
 
             // An empty part number means no caption below the image.
             if (image.PartNumber != "")
@@ -655,7 +656,8 @@ namespace SurferBuddy
                 textSize = g.MeasureString(filename, newFont);
                 textx = x + margin + ((width - margin - margin - textSize.Width) / 2);
                 texty = y + height + 10;
-                g.DrawString(filename, newFont, new SolidBrush(Color.Gray), textx, texty);
+                g.DrawString(filename, newFont, Brushes.Gray, textx, texty);
+                newFont.Dispose();
             }
         }
 
@@ -698,6 +700,7 @@ namespace SurferBuddy
 
                     //now draw the image  
                     gfx.DrawImage(image, new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, image.Width, image.Height, System.Drawing.GraphicsUnit.Pixel, attributes);
+                    attributes.Dispose();
                 }
                 return bmp;
             }
