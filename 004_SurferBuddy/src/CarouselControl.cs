@@ -143,7 +143,9 @@ namespace SurferBuddy
             if (timer1.Enabled)
             {
                 timer1.Stop();
-                currentIndex--;
+                // Only a running move to the left still owes its step back; a move to the right
+                // advanced the index when it started.
+                if (direction) currentIndex--;
                 refreshImages();
                 status = 0;
             }
