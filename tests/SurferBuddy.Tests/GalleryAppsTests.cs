@@ -85,12 +85,26 @@ namespace SurferBuddy.Tests
             using (TempFolder temp = new TempFolder())
             using (frmMain form = new frmMain())
             {
+                using (Bitmap bitmap = new Bitmap(8, 400)) bitmap.Save(temp.Path("c.png"), ImageFormat.Png);
                 CarouselControl carousel = OpenPart(form, temp, "a.png", "b.png");
                 ClickRightQuarter(carousel);
                 RunFromMenu(carousel, "Open in QuickView");
                 TabPage quickView = (TabPage)form.Controls.Find("tabQuickView", true)[0];
+                ImagePane pane = quickView.Controls.OfType<ImagePane>().Single();
                 Assert.Same(quickView, ((TabControl)quickView.Parent).SelectedTab);
-                Assert.Equal(new Size(9, 8), quickView.Controls.OfType<ImagePane>().Single().Image.Size);
+                Assert.Equal(new Size(9, 8), pane.Image.Size);
+
+                // A tall image in the wide pane is fitted to its height, not cut off.
+                ClickRightQuarter(carousel);
+                RunFromMenu(carousel, "Open in QuickView");
+                Assert.Equal(new Size(8, 400), pane.Image.Size);
+                Assert.True(pane.Width > pane.Height);
+                RectangleF fitted = pane.drawRect;
+                Assert.True(fitted.Height <= pane.Height && fitted.Width <= pane.Width);
+
+                // Zooming out ten steps and more keeps the image shown, the right way round.
+                for (int i = 0; i < 12; i++) Raise(pane, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 10, -120));
+                Assert.True(pane.Zoom > 0);
             }
         }
 

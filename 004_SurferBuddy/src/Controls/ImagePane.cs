@@ -48,8 +48,9 @@ namespace SurferBuddy.Controls {
 			base.Dispose(disposing);
 		}
 		/// <summary>
-		/// Fills the panel along its longer side, keeping the aspect ratio. Example: a 800x400
-		/// image in a 400x300 panel gives ratio ≈ 1.998, width 400, height ≈ 200.2, Y ≈ 49.9.
+		/// Fills the panel's width, or its height where the image is relatively taller than the
+		/// panel, keeping the aspect ratio. Example: a 800x400 image in a 400x300 panel gives
+		/// ratio ≈ 1.998, width 400, height ≈ 200.2, Y ≈ 49.9.
 		/// </summary>
 		public void FitScreen() {
 			if (_image == null) {
@@ -62,7 +63,7 @@ namespace SurferBuddy.Controls {
 			// The extra 0.5 keeps a zero-height image from dividing by zero. It makes the ratio
 			// slightly below the true one.
 			float ratio = (float)_image.Width / (float)(_image.Height + 0.5f);
-			if (this.Width > this.Height) {
+			if (this.Height * ratio > this.Width) {
 				this.drawRect.X = 0;
 				this.drawRect.Width = this.Width;
 				this.drawRect.Height = (float)this.Width / ratio;
@@ -90,10 +91,8 @@ namespace SurferBuddy.Controls {
 			Zoom = 1F;
 
 			float ratio = (float)_image.Width / (float)(_image.Height + 0.5f);
-			// The image's longer side.
-			float size = ratio < 1 ? _image.Height : _image.Width;
-			if (this.Width > this.Height) {
-				if (size > this.Width) {
+			if (this.Height * ratio > this.Width) {
+				if (_image.Width > this.Width) {
 					this.drawRect.X = 0;
 					this.drawRect.Width = this.Width;
 					this.drawRect.Height = (float)this.Width / ratio;
@@ -109,7 +108,7 @@ namespace SurferBuddy.Controls {
 				}
 			}
 			else {
-				if (size > this.Height) {
+				if (_image.Height > this.Height) {
 					this.drawRect.Y = 0;
 					this.drawRect.Height = this.Height;
 					this.drawRect.Width = (float)this.Height * ratio;
@@ -245,12 +244,13 @@ namespace SurferBuddy.Controls {
 
 		protected override void OnMouseWheel(MouseEventArgs e) {
 			base.OnMouseWheel(e);
-			// Each wheel event steps zoom by 0.1, whatever the size of Delta.
+			// Each wheel event steps zoom by 0.1, whatever the size of Delta, down to no less
+			// than 0.1.
 			if (e.Delta > 0) {
 				this.Zoom += 0.1f;
 			}
 			else if (e.Delta < 0) {
-				this.Zoom -= 0.1f;
+				this.Zoom = Math.Max(this.Zoom - 0.1f, 0.1f);
 			}
 
 			this.Invalidate();
