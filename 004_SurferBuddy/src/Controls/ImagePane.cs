@@ -150,9 +150,10 @@ namespace SurferBuddy.Controls {
 
 				// Reset so the watermark and angle label are drawn upright and unpanned.
 				e.Graphics.ResetTransform();
+				matrix.Dispose();
 			}
 			if (WaterMarkText != "") {
-				e.Graphics.Transform = new Matrix();
+				e.Graphics.ResetTransform();
 				string text = WaterMarkText;
 				Font font = WaterMarkFont;
 				float drawX_WaterMark = 0, drawY_WaterMark = 0;
@@ -176,11 +177,15 @@ namespace SurferBuddy.Controls {
 						drawY_WaterMark += size.Height;
 					}
 				} while (WaterMarkWallpaper && drawY_WaterMark < this.Height);
+				sf.Dispose();
+				backColor.Dispose();
+				foreColor.Dispose();
 			}
 
 			if (this.IsRotating) {
 				Font rotateTxtFont = new Font("Arial", 18, System.Drawing.FontStyle.Bold);
 				e.Graphics.DrawString(rotate.ToString() + "°", rotateTxtFont, Brushes.Red, new PointF(this.Width / 2 - 20, this.Height / 2));
+				rotateTxtFont.Dispose();
 			}
 		}
 
