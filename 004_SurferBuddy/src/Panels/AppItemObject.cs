@@ -25,7 +25,7 @@ namespace SurferBuddy.Panels
         /// Joins key, label, path and url with commas and no escaping, so a comma inside any field
         /// adds an extra separator.
         /// </summary>
-        public string ToString()
+        public override string ToString()
         {
             return key + "," + label + "," + path + "," + url;
         }
