@@ -143,7 +143,9 @@ namespace SurferBuddy
             if (timer1.Enabled)
             {
                 timer1.Stop();
-                currentIndex--;
+                // Only a running move to the left still owes its step back; a move to the right
+                // advanced the index when it started.
+                if (direction) currentIndex--;
                 refreshImages();
                 status = 0;
             }
@@ -423,7 +425,8 @@ namespace SurferBuddy
 
             // The dragged image follows the cursor as a 100 pixel square at 70 percent opacity.
             if(dragImage != null && isDraggingOver)
-                g.DrawImage(SetImageOpacity(dragImage.Image, 0.7), dragPos.X - 50, dragPos.Y - 50, 100, 100);
+                using (Image fadedImage = SetImageOpacity(dragImage.Image, 0.7))
+                    g.DrawImage(fadedImage, dragPos.X - 50, dragPos.Y - 50, 100, 100);
         }
 
         private void sendImageToUSBToolStripMenuItem_Click(object sender, EventArgs e)
@@ -479,10 +482,15 @@ namespace SurferBuddy
                 var imageExtensions = new string[] { ".jpg", ".jpeg", ".png", ".gif", ".tiff", ".bmp", ".svg" };
                 string file = fileDrops[0];
 
-                // The extension is compared lower-cased, so .JPG is accepted too.
+                // The extension is compared lower-cased, so .JPG is accepted too. A file the loader
+                // cannot read (an svg among them) is refused like any other.
                 if (imageExtensions.Contains(Path.GetExtension(file).ToLowerInvariant()))
                 {
-                    dragImage = new GalleryImage(Image.FromFile(file), file);
+                    try
+                    {
+                        dragImage = new GalleryImage(Image.FromFile(file), file);
+                    }
+                    catch { }
                 }
             }
 
@@ -541,9 +549,10 @@ namespace SurferBuddy
             isDraggingOver = false;
             Invalidate();
 
-            // With Alt held the image is moved, so the source carousel drops its copy. File drops
-            // have no source, so nothing is removed.
-            if (ModifierKeys.HasFlag(Keys.Alt))
+            // With Alt held the image is moved, so another source carousel drops its copy. A swap
+            // within this carousel already moved it, and file drops have no source, so nothing is
+            // removed then.
+            if (sourceClass != this && ModifierKeys.HasFlag(Keys.Alt))
             {
                 sourceClass?.RemoveDraggingImage();
             }
@@ -635,7 +644,7 @@ namespace SurferBuddy
             SizeF textSize = g.MeasureString(filename, Font);
             float textx = x + margin + ((width - margin - margin - textSize.Width) / 2);
             float texty = y - textSize.Height - 10;
-            g.DrawString(filename, this.Font, new SolidBrush(Color.Gray), textx, texty);
+            g.DrawString(filename, this.Font, Brushes.Gray, textx, texty);
 
             // An empty part number means no caption below the image.
             if (image.PartNumber != "")
@@ -649,7 +658,8 @@ namespace SurferBuddy
                 textSize = g.MeasureString(filename, newFont);
                 textx = x + margin + ((width - margin - margin - textSize.Width) / 2);
                 texty = y + height + 10;
-                g.DrawString(filename, newFont, new SolidBrush(Color.Gray), textx, texty);
+                g.DrawString(filename, newFont, Brushes.Gray, textx, texty);
+                newFont.Dispose();
             }
         }
 
@@ -692,6 +702,7 @@ namespace SurferBuddy
 
                     //now draw the image  
                     gfx.DrawImage(image, new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, image.Width, image.Height, System.Drawing.GraphicsUnit.Pixel, attributes);
+                    attributes.Dispose();
                 }
                 return bmp;
             }
