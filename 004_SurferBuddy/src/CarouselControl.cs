@@ -665,7 +665,7 @@ namespace SurferBuddy
 
         public string GetSaveFolderPath()
         {
-            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+            using FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
             folderBrowserDialog.Description = "Please select another path";
             if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
