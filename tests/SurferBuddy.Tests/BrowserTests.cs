@@ -64,15 +64,22 @@ namespace SurferBuddy.Tests
         /// <summary>
         /// With no images to download the progress dialog closes at once; the part form still
         /// opens with the page's heading and writes the part that DeSerializeArray reads back.
+        /// A page's images, linked relative to the page or to its protocol, or with a quote (inch
+        /// mark) in the name, are downloaded into the part.
         /// </summary>
         [Fact]
         public void AddPartWritesThePartThatIsReadBack()
         {
             string before = RegSettings.SurferBuddy["ComponentFolder"];
+            // The download tool is run from the program's folder, which here is the test host's.
+            string curl = Path.Combine(Application.StartupPath, "curl.exe");
+            bool placed = !File.Exists(curl);
+            if (placed) File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "curl.exe"), curl);
             try
             {
+                Dictionary<string, byte[]> files = new Dictionary<string, byte[]> { ["/part.html"] = Page("<title>Plain</title><h2> Nylon spacer </h2>") };
                 using (TempFolder parts = new TempFolder())
-                using (TestSite site = new TestSite(new Dictionary<string, byte[]> { ["/part.html"] = Page("<title>Plain</title><h2> Nylon spacer </h2>") }))
+                using (TestSite site = new TestSite(files))
                 using (frmMain form = new frmMain())
                 {
                     RegSettings.SurferBuddy["ComponentFolder"] = parts.Root;
@@ -88,11 +95,25 @@ namespace SurferBuddy.Tests
                     Assert.Equal("Nylon spacer", description);
                     string[] properties = frmMain.DeSerializeArray(Path.Combine(parts.Root, "SP-5", "Properties"));
                     Assert.Equal(new[] { "SP-5", "Nylon spacer", site.Root + "/part.html" }, properties);
+
+                    files["/bolts/6in.html"] = Page("<h1>Bolt</h1><img src=\"img/side.png\"><img src=\"//" + site.Root.Substring(7) + "/img/top.png\">"
+                        + "<a href='" + site.Root + "/img/6\"bolt.png'>6\" bolt</a>");
+                    files["/bolts/img/side.png"] = files["/img/top.png"] = files["/img/6%22bolt.png"] = Png();
+                    page = Open(form, site.Root + "/bolts/6in.html");
+                    WaitFor(() => page.HTML.Contains("Bolt"));
+                    AnswerDialogs(() => Click(page, "btnAddPart"), dialog =>
+                    {
+                        if (!(dialog is CreateWebPartForm)) return;
+                        dialog.Controls.Find("textPartNumber", true)[0].Text = "B-6";
+                        Click(dialog, "btnOK");
+                    });
+                    Assert.Equal(new[] { "6\"bolt.png", "Properties", "side.png", "top.png" }, Directory.GetFiles(Path.Combine(parts.Root, "B-6")).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
                 }
             }
             finally
             {
                 RegSettings.SurferBuddy["ComponentFolder"] = before;
+                if (placed) File.Delete(curl);
             }
         }
 
@@ -186,6 +207,16 @@ namespace SurferBuddy.Tests
         static byte[] Page(string body)
         {
             return Encoding.UTF8.GetBytes("<html><head></head><body>" + body + "</body></html>");
+        }
+
+        static byte[] Png()
+        {
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(16, 16))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
         }
 
     }

@@ -11,6 +11,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -185,7 +186,7 @@ namespace SurferBuddy.PreviewControls
             return h1Node.InnerText.Trim();
         }
 
-        private static List<string> GetImageLinksFromHtml(string host, string html)
+        private static List<string> GetImageLinksFromHtml(string pageUrl, string html)
         {
             var result = new List<string>();
             var doc = new HtmlAgilityPack.HtmlDocument();
@@ -203,7 +204,8 @@ namespace SurferBuddy.PreviewControls
                         int qIndex = src.IndexOf('?');
                         string imageUrl = qIndex >= 0 ? src.Substring(0, qIndex) : src;
 
-                        if (!src.StartsWith("http")) imageUrl = host + imageUrl;
+                        // A relative source (to the page, its host or its protocol) is resolved against the page.
+                        if (!src.StartsWith("http") && Uri.TryCreate(new Uri(pageUrl), imageUrl, out Uri absolute)) imageUrl = absolute.OriginalString;
 
                         string extension = Path.GetExtension(imageUrl).ToLower();
 
@@ -232,7 +234,7 @@ namespace SurferBuddy.PreviewControls
                         int qIndex = href.IndexOf('?');
                         string imageUrl = qIndex >= 0 ? href.Substring(0, qIndex) : href;
 
-                        if (!href.StartsWith("http")) imageUrl = host + imageUrl;
+                        if (!href.StartsWith("http") && Uri.TryCreate(new Uri(pageUrl), imageUrl, out Uri absolute)) imageUrl = absolute.OriginalString;
 
                         string extension = Path.GetExtension(imageUrl).ToLower();
 
@@ -252,10 +254,7 @@ namespace SurferBuddy.PreviewControls
 
         private void btnAddPart_Click(object sender, EventArgs e)
         {
-            Uri uri = new Uri(Url);
-            string baseUrl = uri.Scheme + "://" + uri.Authority;
-
-            List<string> imageUrls = GetImageLinksFromHtml(baseUrl, HTML);
+            List<string> imageUrls = GetImageLinksFromHtml(Url, HTML);
 
             var curlPath = Application.StartupPath + "\\curl.exe";
 
@@ -281,12 +280,15 @@ namespace SurferBuddy.PreviewControls
                     try
                     {
                         var savePath = dir + "\\" + Path.GetFileName(imageUrl);
+                        // Quoted by Windows' rules: a quote in the name is escaped and the backslashes
+                        // before it doubled (the name ends in its extension, never in a backslash).
+                        var quotedSavePath = Regex.Replace(savePath, @"(\\*)""", @"$1$1\""");
 
                         Process process = new Process();
                         process.StartInfo = new ProcessStartInfo()
                         {
                             FileName = curlPath,
-                            Arguments = $"\"{imageUrl.Replace("\"", "%22")}\" -o \"{savePath}\"",
+                            Arguments = $"\"{imageUrl.Replace("\"", "%22")}\" -o \"{quotedSavePath}\"",
                             UseShellExecute = false,
                             WindowStyle = ProcessWindowStyle.Hidden,
                             CreateNoWindow = true,
