@@ -19,33 +19,51 @@ namespace SurferBuddy.Tests
     [Collection("UI")]
     public class BrowserTests
     {
+        /// <summary>
+        /// A bookmark kept with no icon (as a page without one is saved) shows its label too; the new
+        /// bookmark's icon is drawn once it comes, which the cross-thread check (on, as under a
+        /// debugger) allows only from the UI thread.
+        /// </summary>
         [Fact]
         public void BookmarkIsKeptAndReloaded()
         {
             string csv = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SurferBuddy", "bookmark.csv");
             string saved = File.Exists(csv) ? File.ReadAllText(csv) : null;
-            File.Delete(csv);
+            bool checkThreads = Control.CheckForIllegalCrossThreadCalls;
             try
             {
-                using (TestSite site = new TestSite(new Dictionary<string, byte[]> { ["/a.html"] = Page("<title>Page A</title>") }))
-                using (frmMain form = new frmMain())
+                using (TestSite site = new TestSite(new Dictionary<string, byte[]> { ["/a.html"] = Page("<title>Page A</title>"), ["/favicon.ico"] = Png() }))
                 {
-                    ChromePreview page = Open(form, site.Root + "/a.html");
-                    AnswerDialogs(() => Click(page, "btnBookMark"), dialog =>
+                    Directory.CreateDirectory(Path.GetDirectoryName(csv));
+                    File.WriteAllText(csv, "Title,URL,ICON\r\nNotes," + site.Root + "/notes.html,\r\n");
+                    Control.CheckForIllegalCrossThreadCalls = true;
+                    using (frmMain form = new frmMain())
                     {
-                        dialog.Controls.Find("textBox", true)[0].Text = "Tip, A";
-                        ((Button)dialog.AcceptButton).PerformClick();
-                    });
-                    Assert.True(page.Bookmarked);
-                    using (frmMain again = new frmMain())
-                    {
-                        BookMark mark = Assert.Single(again.ChromBrowser.BookMarks);
-                        Assert.Equal(("Tip  A", site.Root + "/a.html"), (mark.text, mark.url));
+                        ChromePreview page = Open(form, site.Root + "/a.html");
+                        Click(page, "btnOpenBookMark");
+                        // The icon comes after the bookmark's button is on screen, as from a remote site.
+                        site.Delay = 500;
+                        AnswerDialogs(() => Click(page, "btnBookMark"), dialog =>
+                        {
+                            dialog.Controls.Find("textBox", true)[0].Text = "Tip, A";
+                            ((Button)dialog.AcceptButton).PerformClick();
+                        });
+                        Assert.True(page.Bookmarked);
+                        List<BookmarkItem> items = form.ChromBrowser.Controls.Find("bookMarkContainer", true)[0].Controls.Cast<BookmarkItem>().ToList();
+                        Assert.Equal(new[] { "  Notes", "  Tip  A" }, items.Select(i => i.btnText.Text));
+                        bool iconShown = false;
+                        items[1].btnText.Invalidated += (s, e) => iconShown |= items[1].btnText.Image != null;
+                        WaitFor(() => iconShown);
+                        using (frmMain again = new frmMain())
+                        {
+                            Assert.Equal(new[] { ("Notes", site.Root + "/notes.html"), ("Tip  A", site.Root + "/a.html") }, again.ChromBrowser.BookMarks.Select(m => (m.text, m.url)));
+                        }
                     }
                 }
             }
             finally
             {
+                Control.CheckForIllegalCrossThreadCalls = checkThreads;
                 File.Delete(csv);
                 if (saved != null) File.WriteAllText(csv, saved);
             }
@@ -229,6 +247,9 @@ namespace SurferBuddy.Tests
 
         public string Root { get; }
 
+        /// <summary>Milliseconds each answer waits.</summary>
+        public int Delay { get; set; }
+
         public TestSite(Dictionary<string, byte[]> files)
         {
             this.files = files;
@@ -248,6 +269,7 @@ namespace SurferBuddy.Tests
                 HttpListenerContext context;
                 try { context = listener.GetContext(); }
                 catch (Exception) { return; }
+                Thread.Sleep(Delay);
                 context.Response.StatusCode = files.TryGetValue(context.Request.Url.AbsolutePath, out byte[] body) ? 200 : 404;
                 context.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0);
                 context.Response.Close();

@@ -29,11 +29,6 @@ namespace SurferBuddy.Controls {
 			// The tooltip is cut to 100 characters plus "...".
 			toolTip.SetToolTip(btnText, bookMark.url.Length > 100 ? bookMark.url.Substring(0, 100) + "..." : bookMark.url);
 			Font = new Font("Arial", 10);
-			// Only bookmarks whose favicon_url starts with "http" get past this point; the label
-			// text, alignment and icon load are all set below it.
-			if (bookMark.favicon_url?.StartsWith("http") != true) {
-				return;
-			}
 			Thread t = new Thread(loadIcon);
 			if (bookMark.text == "") {
 				// An empty title falls back to the URL's host; new Uri throws if url is not
@@ -48,12 +43,16 @@ namespace SurferBuddy.Controls {
 			btnText.TextAlign = ContentAlignment.MiddleLeft;
 			btnText.ImageAlign = ContentAlignment.MiddleLeft;
 
+			// Only a favicon_url that starts with "http" is fetched; other bookmarks show no icon.
+			if (bookMark.favicon_url?.StartsWith("http") != true) {
+				return;
+			}
 			t.Start(this);
 		}
 
 		/// <summary>
-		/// Runs on its own thread. Any failure to fetch or decode the icon is swallowed, and the
-		/// button stays without an image.
+		/// Runs on its own thread; the image is set on the button's thread. Any failure to fetch or
+		/// decode the icon is swallowed, and the button stays without an image.
 		/// </summary>
 		private static void loadIcon(Object param) {
 			try {
@@ -65,6 +64,10 @@ namespace SurferBuddy.Controls {
 					bi.icon = ImageUtils.ResizeImage(bi.icon, 16, 16);
 				}
 
+				if (bi.InvokeRequired) {
+					bi.BeginInvoke(new MethodInvoker(() => bi.btnText.Image = bi.icon));
+					return;
+				}
 				bi.btnText.Image = bi.icon;
 			}
 			catch (Exception) { }
