@@ -91,7 +91,9 @@ namespace SurferBuddy.Controls
 				bkColor = Color.FromArgb(0xf8, 0xF8, 0xF8);
 				foreColor = Color.Black;
 			}
-			e.Graphics.FillRectangle(new SolidBrush(bkColor), new RectangleF(0, 0, this.Width, this.Height));
+			using (SolidBrush brush = new SolidBrush(bkColor)) {
+				e.Graphics.FillRectangle(brush, new RectangleF(0, 0, this.Width, this.Height));
+			}
 			// The close button takes the tab's colour so it blends in whether selected or not.
 			btnClose.BackColor = bkColor;
 			using (Pen pen = new Pen(Color.FromArgb(0x77, 0x77, 0x77))) {

@@ -107,6 +107,8 @@ namespace SurferBuddy.PreviewControls
         }
         private void RefreshBookmarks()
         {
+            foreach (Control old in bookMarkContainer.Controls.Cast<Control>().ToList())
+                old.Dispose();
             bookMarkContainer.Controls.Clear();
             int top = 0;
             foreach (BookMark b in BookMarks)
@@ -180,13 +182,15 @@ namespace SurferBuddy.PreviewControls
                 bookMarkContainer.Controls.RemoveAt(index);
                 SaveBookmarks();
                 RelocateBookMarkItems();
-                // The Bookmarked flag is cleared only when no other entry has this URL.
+                // The shown page's Bookmarked flag is cleared only when it is the deleted URL and no
+                // other entry has it.
                 foreach (BookMark b in BookMarks)
                 {
                     if (b.url == url)
                         return;
                 }
-                SelectedPage.Bookmarked = false;
+                if (SelectedPage.Url == url)
+                    SelectedPage.Bookmarked = false;
             }
         }
         public void SaveBookmarks()
@@ -364,7 +368,7 @@ namespace SurferBuddy.PreviewControls
 
         private void Chrome_OnPageLoaded(ChromePreview sender)
         {
-            KTabPage ktabPage = ktabPages[SelectedTabIndex];
+            KTabPage ktabPage = (KTabPage)sender.Tag;
             // update the tab button title
             ktabPage.btn.Text = sender.title;
             ktabPage.btn.Icon = sender.favicon;
