@@ -19,33 +19,51 @@ namespace SurferBuddy.Tests
     [Collection("UI")]
     public class BrowserTests
     {
+        /// <summary>
+        /// A bookmark kept with no icon (as a page without one is saved) shows its label too; the new
+        /// bookmark's icon is drawn once it comes, which the cross-thread check (on, as under a
+        /// debugger) allows only from the UI thread.
+        /// </summary>
         [Fact]
         public void BookmarkIsKeptAndReloaded()
         {
             string csv = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SurferBuddy", "bookmark.csv");
             string saved = File.Exists(csv) ? File.ReadAllText(csv) : null;
-            File.Delete(csv);
+            bool checkThreads = Control.CheckForIllegalCrossThreadCalls;
             try
             {
-                using (TestSite site = new TestSite(new Dictionary<string, byte[]> { ["/a.html"] = Page("<title>Page A</title>") }))
-                using (frmMain form = new frmMain())
+                using (TestSite site = new TestSite(new Dictionary<string, byte[]> { ["/a.html"] = Page("<title>Page A</title>"), ["/favicon.ico"] = Png() }))
                 {
-                    ChromePreview page = Open(form, site.Root + "/a.html");
-                    AnswerDialogs(() => Click(page, "btnBookMark"), dialog =>
+                    Directory.CreateDirectory(Path.GetDirectoryName(csv));
+                    File.WriteAllText(csv, "Title,URL,ICON\r\nNotes," + site.Root + "/notes.html,\r\n");
+                    Control.CheckForIllegalCrossThreadCalls = true;
+                    using (frmMain form = new frmMain())
                     {
-                        dialog.Controls.Find("textBox", true)[0].Text = "Tip, A";
-                        ((Button)dialog.AcceptButton).PerformClick();
-                    });
-                    Assert.True(page.Bookmarked);
-                    using (frmMain again = new frmMain())
-                    {
-                        BookMark mark = Assert.Single(again.ChromBrowser.BookMarks);
-                        Assert.Equal(("Tip  A", site.Root + "/a.html"), (mark.text, mark.url));
+                        ChromePreview page = Open(form, site.Root + "/a.html");
+                        Click(page, "btnOpenBookMark");
+                        // The icon comes after the bookmark's button is on screen, as from a remote site.
+                        site.Delay = 500;
+                        AnswerDialogs(() => Click(page, "btnBookMark"), dialog =>
+                        {
+                            dialog.Controls.Find("textBox", true)[0].Text = "Tip, A";
+                            ((Button)dialog.AcceptButton).PerformClick();
+                        });
+                        Assert.True(page.Bookmarked);
+                        List<BookmarkItem> items = form.ChromBrowser.Controls.Find("bookMarkContainer", true)[0].Controls.Cast<BookmarkItem>().ToList();
+                        Assert.Equal(new[] { "  Notes", "  Tip  A" }, items.Select(i => i.btnText.Text));
+                        bool iconShown = false;
+                        items[1].btnText.Invalidated += (s, e) => iconShown |= items[1].btnText.Image != null;
+                        WaitFor(() => iconShown);
+                        using (frmMain again = new frmMain())
+                        {
+                            Assert.Equal(new[] { ("Notes", site.Root + "/notes.html"), ("Tip  A", site.Root + "/a.html") }, again.ChromBrowser.BookMarks.Select(m => (m.text, m.url)));
+                        }
                     }
                 }
             }
             finally
             {
+                Control.CheckForIllegalCrossThreadCalls = checkThreads;
                 File.Delete(csv);
                 if (saved != null) File.WriteAllText(csv, saved);
             }
@@ -64,15 +82,22 @@ namespace SurferBuddy.Tests
         /// <summary>
         /// With no images to download the progress dialog closes at once; the part form still
         /// opens with the page's heading and writes the part that DeSerializeArray reads back.
+        /// A page's images, linked relative to the page or to its protocol, or with a quote (inch
+        /// mark) in the name, are downloaded into the part.
         /// </summary>
         [Fact]
         public void AddPartWritesThePartThatIsReadBack()
         {
             string before = RegSettings.SurferBuddy["ComponentFolder"];
+            // The download tool is run from the program's folder, which here is the test host's.
+            string curl = Path.Combine(Application.StartupPath, "curl.exe");
+            bool placed = !File.Exists(curl);
+            if (placed) File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "curl.exe"), curl);
             try
             {
+                Dictionary<string, byte[]> files = new Dictionary<string, byte[]> { ["/part.html"] = Page("<title>Plain</title><h2> Nylon spacer </h2>") };
                 using (TempFolder parts = new TempFolder())
-                using (TestSite site = new TestSite(new Dictionary<string, byte[]> { ["/part.html"] = Page("<title>Plain</title><h2> Nylon spacer </h2>") }))
+                using (TestSite site = new TestSite(files))
                 using (frmMain form = new frmMain())
                 {
                     RegSettings.SurferBuddy["ComponentFolder"] = parts.Root;
@@ -88,11 +113,25 @@ namespace SurferBuddy.Tests
                     Assert.Equal("Nylon spacer", description);
                     string[] properties = frmMain.DeSerializeArray(Path.Combine(parts.Root, "SP-5", "Properties"));
                     Assert.Equal(new[] { "SP-5", "Nylon spacer", site.Root + "/part.html" }, properties);
+
+                    files["/bolts/6in.html"] = Page("<h1>Bolt</h1><img src=\"img/side.png\"><img src=\"//" + site.Root.Substring(7) + "/img/top.png\">"
+                        + "<a href='" + site.Root + "/img/6\"bolt.png'>6\" bolt</a>");
+                    files["/bolts/img/side.png"] = files["/img/top.png"] = files["/img/6%22bolt.png"] = Png();
+                    page = Open(form, site.Root + "/bolts/6in.html");
+                    WaitFor(() => page.HTML.Contains("Bolt"));
+                    AnswerDialogs(() => Click(page, "btnAddPart"), dialog =>
+                    {
+                        if (!(dialog is CreateWebPartForm)) return;
+                        dialog.Controls.Find("textPartNumber", true)[0].Text = "B-6";
+                        Click(dialog, "btnOK");
+                    });
+                    Assert.Equal(new[] { "6\"bolt.png", "Properties", "side.png", "top.png" }, Directory.GetFiles(Path.Combine(parts.Root, "B-6")).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
                 }
             }
             finally
             {
                 RegSettings.SurferBuddy["ComponentFolder"] = before;
+                if (placed) File.Delete(curl);
             }
         }
 
@@ -188,6 +227,16 @@ namespace SurferBuddy.Tests
             return Encoding.UTF8.GetBytes("<html><head></head><body>" + body + "</body></html>");
         }
 
+        static byte[] Png()
+        {
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(16, 16))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
     }
 
     /// <summary>Files served on 127.0.0.1 (a free port) while the test runs.</summary>
@@ -197,6 +246,9 @@ namespace SurferBuddy.Tests
         readonly Dictionary<string, byte[]> files;
 
         public string Root { get; }
+
+        /// <summary>Milliseconds each answer waits.</summary>
+        public int Delay { get; set; }
 
         public TestSite(Dictionary<string, byte[]> files)
         {
@@ -217,6 +269,7 @@ namespace SurferBuddy.Tests
                 HttpListenerContext context;
                 try { context = listener.GetContext(); }
                 catch (Exception) { return; }
+                Thread.Sleep(Delay);
                 context.Response.StatusCode = files.TryGetValue(context.Request.Url.AbsolutePath, out byte[] body) ? 200 : 404;
                 context.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0);
                 context.Response.Close();
