@@ -54,9 +54,12 @@ namespace SurferBuddy.Tests
                         bool iconShown = false;
                         items[1].btnText.Invalidated += (s, e) => iconShown |= items[1].btnText.Image != null;
                         WaitFor(() => iconShown);
+                        // A new tab bookmarked before its page (and title) has come is kept under the host.
+                        form.ChromBrowser.AddTab(site.Root + "/b.html");
+                        AnswerDialogs(() => Click(form.ChromBrowser.SelectedPage, "btnBookMark"), dialog => ((Button)dialog.AcceptButton).PerformClick());
                         using (frmMain again = new frmMain())
                         {
-                            Assert.Equal(new[] { ("Notes", site.Root + "/notes.html"), ("Tip  A", site.Root + "/a.html") }, again.ChromBrowser.BookMarks.Select(m => (m.text, m.url)));
+                            Assert.Equal(new[] { ("Notes", site.Root + "/notes.html"), ("Tip  A", site.Root + "/a.html"), ("127.0.0.1", site.Root + "/b.html") }, again.ChromBrowser.BookMarks.Select(m => (m.text, m.url)));
                         }
                     }
                 }

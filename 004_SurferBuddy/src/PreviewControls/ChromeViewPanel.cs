@@ -83,9 +83,9 @@ namespace SurferBuddy.PreviewControls
             {
                 text = InputBox.ResultValue;
             }
-            // If the dialog is cancelled or left empty, the page title is used.
+            // If the dialog is cancelled or left empty, the page title is used (none yet: the host).
             if (text.Length == 0)
-                text = chromePreview.title;
+                text = chromePreview.title ?? "";
 
             BookMark bookMark = new BookMark();
             // Commas become spaces so the text stays a single CSV field, e.g. "News, daily" is
