@@ -90,12 +90,18 @@ namespace SurferBuddy.Tests
                 form.Show();
                 File.WriteAllText(temp.Path("a.dxf"), Drawing());
                 File.WriteAllText(temp.Path("b.dxf"), "not a drawing");
+                File.WriteAllText(temp.Path("c.dxf"), "0\nSECTION\n2\nENTITIES\n0\nLINE\n10\n5\n20\n5\n11\n5\n21\n5\n0\nENDSEC\n0\nEOF\n");
                 // Each entity, in the drawing's order, in its colour: by index, by layer or true colour.
                 Assert.Equal(new[] { 0xFF0000, 0x0000FF, 0x00FF00, 0xFF00FF, 0xFF7F00, 0x00FFFF, 0x996633, 0xFFBF00, 0x00BFFF, 0xFF0000, 0x0000FF },
                     ShowInPreview(form, temp.Path("a.dxf")).actionObject.segments.Select(g => g.color.ToArgb() & 0xFFFFFF));
+                // A file the reader refuses leaves the viewer empty.
                 DxfViewer empty = ShowInPreview(form, temp.Path("b.dxf"));
-                Assert.Empty(empty.actionObject.segments);
+                Assert.Null(empty.actionObject);
                 empty.DrawToBitmap(new System.Drawing.Bitmap(200, 200), new System.Drawing.Rectangle(0, 0, 200, 200));
+                // A drawing all at one point needs no scrollbars.
+                DxfViewer point = ShowInPreview(form, temp.Path("c.dxf"));
+                Assert.DoesNotContain(point.Controls.OfType<ScrollBar>(), b => b.Visible);
+                point.DrawToBitmap(new System.Drawing.Bitmap(200, 200), new System.Drawing.Rectangle(0, 0, 200, 200));
             }
         }
 

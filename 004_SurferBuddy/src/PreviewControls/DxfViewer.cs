@@ -141,9 +141,12 @@ namespace SurferBuddy.PreviewControls
             // The extension is read but does not change how the file is loaded.
             var extension = Path.GetExtension(SourceFilePath).ToUpper();
             
-
-            actionObject = new SurferBuddy.ActionObjects.DxfActionObject();
-            actionObject.LoadFile(SourceFilePath);
+            // The file loads into this local; the viewer's field takes the object only once it is
+            // loaded and prepared, so a paint meanwhile never walks a half-read file, and a file the
+            // reader refuses leaves the viewer as it was.
+            var actionObject = new SurferBuddy.ActionObjects.DxfActionObject();
+            if (!actionObject.LoadFile(SourceFilePath))
+                return false;
             actionObject.PrepareDrawObjectForGdiplus();
 
             float dataWidth = actionObject.XMax - actionObject.XMin;
@@ -151,9 +154,15 @@ namespace SurferBuddy.PreviewControls
             float dataSize = dataWidth > dataHeight ? dataWidth : dataHeight;
             // The longer data side is fitted into the matching control side less a 100 pixel
             // margin. Example: data 200 wide by 50 high in a 622 wide control gives zoom = 522 /
-            // 200 = 2.61. Zero-size data gives a division by zero and an infinite zoom.
+            // 200 = 2.61. Zero-size data (no lines, or all at one point) keeps the zoom as it is.
             float ViewPortSize = dataWidth > dataHeight ? this.Width - 100 : this.Height - 100;
-            zoom = ViewPortSize / dataSize;
+            if (dataSize > 0)
+                zoom = ViewPortSize / dataSize;
+            // The object shown before is disposed on the UI thread, where the paint walks it.
+            var shown = this.actionObject;
+            this.actionObject = actionObject;
+            if (shown != null)
+                Invoke(new MethodInvoker(shown.Dispose));
             displayScrollbar();
             setScrollbarValues();
 
