@@ -201,6 +201,7 @@ namespace netDxf
                             Center = Vec(e, 10),
                             MajorAxis = major,
                             MinorAxis = major * Dbl(e, 40, 1),
+                            Rotation = Math.Atan2(Dbl(e, 21), Dbl(e, 11)) * 180 / Math.PI,
                             StartAngle = Dbl(e, 41) * 180 / Math.PI,
                             EndAngle = Dbl(e, 42, 2 * Math.PI) * 180 / Math.PI,
                         };
@@ -247,7 +248,7 @@ namespace netDxf
                     }
                 case "MLINE":
                     {
-                        MLine mline = new MLine();
+                        MLine mline = new MLine { IsClosed = (Int(e, 71) & 2) != 0 };
                         foreach (Vector3 v in Points(e, 11))
                             mline.Vertexes.Add(new MLineVertex { Location = v });
                         return mline;

@@ -54,13 +54,15 @@ namespace netDxf.Entities
     }
 
     /// <summary>
-    /// MajorAxis and MinorAxis are full lengths; StartAngle and EndAngle in degrees.
+    /// MajorAxis and MinorAxis are full lengths; StartAngle and EndAngle in degrees from the major
+    /// axis; Rotation, the major axis's angle from the X axis, in degrees.
     /// </summary>
     public class Ellipse : EntityObject
     {
         public Vector3 Center { get; internal set; }
         public double MajorAxis { get; internal set; }
         public double MinorAxis { get; internal set; }
+        public double Rotation { get; internal set; }
         public double StartAngle { get; internal set; }
         public double EndAngle { get; internal set; }
     }
@@ -73,6 +75,7 @@ namespace netDxf.Entities
     public class MLine : EntityObject
     {
         public List<MLineVertex> Vertexes { get; } = new List<MLineVertex>();
+        public bool IsClosed { get; internal set; }
     }
 
     public class PolylineVertex

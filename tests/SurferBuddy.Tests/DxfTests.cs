@@ -16,6 +16,9 @@ namespace SurferBuddy.Tests
         /// <summary>
         /// Group code / value pairs: a layer table and one entity of each kind the viewer draws.
         /// The closed LWPOLYLINE goes (10,10) (40,10) (40,30) (10,30) with bulges 0.4, -0.4, 0, 0.4.
+        /// Then two partial ellipses (0 to 180 degrees; 90 to 270 degrees with the major axis along
+        /// Y), a closed three-vertex MLINE and a HATCH with a four-vertex and a two-vertex polyline
+        /// boundary.
         /// </summary>
         private static string Drawing()
         {
@@ -38,6 +41,12 @@ namespace SurferBuddy.Tests
                 72, 1, 10, 130, 20, 60, 11, 110, 21, 40, 97, 0, 75, 0,
                 0, "TEXT", 62, 1, 10, 110, 20, 75, 40, 6, 1, "TEXT",
                 0, "MTEXT", 62, 5, 10, 110, 20, 100, 40, 5, 71, 1, 1, "{\\fArial|b1;M}\\PTEXT",
+                0, "ELLIPSE", 62, 2, 10, 170, 20, 20, 11, 16, 21, 0, 40, 0.5, 41, 0, 42, Math.PI,
+                0, "ELLIPSE", 62, 9, 10, 170, 20, 56, 11, 0, 21, 16, 40, 0.5, 41, Math.PI / 2, 42, Math.PI * 3 / 2,
+                0, "MLINE", 62, 8, 71, 3, 72, 3, 11, 150, 21, 80, 11, 165, 21, 95, 11, 180, 21, 80,
+                0, "HATCH", 62, 250, 10, 0, 20, 0, 2, "SOLID", 70, 1, 91, 2, 92, 2, 72, 0, 73, 1, 93, 4,
+                10, 150, 20, 100, 10, 165, 20, 100, 10, 165, 20, 110, 10, 150, 20, 110, 97, 0,
+                92, 2, 72, 0, 73, 0, 93, 2, 10, 152, 20, 105, 10, 163, 20, 105, 97, 0, 75, 0,
                 0, "ENDSEC", 0, "EOF",
             };
             return string.Join("\n", p.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture))) + "\n";
@@ -92,8 +101,16 @@ namespace SurferBuddy.Tests
                 File.WriteAllText(temp.Path("b.dxf"), "not a drawing");
                 File.WriteAllText(temp.Path("c.dxf"), "0\nSECTION\n2\nENTITIES\n0\nLINE\n10\n5\n20\n5\n11\n5\n21\n5\n0\nENDSEC\n0\nEOF\n");
                 // Each entity, in the drawing's order, in its colour: by index, by layer or true colour.
-                Assert.Equal(new[] { 0xFF0000, 0x0000FF, 0x00FF00, 0xFF00FF, 0xFF7F00, 0x00FFFF, 0x996633, 0xFFBF00, 0x00BFFF, 0xFF0000, 0x0000FF },
-                    ShowInPreview(form, temp.Path("a.dxf")).actionObject.segments.Select(g => g.color.ToArgb() & 0xFFFFFF));
+                var segments = ShowInPreview(form, temp.Path("a.dxf")).actionObject.segments;
+                Assert.Equal(new[] { 0xFF0000, 0x0000FF, 0x00FF00, 0xFF00FF, 0xFF7F00, 0x00FFFF, 0x996633, 0xFFBF00, 0x00BFFF, 0xFF0000, 0x0000FF, 0xFFFF00, 0xC0C0C0, 0x808080, 0x333333 },
+                    segments.Select(g => g.color.ToArgb() & 0xFFFFFF));
+                // The upper half of the first ellipse, the lower half of the upright second one
+                // (x from, x to, y from, y to); every edge of the multiline and of both boundaries
+                // (where each line ends).
+                Assert.Equal(new[] { 154f, 186, 20, 28 }, Extent(segments[11]));
+                Assert.Equal(new[] { 162f, 178, 40, 56 }, Extent(segments[12]));
+                Assert.Equal(new[] { 165f, 95, 180, 80, 150, 80 }, segments[13].lines.SelectMany(l => new[] { l.p2.X, l.p2.Y }));
+                Assert.Equal(new[] { 165f, 100, 165, 110, 150, 110, 150, 100, 163, 105 }, segments[14].lines.SelectMany(l => new[] { l.p2.X, l.p2.Y }));
                 // A file the reader refuses leaves the viewer empty.
                 DxfViewer empty = ShowInPreview(form, temp.Path("b.dxf"));
                 Assert.Null(empty.actionObject);
@@ -103,6 +120,15 @@ namespace SurferBuddy.Tests
                 Assert.DoesNotContain(point.Controls.OfType<ScrollBar>(), b => b.Visible);
                 point.DrawToBitmap(new System.Drawing.Bitmap(200, 200), new System.Drawing.Rectangle(0, 0, 200, 200));
             }
+        }
+
+        /// <summary>
+        /// The segment's lines' x from, x to, y from and y to, to the nearest unit.
+        /// </summary>
+        private static float[] Extent(Segment segment)
+        {
+            var points = segment.lines.SelectMany(l => new[] { l.p1, l.p2 }).ToList();
+            return new[] { points.Min(p => p.X), points.Max(p => p.X), points.Min(p => p.Y), points.Max(p => p.Y) }.Select(v => (float)Math.Round(v)).ToArray();
         }
 
         /// <summary>

@@ -232,13 +232,18 @@ namespace SurferBuddy.ActionObjects
 			s.IsFill = Fill;
 
 			float angleDif = 0.0f;
-			if( obj.StartAngle == angleDif && angleDif == 0 )
-				angleDif = 360.0f;
+			// As for an arc, the sweep runs from the start to the end angle, across 0 degrees
+			// when the end is not above the start; equal angles give the full ellipse.
+			if (obj.StartAngle < obj.EndAngle)
+				angleDif = (float)(obj.EndAngle - obj.StartAngle);
+			else
+				angleDif = 360.0f - (float)(obj.StartAngle - obj.EndAngle);
 
 			GraphicsPath p = new GraphicsPath();
 			p.AddArc((float)obj.Center.X - (float)obj.MajorAxis / 2, (float)obj.Center.Y - (float)obj.MinorAxis / 2, (float)obj.MajorAxis, (float)obj.MinorAxis, (float)obj.StartAngle, angleDif);
 			Matrix mx = new Matrix();
-			mx.Translate(0, 0);
+			// The arc is laid along the X axis, then turned about the centre to the major axis.
+			mx.RotateAt((float)obj.Rotation, new PointF((float)obj.Center.X, (float)obj.Center.Y));
 			p.Flatten(mx, (float)0.1f);
 			PathToSegLine(s.lines, p, 0f, false);
 			s.idxStart = LineCount;
@@ -273,7 +278,10 @@ namespace SurferBuddy.ActionObjects
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;			
-			s.lines.Add(new GLLine(new PointF((float)obj.Vertexes[0].Location.X, (float)obj.Vertexes[0].Location.Y), new PointF((float)obj.Vertexes[1].Location.X, (float)obj.Vertexes[1].Location.Y)));
+			// One line from each vertex to the next; a closed multiline also goes from the last
+			// vertex back to the first.
+			for (int i = 1; i < (obj.IsClosed ? obj.Vertexes.Count + 1 : obj.Vertexes.Count); i++)
+				s.lines.Add(new GLLine(new PointF((float)obj.Vertexes[i - 1].Location.X, (float)obj.Vertexes[i - 1].Location.Y), new PointF((float)obj.Vertexes[i % obj.Vertexes.Count].Location.X, (float)obj.Vertexes[i % obj.Vertexes.Count].Location.Y)));
 			s.idxStart = LineCount;
 			LineCount += s.lines.Count;
 			s.idxEnd = LineCount - 1;
@@ -491,12 +499,10 @@ namespace SurferBuddy.ActionObjects
 							break;
 						case netDxf.Entities.HatchBoundaryPath.EdgeType.Polyline:
 							netDxf.Entities.Polyline poly = (netDxf.Entities.Polyline)iter.ConvertTo();
-							// Only the first three vertices of a polyline edge are read, so the
-							// edge must have at least three.
-							s.lines.Add(new GLLine(new PointF((float)poly.Vertexes[0].Position.X, (float)poly.Vertexes[0].Position.Y), new PointF((float)poly.Vertexes[1].Position.X, (float)poly.Vertexes[1].Position.Y)));
-							s.lines.Add(new GLLine(new PointF((float)poly.Vertexes[1].Position.X, (float)poly.Vertexes[1].Position.Y), new PointF((float)poly.Vertexes[2].Position.X, (float)poly.Vertexes[2].Position.Y)));
-							if (poly.IsClosed)
-								s.lines.Add(new GLLine(new PointF((float)poly.Vertexes[2].Position.X, (float)poly.Vertexes[2].Position.Y), new PointF((float)poly.Vertexes[0].Position.X, (float)poly.Vertexes[0].Position.Y)));
+							// One line from each vertex to the next; a closed edge also goes from
+							// the last vertex back to the first.
+							for (int i = 1; i < (poly.IsClosed ? poly.Vertexes.Count + 1 : poly.Vertexes.Count); i++)
+								s.lines.Add(new GLLine(new PointF((float)poly.Vertexes[i - 1].Position.X, (float)poly.Vertexes[i - 1].Position.Y), new PointF((float)poly.Vertexes[i % poly.Vertexes.Count].Position.X, (float)poly.Vertexes[i % poly.Vertexes.Count].Position.Y)));
 							break;
 						case netDxf.Entities.HatchBoundaryPath.EdgeType.Spline:
 							break;
