@@ -111,9 +111,10 @@ namespace SurferBuddy.Tests
                 Assert.Equal(new[] { 162f, 178, 40, 56 }, Extent(segments[12]));
                 Assert.Equal(new[] { 165f, 95, 180, 80, 150, 80 }, segments[13].lines.SelectMany(l => new[] { l.p2.X, l.p2.Y }));
                 Assert.Equal(new[] { 165f, 100, 165, 110, 150, 110, 150, 100, 163, 105 }, segments[14].lines.SelectMany(l => new[] { l.p2.X, l.p2.Y }));
-                // A file the reader refuses leaves the viewer empty.
+                // A file the reader refuses leaves the viewer empty, with no scrollbars.
                 DxfViewer empty = ShowInPreview(form, temp.Path("b.dxf"));
                 Assert.Null(empty.actionObject);
+                Assert.DoesNotContain(empty.Controls.OfType<ScrollBar>(), b => b.Visible);
                 empty.DrawToBitmap(new System.Drawing.Bitmap(200, 200), new System.Drawing.Rectangle(0, 0, 200, 200));
                 // A drawing all at one point needs no scrollbars.
                 DxfViewer point = ShowInPreview(form, temp.Path("c.dxf"));

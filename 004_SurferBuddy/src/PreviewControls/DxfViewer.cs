@@ -143,10 +143,13 @@ namespace SurferBuddy.PreviewControls
             
             // The file loads into this local; the viewer's field takes the object only once it is
             // loaded and prepared, so a paint meanwhile never walks a half-read file, and a file the
-            // reader refuses leaves the viewer as it was.
+            // reader refuses leaves the viewer as it was (with no scrollbars when it shows nothing).
             var actionObject = new SurferBuddy.ActionObjects.DxfActionObject();
             if (!actionObject.LoadFile(SourceFilePath))
+            {
+                displayScrollbar();
                 return false;
+            }
             actionObject.PrepareDrawObjectForGdiplus();
 
             float dataWidth = actionObject.XMax - actionObject.XMin;
