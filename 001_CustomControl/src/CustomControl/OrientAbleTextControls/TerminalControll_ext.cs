@@ -76,6 +76,7 @@ namespace CustomControl.OrientAbleTextControls
             : base()
         {
             rotationAngle = 0.0;
+            text = "";
             textOrientation = Orientation.Rotate;
             Size = new Size(105, 12);
         }
@@ -126,7 +127,7 @@ namespace CustomControl.OrientAbleTextControls
         [Description("Display Text"), Category("Appearance")]
         public override string Text
         {
-            // The text is kept in this field and not passed to the base Label, and it stays null
+            // The text is kept in this field and not passed to the base Label, and it is empty
             // until set. An empty string divides by zero length in Arc, which gives a non-finite
             // angle, but no character is drawn.
             get { return text; }
@@ -233,6 +234,8 @@ namespace CustomControl.OrientAbleTextControls
                     g.ResetTransform();
                     break;
             }
+            tBrush.Dispose();
+            stringFormat.Dispose();
         }
     }
 
