@@ -447,8 +447,9 @@ namespace Vt100Emulator
 	
             if (parms.Length != 2) return;
 
-            int line = Convert.ToInt32(parms[0]);
-            int column = Convert.ToInt32(parms[1]);
+            // A VT100 takes a line or column of 0 as 1.
+            int line = Math.Max(1, Convert.ToInt32(parms[0]));
+            int column = Math.Max(1, Convert.ToInt32(parms[1]));
             // insertIndex is based on conversion of escape code to 
             // character input of 81 characters per line remains in effect.
             // in practice it will always overwrite  single characaters are used.
