@@ -63,8 +63,8 @@ namespace SurferBuddy
             // native handle alive.
             if (shinfo.hIcon == IntPtr.Zero)
             {
-                Bitmap tempIcon = new Bitmap(Resources.file_unknown_icon);
-                return Icon.FromHandle(tempIcon.GetHicon());
+                using (Bitmap tempIcon = new Bitmap(Resources.file_unknown_icon))
+                    return Icon.FromHandle(tempIcon.GetHicon());
             }
             return Icon.FromHandle(shinfo.hIcon);
         }
@@ -82,8 +82,13 @@ namespace SurferBuddy
                 ref shinfo, (uint)Marshal.SizeOf(shinfo),
                 Win32.SHGFI_ICON | Win32.SHGFI_LARGEICON);
 
-            // There is no fallback here. A failed lookup passes IntPtr.Zero straight to
-            // Icon.FromHandle.
+            // Falls back to the bundled unknown-file image when the shell returns no icon, as
+            // GetSmallIcon does.
+            if (shinfo.hIcon == IntPtr.Zero)
+            {
+                using (Bitmap tempIcon = new Bitmap(Resources.file_unknown_icon))
+                    return Icon.FromHandle(tempIcon.GetHicon());
+            }
             return Icon.FromHandle(shinfo.hIcon);
         }
     }
