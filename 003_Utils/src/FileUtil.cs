@@ -94,9 +94,9 @@ namespace Utils
                     continue;
                 }
                 string temppath = Path.Combine(destDir, Path.GetFileName(folder));
-                // The result of the nested call is dropped, so a "No" answered inside a subfolder
-                // only ends that subfolder and the parent carries on.
-                CopyDirectory(folder, temppath, ignore, maxFileSize, swlog);
+                // A "No" answered inside a subfolder stops the whole copy too.
+                int result = CopyDirectory(folder, temppath, ignore, maxFileSize, swlog);
+                if (result != 0) return result;
                 swlog?.WriteLine(DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + " move folder " + folder + " to " + temppath + " ");
             }
             return 0;
