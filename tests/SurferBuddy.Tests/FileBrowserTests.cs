@@ -69,6 +69,14 @@ namespace SurferBuddy.Tests
                 // Into the folder that holds it, the copy would be the folder itself: refused, kept.
                 Assert.Equal(new[] { "An error occured while copying" }, RunOn(temp.Path("src"), temp.Path("src"), "Copy", "tree"));
                 Assert.Equal("leaf", File.ReadAllText(temp.Path("src/tree/deep/leaf.txt")));
+
+                // The copy's size limit (which the menu's Copy does not set) asks about leaf.txt in
+                // tree/deep; declining there stops the whole copy and says so.
+                using (DialogAnswers answers = new DialogAnswers())
+                {
+                    Assert.Equal(2, Utils.FileUtil.CopyDirectory(temp.Path("src/tree"), temp.Path("limited"), false, 3));
+                    Assert.Single(answers.Messages);
+                }
             }
         }
 
