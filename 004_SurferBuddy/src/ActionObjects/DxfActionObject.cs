@@ -278,15 +278,21 @@ namespace SurferBuddy.ActionObjects
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;			
-			// One line from each vertex to the next; a closed multiline also goes from the last
-			// vertex back to the first.
-			for (int i = 1; i < (obj.IsClosed ? obj.Vertexes.Count + 1 : obj.Vertexes.Count); i++)
-				s.lines.Add(new GLLine(new PointF((float)obj.Vertexes[i - 1].Location.X, (float)obj.Vertexes[i - 1].Location.Y), new PointF((float)obj.Vertexes[i % obj.Vertexes.Count].Location.X, (float)obj.Vertexes[i % obj.Vertexes.Count].Location.Y)));
+			AddLinesThrough(s.lines, obj.Vertexes.Select(v => new PointF((float)v.Location.X, (float)v.Location.Y)).ToList(), obj.IsClosed);
 			s.idxStart = LineCount;
 			LineCount += s.lines.Count;
 			s.idxEnd = LineCount - 1;
 			segments.Add(s);			
 			return true;
+		}
+
+		/// <summary>
+		/// One line from each point to the next; when closed, also from the last point back to the first.
+		/// </summary>
+		private static void AddLinesThrough(List<GLLine> lines, List<PointF> points, bool closed)
+		{
+			for (int i = 1; i < (closed ? points.Count + 1 : points.Count); i++)
+				lines.Add(new GLLine(points[i - 1], points[i % points.Count]));
 		}
 
 		public bool processDxfPolylineInfo(netDxf.Entities.Polyline obj)
@@ -499,10 +505,7 @@ namespace SurferBuddy.ActionObjects
 							break;
 						case netDxf.Entities.HatchBoundaryPath.EdgeType.Polyline:
 							netDxf.Entities.Polyline poly = (netDxf.Entities.Polyline)iter.ConvertTo();
-							// One line from each vertex to the next; a closed edge also goes from
-							// the last vertex back to the first.
-							for (int i = 1; i < (poly.IsClosed ? poly.Vertexes.Count + 1 : poly.Vertexes.Count); i++)
-								s.lines.Add(new GLLine(new PointF((float)poly.Vertexes[i - 1].Position.X, (float)poly.Vertexes[i - 1].Position.Y), new PointF((float)poly.Vertexes[i % poly.Vertexes.Count].Position.X, (float)poly.Vertexes[i % poly.Vertexes.Count].Position.Y)));
+							AddLinesThrough(s.lines, poly.Vertexes.Select(v => new PointF((float)v.Position.X, (float)v.Position.Y)).ToList(), poly.IsClosed);
 							break;
 						case netDxf.Entities.HatchBoundaryPath.EdgeType.Spline:
 							break;
