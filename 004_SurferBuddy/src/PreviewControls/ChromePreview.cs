@@ -188,6 +188,7 @@ namespace SurferBuddy.PreviewControls
 
         private static List<string> GetImageLinksFromHtml(string pageUrl, string html)
         {
+            Uri page = new Uri(pageUrl);
             var result = new List<string>();
             var doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml(html);
@@ -205,7 +206,7 @@ namespace SurferBuddy.PreviewControls
                         string imageUrl = qIndex >= 0 ? src.Substring(0, qIndex) : src;
 
                         // A relative source (to the page, its host or its protocol) is resolved against the page.
-                        if (!src.StartsWith("http") && Uri.TryCreate(new Uri(pageUrl), imageUrl, out Uri absolute)) imageUrl = absolute.OriginalString;
+                        if (!src.StartsWith("http") && Uri.TryCreate(page, imageUrl, out Uri absolute)) imageUrl = absolute.OriginalString;
 
                         string extension = Path.GetExtension(imageUrl).ToLower();
 
@@ -234,7 +235,7 @@ namespace SurferBuddy.PreviewControls
                         int qIndex = href.IndexOf('?');
                         string imageUrl = qIndex >= 0 ? href.Substring(0, qIndex) : href;
 
-                        if (!href.StartsWith("http") && Uri.TryCreate(new Uri(pageUrl), imageUrl, out Uri absolute)) imageUrl = absolute.OriginalString;
+                        if (!href.StartsWith("http") && Uri.TryCreate(page, imageUrl, out Uri absolute)) imageUrl = absolute.OriginalString;
 
                         string extension = Path.GetExtension(imageUrl).ToLower();
 
