@@ -155,26 +155,26 @@ namespace CustomControl.OrientAbleTextControls
             float h = g.MeasureString(text, Font).Height;
 
             // Radius is 90% of half the shorter side. For example, a 200 x 100 control gives 45.
-            float radix = 0f;
+            float radius = 0f;
             if (ClientRectangle.Width < ClientRectangle.Height)
-                radix = ClientRectangle.Width * 0.9f / 2;
+                radius = ClientRectangle.Width * 0.9f / 2;
             else
-                radix = ClientRectangle.Height * 0.9f / 2;
+                radius = ClientRectangle.Height * 0.9f / 2;
 
             switch (textOrientation)
             {
                 case Orientation.Arc:
                     // Radians per character, so the whole string spans 2w/r radians. For example,
                     // w = 90, r = 45 and 9 characters give about 0.444 rad each.
-                    double unitAngle = 2 * w / radix / text.Length;					// 2 * w / r / length
+                    double unitAngle = 2 * w / radius / text.Length;					// 2 * w / r / length
                     if (textDirection == Direction.Clockwise)
                     {
                         for (int i = 0; i < text.Length; i++)
                         {
                             // The position is measured from the top-left of a 2r square. Angle 0
                             // puts the glyph at (0, r), and the circle centre is (r, r).
-                            g.TranslateTransform((float)(radix * (1 - Math.Cos(unitAngle * i + rotationAngle / 180 * Math.PI))),
-                                                 (float)(radix * (1 - Math.Sin(unitAngle * i + rotationAngle / 180 * Math.PI))));
+                            g.TranslateTransform((float)(radius * (1 - Math.Cos(unitAngle * i + rotationAngle / 180 * Math.PI))),
+                                                 (float)(radius * (1 - Math.Sin(unitAngle * i + rotationAngle / 180 * Math.PI))));
                             // 180 * x / 3.14159265 converts radians to degrees. The -90 turns each
                             // glyph along the tangent. Because rotation is prepended, the glyph
                             // turns about its own origin before it is moved.
@@ -189,8 +189,8 @@ namespace CustomControl.OrientAbleTextControls
                         {
                             // Flipping the sign of the sine term mirrors the path about y = r, so
                             // the characters run the other way.
-                            g.TranslateTransform((float)(radix * (1 - Math.Cos(unitAngle * i + rotationAngle / 180 * Math.PI))),
-                                                 (float)(radix * (1 + Math.Sin(unitAngle * i + rotationAngle / 180 * Math.PI))));
+                            g.TranslateTransform((float)(radius * (1 - Math.Cos(unitAngle * i + rotationAngle / 180 * Math.PI))),
+                                                 (float)(radius * (1 + Math.Sin(unitAngle * i + rotationAngle / 180 * Math.PI))));
                             g.RotateTransform((float)(-90 - rotationAngle - 180 * unitAngle * i / 3.14159265));
                             g.DrawString(text[i].ToString(), Font, tBrush, 0.0f, 0.0f);
                             g.ResetTransform();
@@ -204,8 +204,8 @@ namespace CustomControl.OrientAbleTextControls
                         {
                             // Characters are spread evenly around the full circle. For example, 12
                             // characters are 30 degrees apart.
-                            g.TranslateTransform((float)(radix * (1 - Math.Cos(2 * Math.PI / text.Length * i + rotationAngle / 180 * Math.PI))),
-                                                 (float)(radix * (1 - Math.Sin(2 * Math.PI / text.Length * i + rotationAngle / 180 * Math.PI))));
+                            g.TranslateTransform((float)(radius * (1 - Math.Cos(2 * Math.PI / text.Length * i + rotationAngle / 180 * Math.PI))),
+                                                 (float)(radius * (1 - Math.Sin(2 * Math.PI / text.Length * i + rotationAngle / 180 * Math.PI))));
                             g.RotateTransform(-90 + (float)rotationAngle + (360f / text.Length) * i);
                             g.DrawString(text[i].ToString(), Font, tBrush, 0.0f, 0.0f);
                             g.ResetTransform();
@@ -215,8 +215,8 @@ namespace CustomControl.OrientAbleTextControls
                     {
                         for (int i = 0; i < text.Length; i++)
                         {
-                            g.TranslateTransform((float)(radix * (1 - Math.Cos(2 * Math.PI / text.Length * i + rotationAngle / 180 * Math.PI))),
-                                                 (float)(radix * (1 + Math.Sin(2 * Math.PI / text.Length * i + rotationAngle / 180 * Math.PI))));
+                            g.TranslateTransform((float)(radius * (1 - Math.Cos(2 * Math.PI / text.Length * i + rotationAngle / 180 * Math.PI))),
+                                                 (float)(radius * (1 + Math.Sin(2 * Math.PI / text.Length * i + rotationAngle / 180 * Math.PI))));
                             g.RotateTransform(-90 - (float)rotationAngle - (360f / text.Length) * i);
                             g.DrawString(text[i].ToString(), Font, tBrush, 0.0f, 0.0f);
                             g.ResetTransform();
