@@ -175,10 +175,10 @@ namespace CustomControl.OrientAbleTextControls
                             // puts the glyph at (0, r), and the circle centre is (r, r).
                             g.TranslateTransform((float)(radius * (1 - Math.Cos(unitAngle * i + rotationAngle / 180 * Math.PI))),
                                                  (float)(radius * (1 - Math.Sin(unitAngle * i + rotationAngle / 180 * Math.PI))));
-                            // 180 * x / 3.14159265 converts radians to degrees. The -90 turns each
+                            // 180 * x / Math.PI converts radians to degrees. The -90 turns each
                             // glyph along the tangent. Because rotation is prepended, the glyph
                             // turns about its own origin before it is moved.
-                            g.RotateTransform((float)(-90 + rotationAngle + 180 * unitAngle * i / 3.14159265));
+                            g.RotateTransform((float)(-90 + rotationAngle + 180 * unitAngle * i / Math.PI));
                             g.DrawString(text[i].ToString(), Font, tBrush, 0.0f, 0.0f);
                             g.ResetTransform();
                         }
@@ -191,7 +191,7 @@ namespace CustomControl.OrientAbleTextControls
                             // the characters run the other way.
                             g.TranslateTransform((float)(radius * (1 - Math.Cos(unitAngle * i + rotationAngle / 180 * Math.PI))),
                                                  (float)(radius * (1 + Math.Sin(unitAngle * i + rotationAngle / 180 * Math.PI))));
-                            g.RotateTransform((float)(-90 - rotationAngle - 180 * unitAngle * i / 3.14159265));
+                            g.RotateTransform((float)(-90 - rotationAngle - 180 * unitAngle * i / Math.PI));
                             g.DrawString(text[i].ToString(), Font, tBrush, 0.0f, 0.0f);
                             g.ResetTransform();
                         }
