@@ -51,10 +51,9 @@ namespace SurferBuddy
         /// for.</param>
         public static Icon GetSmallIcon(string fileName)
         {
-            IntPtr hImg;
             SHFILEINFO shinfo = new SHFILEINFO();
 
-            hImg = Win32.SHGetFileInfo(fileName, 0,
+            Win32.SHGetFileInfo(fileName, 0,
             ref shinfo, (uint)Marshal.SizeOf(shinfo),
             Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON);
 
@@ -75,10 +74,9 @@ namespace SurferBuddy
         /// 
         public static Icon GetLargeIcon(string fileName)
         {
-            IntPtr hImg;
             SHFILEINFO shinfo = new SHFILEINFO();
 
-            hImg = Win32.SHGetFileInfo(fileName, 0,
+            Win32.SHGetFileInfo(fileName, 0,
                 ref shinfo, (uint)Marshal.SizeOf(shinfo),
                 Win32.SHGFI_ICON | Win32.SHGFI_LARGEICON);
 
