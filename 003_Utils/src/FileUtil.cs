@@ -9,11 +9,11 @@ using System.Windows.Forms;
 namespace Utils
 {
     /// <summary>
-    /// Static file helpers; the lists in copyIgnroeFiles are the names skipped when CopyDirectory
+    /// Static file helpers; the lists in copyIgnoreFiles are the names skipped when CopyDirectory
     /// is called with ignore set.
     /// </summary>
     public class FileUtil{
-        public static string[] copyIgnroeFiles = {"archive.zip", "archive", "backup" };
+        public static string[] copyIgnoreFiles = {"archive.zip", "archive", "backup" };
         public static void FileWriteAllLines(string path, string[] lines)
         {
             // The folder is created first because File.WriteAllLines throws if the directory is
@@ -59,7 +59,7 @@ namespace Utils
                 string filename = Path.GetFileName(file);
                 // Matching is by exact lower-cased name, so "Backup" is skipped but "backup.txt"
                 // is not.
-                if (ignore && copyIgnroeFiles.Where(x => filename.ToLower() == x).ToArray().Length > 0)
+                if (ignore && copyIgnoreFiles.Where(x => filename.ToLower() == x).ToArray().Length > 0)
                 {
                     swlog?.WriteLine(DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + " Ignore " + file);
                     continue;
@@ -88,7 +88,7 @@ namespace Utils
             foreach (string folder in Directory.GetDirectories(sourceDir))
             {
                 string foldername = Path.GetFileName(folder);
-                if (ignore && copyIgnroeFiles.Where(x => foldername.ToLower() == x).ToArray().Length > 0)
+                if (ignore && copyIgnoreFiles.Where(x => foldername.ToLower() == x).ToArray().Length > 0)
                 {
                     swlog?.WriteLine(DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + " ingore " + folder + " ");
                     continue;
