@@ -22,7 +22,7 @@ namespace SurferBuddy.Tests
                 Assert.Equal("  RedRev", rows[1].TrimEnd());
                 Assert.Equal("line4", rows[3].TrimEnd());
                 Assert.Equal("4", vt.cursorLinePosition);
-                Assert.Equal("1", vt.cursorRowPosition);
+                Assert.Equal("1", vt.cursorColumnPosition);
                 box.Select(81 + 2, 3);
                 Assert.Equal(Color.Red.ToArgb(), box.SelectionColor.ToArgb());
                 Assert.True(box.SelectionFont.Bold);

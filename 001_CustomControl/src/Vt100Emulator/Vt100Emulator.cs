@@ -14,7 +14,7 @@ namespace Vt100Emulator
     {
         /// Public fields
         public string cursorLinePosition = "";
-        public string cursorRowPosition = "";
+        public string cursorColumnPosition = "";
         public RichTextBox richTextBox1;           
         Font CurrentFont = null;
         float CurrentFontSize;
@@ -456,9 +456,9 @@ namespace Vt100Emulator
             
             int idx = (line - 1) * NumberOfCharactersPerLine + column - 1;
             insertIndex = idx;
-            // These are kept as the raw parameter strings, and cursorRowPosition holds the column.
+            // These are kept as the raw parameter strings.
             cursorLinePosition = parms[0];
-            cursorRowPosition = parms[1];
+            cursorColumnPosition = parms[1];
         } 
 
 
