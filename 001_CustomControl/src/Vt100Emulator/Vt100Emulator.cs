@@ -86,7 +86,6 @@ namespace Vt100Emulator
             string escape_PART_param = "";
             int length = 0;
             char Command = (char)0x01;
-            int enddex = 0;
             // The first piece is the text before the first ESC. It is empty when the input starts
             // with ESC.
             foreach (string st in arrayOfInputStrings)
@@ -112,7 +111,6 @@ namespace Vt100Emulator
                         if (st[length] > 0x40) //// END SEQUENCE is greater than @ (0x40)
                         {
                             Command = st[length];
-                            enddex = length;
                             escape_PART_param = st.Substring(1, length - 1);
                             //// PROCESS COMMAND AND STRING
                             ProcessCommandString(Command, escape_PART_param);
@@ -454,8 +452,7 @@ namespace Vt100Emulator
             // character input of 81 characters per line remains in effect.
             // in practice it will always overwrite  single characaters are used.
             
-            int idx = (line - 1) * NumberOfCharactersPerLine + column - 1;
-            insertIndex = idx;
+            insertIndex = (line - 1) * NumberOfCharactersPerLine + column - 1;
             // These are kept as the raw parameter strings.
             cursorLinePosition = parms[0];
             cursorColumnPosition = parms[1];
