@@ -221,7 +221,7 @@ namespace SurferBuddy.Tests
                         Raise(item.buttonGOTOURL, "OnClick", EventArgs.Empty);
                         Assert.Equal("http://localhost/tool", item.textBoxEXELocation.Text);
                         // A file with no version resource is labelled by its name.
-                        Assert.Equal("tool", item.GetFileDecription(tool));
+                        Assert.Equal("tool", item.GetFileDescription(tool));
                         // A second row with a typed path: both rows keep the key "".
                         Raise(form.Controls.Find("tabApps", true)[0].Controls.OfType<Button>().Single(b => b.Text == "Add"), "OnClick", EventArgs.Empty);
                         form.Controls.Find("AppItem", true).Cast<AppItem>().Single(i => i != item).textBoxEXELocation.Text = "/nonexistent/app-b";

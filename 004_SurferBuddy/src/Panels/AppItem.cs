@@ -52,7 +52,7 @@ namespace SurferBuddy.Panels
             return Properties.Resources.warning_32x32;
         }
 
-        public string GetFileDecription(string path)
+        public string GetFileDescription(string path)
         {
             var extractedIcon = System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
             if (!string.IsNullOrEmpty(extractedIcon.FileDescription))
@@ -119,7 +119,7 @@ namespace SurferBuddy.Panels
                 {
                     setting.path = openFileDialog1.FileName;
                     setting.key = Path.GetFileNameWithoutExtension(setting.path);
-                    setting.label = GetFileDecription(setting.path);
+                    setting.label = GetFileDescription(setting.path);
                     textBoxEXELocation.Text = setting.path;
                     LabelApplicationName.Text = setting.label;
                     buttonExecute.Image = GetIconWithPath(setting.path);
