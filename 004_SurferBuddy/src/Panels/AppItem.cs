@@ -54,10 +54,10 @@ namespace SurferBuddy.Panels
 
         public string GetFileDescription(string path)
         {
-            var extractedIcon = System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
-            if (!string.IsNullOrEmpty(extractedIcon.FileDescription))
+            var versionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
+            if (!string.IsNullOrEmpty(versionInfo.FileDescription))
             {
-                return extractedIcon.FileDescription;
+                return versionInfo.FileDescription;
             }
             return Path.GetFileNameWithoutExtension(path);
         }
