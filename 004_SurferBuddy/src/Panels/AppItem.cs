@@ -66,8 +66,6 @@ namespace SurferBuddy.Panels
         {
             WebURLIsBeingShown = true;
             textBoxEXELocation.Text = URL;
-            var clicksDelay = DateTime.Now - lastWEBClick;
-            var doubleClick = clicksDelay.TotalMilliseconds;
             lastWEBClick = DateTime.Now;
         }
 
