@@ -32,26 +32,26 @@ namespace SurferBuddy.Panels
 
         private void DGVPartsReceived_ReloadRequestEvent(object sender, EventArgs e)
         {
-            LoadPartsReceivedLIst();
+            LoadPartsReceivedList();
         }
 
         private void DGVParts2Order_ReloadRequestEvent(object sender, EventArgs e)
         {
-            LoadOrderLIst();
+            LoadOrderList();
         }
 
         private void DGVPartsOrdered_ReloadRequestEvent(object sender, EventArgs e)
         {
-            LoadPartOnOrderLIst();
+            LoadPartOnOrderList();
         }
 
         public void LoadData()
         {
-            LoadOrderLIst();
-            LoadPartOnOrderLIst();
-            LoadPartsReceivedLIst();
+            LoadOrderList();
+            LoadPartOnOrderList();
+            LoadPartsReceivedList();
         }
-        public void LoadOrderLIst()
+        public void LoadOrderList()
         {
             frmMain.main.LoadCsvFile(DGVParts2Order, GetCSVPath(PrintQuePath));
             AutoResizeDGV(this.DGVParts2Order);
@@ -64,7 +64,7 @@ namespace SurferBuddy.Panels
             }
         }
 
-        public void LoadPartOnOrderLIst()
+        public void LoadPartOnOrderList()
         {
             frmMain.main.LoadCsvFile(DGVPartsOrdered, GetCSVPath(PrintQueOrderedPath));
             AutoResizeDGV(this.DGVPartsOrdered);
@@ -74,7 +74,7 @@ namespace SurferBuddy.Panels
             }
         }
 
-        public void LoadPartsReceivedLIst()
+        public void LoadPartsReceivedList()
         {
             frmMain.main.LoadCsvFile(DGVPartsReceived, GetCSVPath(PrintQueReceivedPath));
             AutoResizeDGV(this.DGVPartsReceived);
@@ -596,17 +596,17 @@ namespace SurferBuddy.Panels
 
         private void reloadBtn2_Click(object sender, EventArgs e)
         {
-            LoadPartOnOrderLIst();
+            LoadPartOnOrderList();
         }
 
         private void reloadButton_Click(object sender, EventArgs e)
         {
-            LoadOrderLIst();
+            LoadOrderList();
         }
 
         private void reloadPartsReceivedBtn_Click(object sender, EventArgs e)
         {
-            LoadPartsReceivedLIst();
+            LoadPartsReceivedList();
         }
     }
 }
