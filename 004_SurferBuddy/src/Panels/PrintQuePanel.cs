@@ -382,16 +382,16 @@ namespace SurferBuddy.Panels
                 return;
             }
             string FilePath = GetCSVPath(PrintQuePath);
-            string directory = RegSettings.SurferBuddy["ComponentFolder"] + "\\" + partName + "\\Properties";
+            string propertiesFile = RegSettings.SurferBuddy["ComponentFolder"] + "\\" + partName + "\\Properties";
             // Properties is a file inside the part folder; its first two entries give the part
             // number and description.
-            if (!File.Exists(directory))
+            if (!File.Exists(propertiesFile))
             {
-                MessageBox.Show("Invalid Part Name, cannot find file " + directory);
+                MessageBox.Show("Invalid Part Name, cannot find file " + propertiesFile);
                 return;
             }
 
-            string[] properties = frmMain.DeSerializeArray(directory);
+            string[] properties = frmMain.DeSerializeArray(propertiesFile);
             string[] row = new string[10];
             row[0] = Quantity2Order.ToString();
             row[1] = properties[0];//part number
