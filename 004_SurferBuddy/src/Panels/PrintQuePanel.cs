@@ -323,7 +323,6 @@ namespace SurferBuddy.Panels
             { return; }
             if (this.DGVPartsOrdered.SelectedRows.Count == 0)
             { return; }
-            string MovePath = GetCSVPath(PrintQueReceivedPath);
             string[] row = new string[10];
             string Url = frmMain.main.ChromBrowser.Url;
             DataTable FiledDataTable = (DataTable)this.DGVPartsReceived.DataSource;
