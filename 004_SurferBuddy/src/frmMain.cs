@@ -183,13 +183,13 @@ namespace SurferBuddy
 
         #region Browser
 
-        public PreviewControls.ChromeViewPanel ChromBrowser;
+        public PreviewControls.ChromeViewPanel ChromeBrowser;
 
         private void CreateBrowserTab()
         {
-            ChromBrowser = new PreviewControls.ChromeViewPanel();
-            ChromBrowser.Dock = DockStyle.Fill;
-            tabBrowser.Controls.Add(ChromBrowser);
+            ChromeBrowser = new PreviewControls.ChromeViewPanel();
+            ChromeBrowser.Dock = DockStyle.Fill;
+            tabBrowser.Controls.Add(ChromeBrowser);
         }
 
         #endregion
@@ -363,7 +363,7 @@ namespace SurferBuddy
 
         private void OpenWebBrowserWithURL(string url)
         {
-            ChromBrowser.Url = url;
+            ChromeBrowser.Url = url;
             tabControl1.SelectedTab = tabBrowser;
         }
 

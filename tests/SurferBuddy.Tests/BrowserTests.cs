@@ -49,17 +49,17 @@ namespace SurferBuddy.Tests
                             ((Button)dialog.AcceptButton).PerformClick();
                         });
                         Assert.True(page.Bookmarked);
-                        List<BookmarkItem> items = form.ChromBrowser.Controls.Find("bookMarkContainer", true)[0].Controls.Cast<BookmarkItem>().ToList();
+                        List<BookmarkItem> items = form.ChromeBrowser.Controls.Find("bookMarkContainer", true)[0].Controls.Cast<BookmarkItem>().ToList();
                         Assert.Equal(new[] { "  Notes", "  Tip  A" }, items.Select(i => i.btnText.Text));
                         bool iconShown = false;
                         items[1].btnText.Invalidated += (s, e) => iconShown |= items[1].btnText.Image != null;
                         WaitFor(() => iconShown);
                         // A new tab bookmarked before its page (and title) has come is kept under the host.
-                        form.ChromBrowser.AddTab(site.Root + "/b.html");
-                        AnswerDialogs(() => Click(form.ChromBrowser.SelectedPage, "btnBookMark"), dialog => ((Button)dialog.AcceptButton).PerformClick());
+                        form.ChromeBrowser.AddTab(site.Root + "/b.html");
+                        AnswerDialogs(() => Click(form.ChromeBrowser.SelectedPage, "btnBookMark"), dialog => ((Button)dialog.AcceptButton).PerformClick());
                         using (frmMain again = new frmMain())
                         {
-                            Assert.Equal(new[] { ("Notes", site.Root + "/notes.html"), ("Tip  A", site.Root + "/a.html"), ("127.0.0.1", site.Root + "/b.html") }, again.ChromBrowser.BookMarks.Select(m => (m.text, m.url)));
+                            Assert.Equal(new[] { ("Notes", site.Root + "/notes.html"), ("Tip  A", site.Root + "/a.html"), ("127.0.0.1", site.Root + "/b.html") }, again.ChromeBrowser.BookMarks.Select(m => (m.text, m.url)));
                         }
                     }
                 }
@@ -144,7 +144,7 @@ namespace SurferBuddy.Tests
             using (TestSite site = new TestSite(new[] { "A", "B", "C" }.ToDictionary(p => "/" + p + ".html", p => Page("<title>Page " + p + "</title>"))))
             using (frmMain form = new frmMain())
             {
-                ChromeViewPanel browser = form.ChromBrowser;
+                ChromeViewPanel browser = form.ChromeBrowser;
                 ChromePreview first = Open(form, site.Root + "/A.html");
                 Type(browser, site.Root + "/B.html", "Page B");
                 Click(browser, "btnAdd");
@@ -176,8 +176,8 @@ namespace SurferBuddy.Tests
             form.Show();
             TabPage tab = (TabPage)form.Controls.Find("tabBrowser", true)[0];
             ((TabControl)tab.Parent).SelectedTab = tab;
-            form.ChromBrowser.Url = url;
-            ChromePreview page = form.ChromBrowser.SelectedPage;
+            form.ChromeBrowser.Url = url;
+            ChromePreview page = form.ChromeBrowser.SelectedPage;
             WaitFor(() => !string.IsNullOrEmpty(page.HTML) && page.Url == url);
             return page;
         }

@@ -162,7 +162,7 @@ namespace SurferBuddy.Tests
                 Assert.Equal(new[] { "P-100" }, Column(panel.DGVPartsOrdered, 1));
                 Assert.Equal("System 30M", panel.DGVPartsOrdered.Rows[0].Cells[7].Value);
                 Assert.Equal(DateTime.Now.ToString("MM/dd/yyyy"), panel.DGVPartsOrdered.Rows[0].Cells[8].Value);
-                Assert.Equal(Convert.ToString(form.ChromBrowser.Url), Column(panel.DGVPartsOrdered, 9)[0]);
+                Assert.Equal(Convert.ToString(form.ChromeBrowser.Url), Column(panel.DGVPartsOrdered, 9)[0]);
                 Assert.Equal(2, File.ReadAllLines(temp.Path("PrintQueOrdered.csv")).Length);
                 Assert.Equal(2, File.ReadAllLines(temp.Path("PrintQue.csv")).Length);
                 Assert.Equal(new[] { "\"Request\"", "\"Purchase\"" }, History(temp, "P-100"));

@@ -167,7 +167,7 @@ namespace SurferBuddy.Panels
             if (this.DGVParts2Order.SelectedRows.Count == 0)
             { return; }
             string[] row = new string[10];
-            string Url = frmMain.main.ChromBrowser.Url;
+            string Url = frmMain.main.ChromeBrowser.Url;
 
             DataTable OrderDataTable = (DataTable)this.DGVPartsOrdered.DataSource;
             // With fewer than 10 columns (empty or missing file), the table is rebuilt with the 10
@@ -324,7 +324,7 @@ namespace SurferBuddy.Panels
             if (this.DGVPartsOrdered.SelectedRows.Count == 0)
             { return; }
             string[] row = new string[10];
-            string Url = frmMain.main.ChromBrowser.Url;
+            string Url = frmMain.main.ChromeBrowser.Url;
             DataTable FiledDataTable = (DataTable)this.DGVPartsReceived.DataSource;
             if (FiledDataTable.Columns.Count < 10)
             {
