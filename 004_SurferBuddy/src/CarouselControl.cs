@@ -468,14 +468,14 @@ namespace SurferBuddy
             e.Effect = DragDropEffects.All;
             // A drag from any carousel carries the source control. From the file system, only a
             // single file with an image extension is accepted.
-            var sourceClass = (CarouselControl)e.Data.GetData(typeof(CarouselControl));
+            var sourceCarousel = (CarouselControl)e.Data.GetData(typeof(CarouselControl));
             var fileDrops = (string[])e.Data.GetData(DataFormats.FileDrop);
             // Only this carousel's own drag keeps its image: anything else starts with none, so
             // a file that is not an image cannot drop an earlier image again.
-            if (sourceClass != this) dragImage = null;
-            if (sourceClass != null)
+            if (sourceCarousel != this) dragImage = null;
+            if (sourceCarousel != null)
             {
-                dragImage = sourceClass.GetDraggingImage();
+                dragImage = sourceCarousel.GetDraggingImage();
             }
             else if (fileDrops != null && fileDrops.Length == 1)
             {
@@ -516,11 +516,11 @@ namespace SurferBuddy
         {
             if (dragImage == null) return;
 
-            var sourceClass = (CarouselControl)e.Data.GetData(typeof(CarouselControl));
+            var sourceCarousel = (CarouselControl)e.Data.GetData(typeof(CarouselControl));
             // Images from other carousels or from files are inserted at the current position.
             // Within the same carousel, the dragged image swaps places with the one under the drop
             // point.
-            if (sourceClass != this)
+            if (sourceCarousel != this)
             {
                 AddImage(dragImage);
             }
@@ -552,9 +552,9 @@ namespace SurferBuddy
             // With Alt held the image is moved, so another source carousel drops its copy. A swap
             // within this carousel already moved it, and file drops have no source, so nothing is
             // removed then.
-            if (sourceClass != this && ModifierKeys.HasFlag(Keys.Alt))
+            if (sourceCarousel != this && ModifierKeys.HasFlag(Keys.Alt))
             {
-                sourceClass?.RemoveDraggingImage();
+                sourceCarousel?.RemoveDraggingImage();
             }
         }
          
