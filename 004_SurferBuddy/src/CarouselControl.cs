@@ -572,14 +572,14 @@ namespace SurferBuddy
 
         public void copyFileToFirstUSBDrive(string FullFileNameToCopy)
         {
-            var fullFileName = Path.GetFileName(FullFileNameToCopy);
+            var fileName = Path.GetFileName(FullFileNameToCopy);
 
             // Only drives that are ready and report as removable count, and the first one found is
             // used.
-            var folderPath = System.IO.DriveInfo.GetDrives().Where(drive => drive.IsReady && drive.DriveType == DriveType.Removable);
+            var removableDrives = System.IO.DriveInfo.GetDrives().Where(drive => drive.IsReady && drive.DriveType == DriveType.Removable);
 
             string driveRootFullPath;
-            if (folderPath.Count() == 0)
+            if (removableDrives.Count() == 0)
             {
                 MessageBox.Show("No USB Jump Drive Found, please browse and select");
                 // A cancelled dialog returns an empty string, which skips the copy below.
@@ -587,10 +587,10 @@ namespace SurferBuddy
             }
             else
             {
-                driveRootFullPath = folderPath.ElementAt(0).RootDirectory.ToString();
+                driveRootFullPath = removableDrives.ElementAt(0).RootDirectory.ToString();
             }
             
-            if (driveRootFullPath != "") fileTool.ShellCopyAll(FullFileNameToCopy, driveRootFullPath + "/" + fullFileName);
+            if (driveRootFullPath != "") fileTool.ShellCopyAll(FullFileNameToCopy, driveRootFullPath + "/" + fileName);
         }
 
         private void removeImageToolStripMenuItem_Click(object sender, EventArgs e)
