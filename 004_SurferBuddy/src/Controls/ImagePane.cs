@@ -62,7 +62,7 @@ namespace SurferBuddy.Controls {
 
 			// The extra 0.5 keeps a zero-height image from dividing by zero. It makes the ratio
 			// slightly below the true one.
-			float ratio = (float)_image.Width / (float)(_image.Height + 0.5f);
+			float ratio = (float)_image.Width / (_image.Height + 0.5f);
 			if (this.Height * ratio > this.Width) {
 				this.drawRect.X = 0;
 				this.drawRect.Width = this.Width;
@@ -90,7 +90,7 @@ namespace SurferBuddy.Controls {
 			}
 			Zoom = 1F;
 
-			float ratio = (float)_image.Width / (float)(_image.Height + 0.5f);
+			float ratio = (float)_image.Width / (_image.Height + 0.5f);
 			if (this.Height * ratio > this.Width) {
 				if (_image.Width > this.Width) {
 					this.drawRect.X = 0;
