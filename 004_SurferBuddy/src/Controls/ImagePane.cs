@@ -137,7 +137,7 @@ namespace SurferBuddy.Controls {
 				// Each Matrix call prepends, so points are rotated about the unpanned centre first
 				// and then shifted by Offset.
 				matrix.Translate(Offset.X, Offset.Y);
-				matrix.RotateAt(Rotate, new PointF(drawCenter.X, drawCenter.Y));
+				matrix.RotateAt(Rotate, drawCenter);
 
 				// Zoom scales drawRect about its own centre.
 				dr.X = drawCenter.X - (drawRect.Width * Zoom) * 0.5f;
