@@ -75,8 +75,8 @@ namespace SurferBuddy.Controls{
 		private void FileSystemWatcher_Changed(object sender, FileSystemEventArgs e) {
 			// The value is in seconds. One save can raise Changed several times, so events within
 			// one second of the last reload are dropped.
-			double ms = (DateTime.Now - watchEventRaisedDate).TotalSeconds;
-			if (ms < 1) return;
+			double seconds = (DateTime.Now - watchEventRaisedDate).TotalSeconds;
+			if (seconds < 1) return;
 			frmMain.main.ShowBalloonText(e.Name + " changed, reloading database.");
 			if (ReloadRequestEvent != null) ReloadRequestEvent(this, e);
 			watchEventRaisedDate = DateTime.Now;
