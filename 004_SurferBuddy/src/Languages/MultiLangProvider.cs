@@ -406,15 +406,15 @@ namespace Languages
         //Occassionaly this may fail due to the .NET framework not translating everything on the form.
         private string Translate(string text)
         {
-            var EngDict = GetDict(OLD_LANG);
+            var OldDict = GetDict(OLD_LANG);
             var TranslateDict = GetDict(LANG);
             var origText = text;
-            if (EngDict != null)
+            if (OldDict != null)
             {
                 // Looks up the original string by reverse search on the old language's values.
                 // When two keys share the same translation the first match wins, which can pick
                 // the wrong original.
-                origText = EngDict.FirstOrDefault(x => x.Value == text).Key;
+                origText = OldDict.FirstOrDefault(x => x.Value == text).Key;
                 if (string.IsNullOrEmpty(origText))
                 {
                     origText = text;
