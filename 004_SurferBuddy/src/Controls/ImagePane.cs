@@ -62,7 +62,7 @@ namespace SurferBuddy.Controls {
 
 			// The extra 0.5 keeps a zero-height image from dividing by zero. It makes the ratio
 			// slightly below the true one.
-			float ratio = (float)_image.Width / (float)(_image.Height + 0.5f);
+			float ratio = (float)_image.Width / (_image.Height + 0.5f);
 			if (this.Height * ratio > this.Width) {
 				this.drawRect.X = 0;
 				this.drawRect.Width = this.Width;
@@ -90,7 +90,7 @@ namespace SurferBuddy.Controls {
 			}
 			Zoom = 1F;
 
-			float ratio = (float)_image.Width / (float)(_image.Height + 0.5f);
+			float ratio = (float)_image.Width / (_image.Height + 0.5f);
 			if (this.Height * ratio > this.Width) {
 				if (_image.Width > this.Width) {
 					this.drawRect.X = 0;
@@ -137,7 +137,7 @@ namespace SurferBuddy.Controls {
 				// Each Matrix call prepends, so points are rotated about the unpanned centre first
 				// and then shifted by Offset.
 				matrix.Translate(Offset.X, Offset.Y);
-				matrix.RotateAt(Rotate, new PointF(drawCenter.X, drawCenter.Y));
+				matrix.RotateAt(Rotate, drawCenter);
 
 				// Zoom scales drawRect about its own centre.
 				dr.X = drawCenter.X - (drawRect.Width * Zoom) * 0.5f;

@@ -32,26 +32,26 @@ namespace SurferBuddy.Panels
 
         private void DGVPartsReceived_ReloadRequestEvent(object sender, EventArgs e)
         {
-            LoadPartsReceivedLIst();
+            LoadPartsReceivedList();
         }
 
         private void DGVParts2Order_ReloadRequestEvent(object sender, EventArgs e)
         {
-            LoadOrderLIst();
+            LoadOrderList();
         }
 
         private void DGVPartsOrdered_ReloadRequestEvent(object sender, EventArgs e)
         {
-            LoadPartOnOrderLIst();
+            LoadPartOnOrderList();
         }
 
         public void LoadData()
         {
-            LoadOrderLIst();
-            LoadPartOnOrderLIst();
-            LoadPartsReceivedLIst();
+            LoadOrderList();
+            LoadPartOnOrderList();
+            LoadPartsReceivedList();
         }
-        public void LoadOrderLIst()
+        public void LoadOrderList()
         {
             frmMain.main.LoadCsvFile(DGVParts2Order, GetCSVPath(PrintQuePath));
             AutoResizeDGV(this.DGVParts2Order);
@@ -64,7 +64,7 @@ namespace SurferBuddy.Panels
             }
         }
 
-        public void LoadPartOnOrderLIst()
+        public void LoadPartOnOrderList()
         {
             frmMain.main.LoadCsvFile(DGVPartsOrdered, GetCSVPath(PrintQueOrderedPath));
             AutoResizeDGV(this.DGVPartsOrdered);
@@ -74,7 +74,7 @@ namespace SurferBuddy.Panels
             }
         }
 
-        public void LoadPartsReceivedLIst()
+        public void LoadPartsReceivedList()
         {
             frmMain.main.LoadCsvFile(DGVPartsReceived, GetCSVPath(PrintQueReceivedPath));
             AutoResizeDGV(this.DGVPartsReceived);
@@ -167,7 +167,7 @@ namespace SurferBuddy.Panels
             if (this.DGVParts2Order.SelectedRows.Count == 0)
             { return; }
             string[] row = new string[10];
-            string Url = frmMain.main.ChromBrowser.Url;
+            string Url = frmMain.main.ChromeBrowser.Url;
 
             DataTable OrderDataTable = (DataTable)this.DGVPartsOrdered.DataSource;
             // With fewer than 10 columns (empty or missing file), the table is rebuilt with the 10
@@ -323,9 +323,8 @@ namespace SurferBuddy.Panels
             { return; }
             if (this.DGVPartsOrdered.SelectedRows.Count == 0)
             { return; }
-            string MovePath = GetCSVPath(PrintQueReceivedPath);
             string[] row = new string[10];
-            string Url = frmMain.main.ChromBrowser.Url;
+            string Url = frmMain.main.ChromeBrowser.Url;
             DataTable FiledDataTable = (DataTable)this.DGVPartsReceived.DataSource;
             if (FiledDataTable.Columns.Count < 10)
             {
@@ -382,16 +381,16 @@ namespace SurferBuddy.Panels
                 return;
             }
             string FilePath = GetCSVPath(PrintQuePath);
-            string directory = RegSettings.SurferBuddy["ComponentFolder"] + "\\" + partName + "\\Properties";
+            string propertiesFile = RegSettings.SurferBuddy["ComponentFolder"] + "\\" + partName + "\\Properties";
             // Properties is a file inside the part folder; its first two entries give the part
             // number and description.
-            if (!File.Exists(directory))
+            if (!File.Exists(propertiesFile))
             {
-                MessageBox.Show("Invalid Part Name, cannot find file " + directory);
+                MessageBox.Show("Invalid Part Name, cannot find file " + propertiesFile);
                 return;
             }
 
-            string[] properties = frmMain.DeSerializeArray(directory);
+            string[] properties = frmMain.DeSerializeArray(propertiesFile);
             string[] row = new string[10];
             row[0] = Quantity2Order.ToString();
             row[1] = properties[0];//part number
@@ -596,17 +595,17 @@ namespace SurferBuddy.Panels
 
         private void reloadBtn2_Click(object sender, EventArgs e)
         {
-            LoadPartOnOrderLIst();
+            LoadPartOnOrderList();
         }
 
         private void reloadButton_Click(object sender, EventArgs e)
         {
-            LoadOrderLIst();
+            LoadOrderList();
         }
 
         private void reloadPartsReceivedBtn_Click(object sender, EventArgs e)
         {
-            LoadPartsReceivedLIst();
+            LoadPartsReceivedList();
         }
     }
 }

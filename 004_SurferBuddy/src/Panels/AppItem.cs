@@ -52,12 +52,12 @@ namespace SurferBuddy.Panels
             return Properties.Resources.warning_32x32;
         }
 
-        public string GetFileDecription(string path)
+        public string GetFileDescription(string path)
         {
-            var extractedIcon = System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
-            if (!string.IsNullOrEmpty(extractedIcon.FileDescription))
+            var versionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
+            if (!string.IsNullOrEmpty(versionInfo.FileDescription))
             {
-                return extractedIcon.FileDescription;
+                return versionInfo.FileDescription;
             }
             return Path.GetFileNameWithoutExtension(path);
         }
@@ -66,8 +66,6 @@ namespace SurferBuddy.Panels
         {
             WebURLIsBeingShown = true;
             textBoxEXELocation.Text = URL;
-            var clicksDelay = DateTime.Now - lastWEBClick;
-            var doubleClick = clicksDelay.TotalMilliseconds;
             lastWEBClick = DateTime.Now;
         }
 
@@ -119,7 +117,7 @@ namespace SurferBuddy.Panels
                 {
                     setting.path = openFileDialog1.FileName;
                     setting.key = Path.GetFileNameWithoutExtension(setting.path);
-                    setting.label = GetFileDecription(setting.path);
+                    setting.label = GetFileDescription(setting.path);
                     textBoxEXELocation.Text = setting.path;
                     LabelApplicationName.Text = setting.label;
                     buttonExecute.Image = GetIconWithPath(setting.path);
