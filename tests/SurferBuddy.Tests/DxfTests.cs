@@ -62,7 +62,7 @@ namespace SurferBuddy.Tests
                 viewer.LoadFile(temp.Path("a.dxf"));
                 Assert.True(viewer.ProcessLoadFile());
                 DxfActionObject dxf = Assert.IsType<DxfActionObject>(viewer.actionObject);
-                Assert.Contains(dxf.segments, s => s.Type == SHARP_TYPE.LWPOLYLINE);
+                Assert.Contains(dxf.segments, s => s.Type == SHAPE_TYPE.LWPOLYLINE);
             }
         }
 
@@ -74,7 +74,7 @@ namespace SurferBuddy.Tests
                 File.WriteAllText(temp.Path("a.dxf"), Drawing());
                 DxfActionObject dxf = new DxfActionObject();
                 Assert.True(dxf.LoadFile(temp.Path("a.dxf")));
-                Segment poly = dxf.segments.Single(s => s.Type == SHARP_TYPE.LWPOLYLINE);
+                Segment poly = dxf.segments.Single(s => s.Type == SHAPE_TYPE.LWPOLYLINE);
                 // Each vertex in turn is where the path arrives, back to the first.
                 float[,] vertices = { { 40, 10 }, { 40, 30 }, { 10, 30 }, { 10, 10 } };
                 int at = 0;

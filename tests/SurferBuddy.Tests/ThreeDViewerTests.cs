@@ -95,9 +95,9 @@ namespace SurferBuddy.Tests
                 ActionObject o = Load(path);
                 List<Segment> segments = Field<List<Segment>>(o, "segments");
                 // Drawn lines (Svg's polyline path repeats its first point).
-                Assert.Equal(new[] { 2, 3, 1, 4, 2 }, segments.Where(g => g.Type != SHARP_TYPE.CIRCLE).Select(g => g.lines.Count(l => l.p1 != l.p2)));
+                Assert.Equal(new[] { 2, 3, 1, 4, 2 }, segments.Where(g => g.Type != SHAPE_TYPE.CIRCLE).Select(g => g.lines.Count(l => l.p1 != l.p2)));
                 Assert.Equal(segments.Sum(g => g.lines.Count), o.LineCount);
-                Assert.True(segments.Single(g => g.Type == SHARP_TYPE.CIRCLE).lines.Count > 8);
+                Assert.True(segments.Single(g => g.Type == SHAPE_TYPE.CIRCLE).lines.Count > 8);
                 Assert.Equal(new[] { 10, 10, 50, 10f, 60, 10, 100, 10, 100, 50, 60, 10 },
                     new[] { segments[0].lines[0], segments[1].lines[0], segments[1].lines[2] }.SelectMany(l => new[] { l.p1.X, l.p1.Y, l.p2.X, l.p2.Y }));
             }

@@ -146,7 +146,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfPointInfo(netDxf.Entities.Point obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.POINT;
+			s.Type = SHAPE_TYPE.POINT;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
@@ -168,7 +168,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfArcInfo(netDxf.Entities.Arc obj, bool Fill = false)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.ARC;
+			s.Type = SHAPE_TYPE.ARC;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = Fill;
@@ -202,7 +202,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfCircleInfo(netDxf.Entities.Circle obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.CIRCLE;
+			s.Type = SHAPE_TYPE.CIRCLE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
@@ -226,7 +226,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfEllipseInfo(netDxf.Entities.Ellipse obj, bool Fill = false)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.ELLIPSE;
+			s.Type = SHAPE_TYPE.ELLIPSE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = Fill;
@@ -258,7 +258,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfLineInfo(netDxf.Entities.Line obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.LINE;
+			s.Type = SHAPE_TYPE.LINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
@@ -274,7 +274,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfMLineInfo(netDxf.Entities.MLine obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.MLINE;
+			s.Type = SHAPE_TYPE.MLINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;			
@@ -298,7 +298,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfPolylineInfo(netDxf.Entities.Polyline obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.POLYLINE;
+			s.Type = SHAPE_TYPE.POLYLINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
@@ -344,7 +344,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfLwPolylineInfo(netDxf.Entities.LwPolyline obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.LWPOLYLINE;
+			s.Type = SHAPE_TYPE.LWPOLYLINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
@@ -427,7 +427,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfSplineInfo(netDxf.Entities.Spline obj, bool Fill = false)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.SPLINE;
+			s.Type = SHAPE_TYPE.SPLINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = Fill;
@@ -461,7 +461,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfSolidInfo(netDxf.Entities.Solid obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.TEXT;
+			s.Type = SHAPE_TYPE.TEXT;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = true;
@@ -480,7 +480,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfHatchInfo(netDxf.Entities.Hatch obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.HATCH;
+			s.Type = SHAPE_TYPE.HATCH;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			if (obj.Pattern.Name == "SOLID")
@@ -531,7 +531,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfTextInfo(netDxf.Entities.Text obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.TEXT;
+			s.Type = SHAPE_TYPE.TEXT;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = true;
@@ -712,7 +712,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfMTextInfo(netDxf.Entities.MText obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.MTEXT;
+			s.Type = SHAPE_TYPE.MTEXT;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = true;

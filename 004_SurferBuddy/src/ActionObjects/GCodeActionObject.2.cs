@@ -13,7 +13,7 @@ namespace SurferBuddy.ActionObjects
     /// <summary>
     /// Shape kind kept on each Segment so the source element type stays known.
     /// </summary>
-    public enum SHARP_TYPE
+    public enum SHAPE_TYPE
     {
         POINT,
         LINE,

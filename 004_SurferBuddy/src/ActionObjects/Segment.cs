@@ -8,7 +8,7 @@ namespace SurferBuddy.ActionObjects
 	/// </summary>
 	public class Segment
 	{
-		public SHARP_TYPE Type;
+		public SHAPE_TYPE Type;
 
 		public int idxStart;
 

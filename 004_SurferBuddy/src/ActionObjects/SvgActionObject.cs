@@ -187,7 +187,7 @@ namespace SurferBuddy.ActionObjects
         public void processSvgPathInfo(SvgPath item, float zValue = 0.0f)
         {
             Segment tmpSegment = new Segment();
-            tmpSegment.Type = SHARP_TYPE.PATH;
+            tmpSegment.Type = SHAPE_TYPE.PATH;
             // Svg 3.4.7 leaves SvgPathSegment.Start unset and End relative for lower-case
             // commands, so the path comes whole from the library, its curves flattened.
             GraphicsPath graphOut = item.Path(SvgRenderer.FromNull());
@@ -236,7 +236,7 @@ namespace SurferBuddy.ActionObjects
         public void processSvgLineInfo(SvgLine item, float zValue = 0.0f)
         {
             Segment tmpSegment = new Segment();
-            tmpSegment.Type = SHARP_TYPE.LINE;
+            tmpSegment.Type = SHAPE_TYPE.LINE;
             tmpSegment.lines.Add(new GLLine(new PointF((float)item.StartX, (float)item.StartY), new PointF((float)item.EndX, (float)item.EndY), zValue));
             tmpSegment.idxStart = LineCount;
             LineCount++;
@@ -246,7 +246,7 @@ namespace SurferBuddy.ActionObjects
         public void processSvgRectangleInfo(SvgRectangle item, float zValue = 0.0f)
         {
             Segment tmpSegment = new Segment();
-            tmpSegment.Type = SHARP_TYPE.RECTANGLE;
+            tmpSegment.Type = SHAPE_TYPE.RECTANGLE;
 
             GraphicsPath rect = new GraphicsPath();
             rect.AddRectangle(new RectangleF((float)item.Location.X, (float)item.Location.Y, (float)item.Width, (float)item.Height));
@@ -269,7 +269,7 @@ namespace SurferBuddy.ActionObjects
         public void processSvgEllipseInfo(SvgEllipse item, float zValue = 0.0f)
         {
             Segment tmpSegment = new Segment();
-            tmpSegment.Type = SHARP_TYPE.ELLIPSE;
+            tmpSegment.Type = SHAPE_TYPE.ELLIPSE;
 
             GraphicsPath ellipse = new GraphicsPath();
             ellipse.AddEllipse((float)item.CenterX - (float)item.RadiusX, (float)item.CenterY - (float)item.RadiusY, (float)item.RadiusX * 2, (float)item.RadiusY * 2);
@@ -293,7 +293,7 @@ namespace SurferBuddy.ActionObjects
         public void processSvgCircleInfo(SvgCircle item, float zValue = 0.0f)
         {
             Segment tmpSegment = new Segment();
-            tmpSegment.Type = SHARP_TYPE.CIRCLE;
+            tmpSegment.Type = SHAPE_TYPE.CIRCLE;
 
             GraphicsPath ellipse = new GraphicsPath();
             ellipse.AddEllipse((float)item.CenterX - (float)item.Radius, (float)item.CenterY - (float)item.Radius, (float)item.Radius * 2, (float)item.Radius * 2);
@@ -316,7 +316,7 @@ namespace SurferBuddy.ActionObjects
         public void processSvgPolygonInfo(SvgPolygon item, float zValue = 0.0f)
         {
             Segment tmpSegment = new Segment();
-            tmpSegment.Type = SHARP_TYPE.POLYLINE;
+            tmpSegment.Type = SHAPE_TYPE.POLYLINE;
             GraphicsPath rect = item.Path(SvgRenderer.FromNull());
             PathToSegLine(tmpSegment.lines, rect, zValue);
             tmpSegment.idxStart = LineCount;
@@ -328,7 +328,7 @@ namespace SurferBuddy.ActionObjects
         public void processSvgPolylineInfo(SvgPolyline item, float zValue = 0.0f)
         {
             Segment tmpSegment = new Segment();
-            tmpSegment.Type = SHARP_TYPE.POLYLINE;
+            tmpSegment.Type = SHAPE_TYPE.POLYLINE;
             GraphicsPath rect = item.Path(SvgRenderer.FromNull());
             PathToSegLine(tmpSegment.lines, rect, zValue);
             tmpSegment.idxStart = LineCount;
@@ -340,7 +340,7 @@ namespace SurferBuddy.ActionObjects
         public void processSvgTextInfo(SvgText item, float zValue = 0.0f)
         {
             Segment tmpSegment = new Segment();
-            tmpSegment.Type = SHARP_TYPE.TEXT;
+            tmpSegment.Type = SHAPE_TYPE.TEXT;
             GraphicsPath rect = item.Path(SvgRenderer.FromNull());
             PathToSegLine(tmpSegment.lines, rect, zValue);
             tmpSegment.idxStart = LineCount;
