@@ -32,15 +32,4 @@ namespace SurferBuddy.ActionObjects
         TEXT,
         MTEXT,
     }
-    /// <summary>
-    /// File format of a loaded action object; the SVG loader sets SVG.
-    /// </summary>
-    public enum OBJECT_TYPE
-    {
-        GCODE,
-        DXF,
-        SVG,
-        STL,
-        POINTCLOUD
-    }
 }
