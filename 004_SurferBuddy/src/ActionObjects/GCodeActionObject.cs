@@ -512,12 +512,12 @@ namespace SurferBuddy.ActionObjects
             int step;
             float Theta = 10.0f;
 
-            float circleAngle = 0;
+            float spiralZ = 0;
             float oldx, oldy, oldz, newx, newy, newz, radiansPercent;
 
-            // Lower-case circleAngle holds a Z height in this method, not an angle. The angle is
-            // CircleAngle. Z starts at LastGcodeI plus the Z offset.
-            circleAngle = LastGcodeI + G92OffsetZ;
+            // spiralZ is the Z height along the spiral; the angle is CircleAngle. Z starts at
+            // LastGcodeI plus the Z offset.
+            spiralZ = LastGcodeI + G92OffsetZ;
             float desiredZ_Offset = desiredZ - LastGcodeI;
             // 36 chords of 10 degrees make one turn, so 144 chords draw four full turns.
             numberOfCurveSegmentsToCreate *= 4;
@@ -534,8 +534,8 @@ namespace SurferBuddy.ActionObjects
 
                 oldx = CenterX + deltax + G92OffsetX;
                 oldy = CenterY + deltay + G92OffsetY;
-                oldz = circleAngle;
-                circleAngle += zStep;
+                oldz = spiralZ;
+                spiralZ += zStep;
 
                 CircleAngle += Theta;
                 CircleAngle %= 360.0f;
@@ -545,7 +545,7 @@ namespace SurferBuddy.ActionObjects
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
                 newx = CenterX + deltax + G92OffsetX;
                 newy = CenterY + deltay + G92OffsetY;
-                newz = circleAngle;
+                newz = spiralZ;
 
 
                 double dist = Math.Sqrt((newx - oldx) * (newx - oldx) + (newy - oldy) * (newy - oldy) + (newz - oldz) * (newz - oldz));
@@ -766,8 +766,8 @@ namespace SurferBuddy.ActionObjects
                 int CurrentLayer = 0;
                 bool IsFirstLayer = true;
                 string line;
-                float LayerRelativeSpeed = 0;
-                float RelativeExtrusion = 0;
+                float CircleDiameter = 0;
+                float FeedPerSecond = 0;
                 bool isNew = false;
                 int idx;
                 while ((line = fr.ReadLine()) != null)
@@ -822,12 +822,12 @@ namespace SurferBuddy.ActionObjects
                     {
                         // F is a per-minute feed. Dividing by 60 gives per second, so F1200
                         // becomes 20.
-                        RelativeExtrusion = GS.f / 60.0F;
+                        FeedPerSecond = GS.f / 60.0F;
                     }
                     if ((GS.hasD))
                     {
                         // D is reused as the circle diameter by HELICAL_RISE and HELIX_FALL.
-                        LayerRelativeSpeed = GS.d;
+                        CircleDiameter = GS.d;
                     }
                     if ((GS.hasHeadNumber))
                     {
@@ -901,17 +901,17 @@ namespace SurferBuddy.ActionObjects
                                 }
                                 else
                                 {
-                                    AddLineToSegment(GS, false, RelativeExtrusion, isNew);
+                                    AddLineToSegment(GS, false, FeedPerSecond, isNew);
                                 }
                             }
                             else
                             {
-                                AddLineToSegment(GS, false, RelativeExtrusion);
+                                AddLineToSegment(GS, false, FeedPerSecond);
                             }
                             break;
                         case (int)oldGCODE_COMMAND.CWARC:
                         case (int)oldGCODE_COMMAND.CCWARC:
-                            AddArcToSegment(GS, RelativeExtrusion);
+                            AddArcToSegment(GS, FeedPerSecond);
                             break;
                         case (int)oldGCODE_COMMAND.SET_ZERO:
                             if (GS.hasX)
@@ -962,15 +962,15 @@ namespace SurferBuddy.ActionObjects
                             float HelixEndZ = GS.j - GS.d;
                             while (HelixInitiateRadius < HelixEndZ)
                             {
-                                AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixInitiateRadius, RelativeExtrusion);
+                                AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixInitiateRadius, FeedPerSecond);
                                 HelixInitiateRadius += HelixInitiateDZ;
                                 if ((HelixEndZ < HelixInitiateRadius))
                                 {
                                     HelixInitiateRadius = HelixEndZ;
                                 }
                             }
-                            AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixEndZ, RelativeExtrusion);
-                            AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixInitiateZ, RelativeExtrusion);
+                            AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixEndZ, FeedPerSecond);
+                            AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixInitiateZ, FeedPerSecond);
                             this.LastGcodeX = HelixCenterX;
                             this.LastGcodeY = HelixCenterY;
                             break;
@@ -1099,18 +1099,18 @@ namespace SurferBuddy.ActionObjects
                             }
                             float riseCenterX = this.LastGcodeX;
                             float riseCenterY = this.LastGcodeY;
-                            float currenty = LastGcodeZ;
+                            float currentz = LastGcodeZ;
                             if (GS.hasI)
                             {
                                 this.LastGcodeZ = GS.i;
-                                // The D value, kept in LayerRelativeSpeed, is passed as the circle
-                                // diameter. The first circle is drawn at Z = I.
-                                this.AddCircleToSegment(GS, riseCenterX, riseCenterY, LayerRelativeSpeed, RelativeExtrusion);
+                                // CircleDiameter holds the D value. The first circle is drawn at
+                                // Z = I.
+                                this.AddCircleToSegment(GS, riseCenterX, riseCenterY, CircleDiameter, FeedPerSecond);
                             }
                             // Z is restored after the circle at I, so the second circle and later
                             // moves use the Z that was current before this command.
-                            this.LastGcodeZ = currenty;
-                            this.AddCircleToSegment(GS, riseCenterX, riseCenterY, LayerRelativeSpeed, RelativeExtrusion);
+                            this.LastGcodeZ = currentz;
+                            this.AddCircleToSegment(GS, riseCenterX, riseCenterY, CircleDiameter, FeedPerSecond);
                             break;
                         case (int)oldGCODE_COMMAND.HELIX_FALL:
                             if ((GS.hasI))
@@ -1127,7 +1127,7 @@ namespace SurferBuddy.ActionObjects
                             }
                             // The spiral is centred on the current X/Y, with diameter D. It runs
                             // from Z = LastGcodeI to the current Z.
-                            this.AddSpiralToSegment(GS, this.LastGcodeX, this.LastGcodeY, this.LastGcodeZ, LayerRelativeSpeed, RelativeExtrusion);
+                            this.AddSpiralToSegment(GS, this.LastGcodeX, this.LastGcodeY, this.LastGcodeZ, CircleDiameter, FeedPerSecond);
                             break;
                     }
                 }
