@@ -103,9 +103,7 @@ namespace SurferBuddy.ActionObjects
 
             float oldx, oldy, oldz, newx, newy, newz;
 
-            float cc = GS.z;
-            float dd = LastGcodeZ;
-            desiredz = cc - dd;
+            desiredz = GS.z - LastGcodeZ;
 
             if (GS.hasZ == false)
             {
@@ -769,7 +767,6 @@ namespace SurferBuddy.ActionObjects
                 float CircleDiameter = 0;
                 float FeedPerSecond = 0;
                 bool isNew = false;
-                int idx;
                 while ((line = fr.ReadLine()) != null)
                 {
                     GCodeShort GS = new GCodeShort(line);
@@ -796,7 +793,6 @@ namespace SurferBuddy.ActionObjects
                         // HeadsUsed has 15 slots. A head index outside 0 to 14 throws here and
                         // makes LoadFile return false.
                         this.HeadsUsed[GS.HEADINDEX] = true;
-                        idx = GS.HEADINDEX;
                     }
                     this.ListGcodeShorts.Add(GS);
                 }
@@ -814,7 +810,6 @@ namespace SurferBuddy.ActionObjects
 
                 // Second pass: commands are turned into geometry in file order. Position, offsets,
                 // feed and active head carry over from one command to the next.
-                idx = 0;
                 foreach (GCodeShort GS in this.ListGcodeShorts)
                 {
 
@@ -1169,7 +1164,7 @@ namespace SurferBuddy.ActionObjects
             float[] VertexArray = new float[numberpoints];
             int[] IndexArray = new int[2 * SegmentCount];
             int countv = 0;
-            int count = 0, count2 = 0;
+            int count = 0;
             int curIndex = 0;
             // The loop variable GL hides OpenTK's GL class inside this loop body. Any OpenGL call
             // must stay outside the loop, and after the loop GL again means the class.
@@ -1185,7 +1180,6 @@ namespace SurferBuddy.ActionObjects
                 VertexArray[countv++] = GL.p2.X;
                 VertexArray[countv++] = GL.p2.Y;
                 VertexArray[countv++] = GL.p2.Z;
-                count2++;
             }
             GL.GenBuffers(2, this.travelBuf);
             GL.BindBuffer(BufferTarget.ArrayBuffer, this.travelBuf[0]);
@@ -1220,7 +1214,7 @@ namespace SurferBuddy.ActionObjects
             int numberpoints = 6 * SegmentCount;
             float[] VertexArray = new float[numberpoints];
             int[] IndexArray = new int[2 * SegmentCount];
-            int count = 0, count2 = 0;
+            int count = 0;
             int curIndex = 0;
             // The loop variable GL hides OpenTK's GL class inside this loop body. Any OpenGL call
             // must stay outside the loop, and after the loop GL again means the class.
@@ -1236,7 +1230,6 @@ namespace SurferBuddy.ActionObjects
                 VertexArray[countVertexs++] = GL.p2.X;
                 VertexArray[countVertexs++] = GL.p2.Y;
                 VertexArray[countVertexs++] = GL.p2.Z;
-                count2++;
             }
             GL.GenBuffers(2, this.ncBuf);
             GL.BindBuffer(BufferTarget.ArrayBuffer, this.ncBuf[0]);
