@@ -16,9 +16,9 @@ namespace SurferBuddy.ActionObjects
         public GCodeActionObject()
         {
             this.Type = OBJECT_TYPE.GCODE;
-            // The array length 8 must match MaxExtruder. Every head slot gets an empty list, so
+            // One slot per head, MaxExtruder in all. Every head slot gets an empty list, so
             // later code can index segments by head without a null check.
-            this.segments = new LinkedList<GCodePath>[8];
+            this.segments = new LinkedList<GCodePath>[MaxExtruder];
             this.seglines = new List<GcodeSegLine>();
             for (int i = 0; i < MaxExtruder; i++)
             {
@@ -139,7 +139,7 @@ namespace SurferBuddy.ActionObjects
             // The sweep is signed: negative for CW, positive for CCW. Example: a start angle of 90
             // and an end angle of 0 give -90 for CW and 270 for CCW. When the end equals the
             // start, and X/Y default to the start when absent, the arc is a full ±360 circle.
-            if (GS.compressedCommand == 2)//DIR == CW
+            if (GS.compressedCommand == (int)oldGCODE_COMMAND.CWARC)//DIR == CW
             {
                 if (LastGcodeX == x && LastGcodeY == y)
                 {
