@@ -245,14 +245,14 @@ namespace SurferBuddy.ActionObjects
 
             // The per-segment step is signed like the sweep. Example: -90 over 45 segments is -2
             // degrees, so the first point lies 2 degrees clockwise of the start.
-            circlePercent = (float)circleAngle / numberOfCurveSegmentsToCreate;
+            circlePercent = circleAngle / numberOfCurveSegmentsToCreate;
             circleAngle = angle + circlePercent;
             //circleAngle is now the start of the arc, desiredAngle is the end
             desiredz = desiredz / numberOfCurveSegmentsToCreate;
             numPoints = numberOfCurveSegmentsToCreate;
             for (int step = 0; step < numPoints; step++)
             {
-                radiansPercent = (float)circleAngle / 57.29578f;//(180.0f/(float)M_PI);
+                radiansPercent = circleAngle / 57.29578f;//(180.0f/(float)M_PI);
 
 
                 deltax = (float)(radius * Math.Cos(radiansPercent));
@@ -263,8 +263,8 @@ namespace SurferBuddy.ActionObjects
 
                 // After the loop, the position is the last sampled circle point, not the commanded
                 // X/Y. Rounding may leave it slightly off the target.
-                LastGcodeX = (float)(cx + deltax);
-                LastGcodeY = (float)(cy + deltay);
+                LastGcodeX = cx + deltax;
+                LastGcodeY = cy + deltay;
 
                 newx = (LastGcodeX) + G92OffsetX;
                 newy = (LastGcodeY) + G92OffsetY;
@@ -326,7 +326,7 @@ namespace SurferBuddy.ActionObjects
             int numPoints = numberOfCurveSegmentsToCreate;
             for (int step = 0; step < numPoints; step++)
             {
-                radiansPercent = (float)CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
+                radiansPercent = CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
 
                 deltax = (float)(Radius * Math.Cos(radiansPercent));
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
@@ -337,7 +337,7 @@ namespace SurferBuddy.ActionObjects
                 CircleAngle += Theta;
                 CircleAngle %= 360.0f;
 
-                radiansPercent = (float)CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
+                radiansPercent = CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
                 deltax = (float)(Radius * Math.Cos(radiansPercent));
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
                 newx = CenterX + deltax + G92OffsetX;
@@ -506,7 +506,7 @@ namespace SurferBuddy.ActionObjects
             float CircleAngle = 0.0f;
             float deltax = 0;
             float deltay = 0;
-            int numberOfCurveSegmentsToCreate = (int) (36);
+            int numberOfCurveSegmentsToCreate = 36;
             int step;
             float Theta = 10.0f;
 
@@ -522,11 +522,11 @@ namespace SurferBuddy.ActionObjects
             int numPoints = numberOfCurveSegmentsToCreate;
             // Z moves evenly over all chords. Example: LastGcodeI 10 and desiredZ 2 give -8/144,
             // about -0.056 per chord, so Z ends at desiredZ plus the Z offset.
-            float zStep = (float)desiredZ_Offset / numPoints;
+            float zStep = desiredZ_Offset / numPoints;
 
             for (step = 0; step < numPoints; step++)
             {
-                radiansPercent = (float)CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
+                radiansPercent = CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
                 deltax = (float)(Radius * Math.Cos(radiansPercent));
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
 
@@ -538,7 +538,7 @@ namespace SurferBuddy.ActionObjects
                 CircleAngle += Theta;
                 CircleAngle %= 360.0f;
 
-                radiansPercent = (float)CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
+                radiansPercent = CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
                 deltax = (float)(Radius * Math.Cos(radiansPercent));
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
                 newx = CenterX + deltax + G92OffsetX;
