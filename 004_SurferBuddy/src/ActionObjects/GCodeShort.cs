@@ -436,7 +436,6 @@ namespace SurferBuddy.ActionObjects
             char CmdChar = ' ';
             string LastArgument = "";
             bool ret = false;
-            int indextoprock = 0;
             // Each recognised letter closes the previous word and opens a new one. Characters with
             // no case (lowercase letters, tabs) are skipped without closing the word, so their
             // digits join the current number.
@@ -569,8 +568,7 @@ namespace SurferBuddy.ActionObjects
                         // came before it.
                         if (ret)
                         {
-                            indextoprock = index;
-                            LastArgument = GcodeLine.Substring(indextoprock, length - indextoprock);
+                            LastArgument = GcodeLine.Substring(index, length - index);
                             parseCommentIntotype(LastArgument);
                         }
                         return;
