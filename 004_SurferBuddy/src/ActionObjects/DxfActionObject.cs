@@ -183,9 +183,6 @@ namespace SurferBuddy.ActionObjects
 			else
 				angleDif = 360.0f - (float)(obj.StartAngle - obj.EndAngle);
 
-			float degree = 360.0f / (float)(2 * Math.PI);
-
-			float angle = (float)angleDif / degree;
 			p.AddArc((float)(obj.Center.X - obj.Radius), (float)(obj.Center.Y - obj.Radius), (float)(obj.Radius * 2.0f), (float)(obj.Radius * 2.0f), (float)obj.StartAngle, angleDif);
 			Matrix mx = new Matrix();
 			mx.Translate(0, 0);
@@ -304,7 +301,7 @@ namespace SurferBuddy.ActionObjects
 			s.IsFill = false;
 			Vector3 cameraPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
-			int idx = 0, idxLines = 0;
+			int idx = 0;
 			foreach (netDxf.Entities.PolylineVertex iter in obj.Vertexes)
 			{
 				// The first vertex only places the pen; every later vertex adds one line from the
@@ -320,7 +317,6 @@ namespace SurferBuddy.ActionObjects
 				GLLine line = new GLLine(cameraPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
 				cameraPos3d = line.p2;
 				s.lines.Add(line);
-				idxLines++;
 				idx++;
 			}
 
@@ -329,7 +325,6 @@ namespace SurferBuddy.ActionObjects
 			if( obj.IsClosed ){
 				GLLine line = new GLLine(cameraPos3d, FirstPos3d);
 				s.lines.Add(line);
-				idxLines++;
 				idx++;
 			}
 
@@ -352,7 +347,7 @@ namespace SurferBuddy.ActionObjects
 			Vector3 FirstPos3d = new Vector3();
 			
 			float bulge = 0.0f;
-			int idx = 0, idxLines = 0;
+			int idx = 0;
 			// A closed polyline comes back to its first vertex, through the last vertex's bulge.
 			foreach (netDxf.Entities.LwPolylineVertex iter in obj.IsClosed ? obj.Vertexes.Concat(obj.Vertexes.Take(1)) : obj.Vertexes)
 			{
@@ -386,7 +381,6 @@ namespace SurferBuddy.ActionObjects
 						
 						
 						
-						double angle2 = (Math.PI - angle) / 2;						
 						float start = (float)(po * 180 / Math.PI);						
 						float sweep = (float)(angle * 180 / Math.PI);
 						if( cameraPos3d.X < CenterX )
@@ -406,7 +400,6 @@ namespace SurferBuddy.ActionObjects
 						GLLine line = new GLLine(cameraPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
 						cameraPos3d = line.p2;
 						s.lines.Add(line);
-						idxLines++;
 					}
 				}
 
@@ -649,7 +642,6 @@ namespace SurferBuddy.ActionObjects
 			// the text position. MText uses the same value, so both text kinds come out the same
 			// size.
 			float Factor = (float)(25.4 / 17.5);
-			float Xmin = 100000, Ymin = 100000, Xmax = -100000, Ymax = -100000;
 			for (int idx = 0; idx < linepos.Length; idx++)
 			{
 				linepos[idx].X = (float)((linepos[idx].X - center.X) * Factor + obj.Position.X);
@@ -657,10 +649,6 @@ namespace SurferBuddy.ActionObjects
 				// grow upward. The anchor from the alignment switch is subtracted first, so that
 				// point lands exactly on obj.Position.
 				linepos[idx].Y = (float)((-linepos[idx].Y + center.Y) * Factor + obj.Position.Y);
-				Xmin = Xmin < linepos[idx].X ? Xmin : linepos[idx].X;
-				Xmax = Xmax > linepos[idx].X ? Xmax : linepos[idx].X;
-				Ymin = Ymin < linepos[idx].Y ? Ymin : linepos[idx].Y;
-				Ymax = Ymax > linepos[idx].Y ? Ymax : linepos[idx].Y;
 			}
 
 			float XPos = (float)(obj.Position.X);
@@ -671,7 +659,7 @@ namespace SurferBuddy.ActionObjects
 				matrix.RotateAt((float)obj.Rotation, new PointF(XPos, YPos), MatrixOrder.Append);
 
 			matrix.TransformPoints(linepos);
-			int idx2 = 0, idxLines=0;
+			int idx2 = 0;
 			foreach (PointF iter in linepos)
 			{
 				if (0 == CirclePath.PathTypes[idx2])
@@ -684,7 +672,6 @@ namespace SurferBuddy.ActionObjects
 					GLLine line = new GLLine(cameraPos3d, new Vector3(iter.X, iter.Y, 0));
 					cameraPos3d = line.p2;
 					s.lines.Add(line);
-					idxLines++;
 					// These path-type values mark the last point of a closed figure, so a line
 					// back to that figure's first point is added. With a one-character symbol
 					// padded by "#", the loop stops after the first closed figure so the padding
@@ -693,7 +680,6 @@ namespace SurferBuddy.ActionObjects
 					{
 						line = new GLLine(cameraPos3d, FirstPos3d);
 						s.lines.Add(line);						
-						idxLines++;
 						if (breakflag)
 							break;
 					}
@@ -753,9 +739,6 @@ namespace SurferBuddy.ActionObjects
 
 			if (szData.Length == 0)
 				return false;
-
-			// The split result is not used; AddString lays out the newlines in szData itself.
-			string[] texts = szData.Split(new[] { '\n' });
 
 			GraphicsPath CirclePath = new GraphicsPath();
 			StringFormat sf = new StringFormat();
@@ -840,7 +823,7 @@ namespace SurferBuddy.ActionObjects
 				matrix.RotateAt((float)obj.Rotation, new PointF(XPos, YPos), MatrixOrder.Append);
 			matrix.TransformPoints(linepos);
 
-			int idx2 = 0,idxLines = 0;
+			int idx2 = 0;
 			foreach (PointF iter in linepos)
 			{
 				if (0 == CirclePath.PathTypes[idx2])
@@ -853,12 +836,10 @@ namespace SurferBuddy.ActionObjects
 					GLLine line = new GLLine(cameraPos3d, new Vector3(iter.X, iter.Y, 0f));
 					cameraPos3d = line.p2;
 					s.lines.Add(line);
-					idxLines++;
 					if (CirclePath.PathTypes[idx2] == 161 || CirclePath.PathTypes[idx2] == 129 || CirclePath.PathTypes[idx2] == 163 || CirclePath.PathTypes[idx2] == 131)
 					{
 						line = new GLLine(cameraPos3d, FirstPos3d);
 						s.lines.Add(line);						
-						idxLines++;
 						if (breakflag)
 							break;
 					}
@@ -955,7 +936,7 @@ namespace SurferBuddy.ActionObjects
 				float[] vdata = new float[totalValues];
 				int[] idata = new int[2 * LineCount];
 
-				int idx2 = 0, idx3 = 0, idx4 = 0;
+				int idx3 = 0, idx4 = 0;
 				// The bounds are computed again here over every line so the bounding box matches
 				// what is uploaded.
 				XMin = YMin = ZMin = float.MaxValue;
@@ -990,7 +971,6 @@ namespace SurferBuddy.ActionObjects
 						YMax = YMax > line.p2.Y ? YMax : line.p2.Y;
 						ZMin = ZMin < line.p2.Z ? ZMin : line.p2.Z;
 						ZMax = ZMax > line.p2.Z ? ZMax : line.p2.Z;
-						idx2++;
 					}
 				}				
 
