@@ -28,7 +28,7 @@ namespace SurferBuddy.ActionObjects
 		{
 			try
 			{
-				dxfDocument =  (netDxf.DxfDocument)netDxf.DxfDocument.Load(szpath);
+				dxfDocument =  netDxf.DxfDocument.Load(szpath);
 
 				if (dxfDocument == null)
 					return false;
@@ -186,7 +186,7 @@ namespace SurferBuddy.ActionObjects
 			p.AddArc((float)(obj.Center.X - obj.Radius), (float)(obj.Center.Y - obj.Radius), (float)(obj.Radius * 2.0f), (float)(obj.Radius * 2.0f), (float)obj.StartAngle, angleDif);
 			Matrix mx = new Matrix();
 			mx.Translate(0, 0);
-			p.Flatten(mx, (float)0.1f);
+			p.Flatten(mx, 0.1f);
 			PathToSegLine(s.lines, p, 0f, false);
 			s.idxStart = LineCount;
 			LineCount += s.lines.Count;
@@ -241,7 +241,7 @@ namespace SurferBuddy.ActionObjects
 			Matrix mx = new Matrix();
 			// The arc is laid along the X axis, then turned about the centre to the major axis.
 			mx.RotateAt((float)obj.Rotation, new PointF((float)obj.Center.X, (float)obj.Center.Y));
-			p.Flatten(mx, (float)0.1f);
+			p.Flatten(mx, 0.1f);
 			PathToSegLine(s.lines, p, 0f, false);
 			s.idxStart = LineCount;
 			LineCount += s.lines.Count;
@@ -591,7 +591,7 @@ namespace SurferBuddy.ActionObjects
 			}
 			PointF center = new PointF();
 			float size = (float)obj.Height;
-			CirclePath.AddString  ( szData, fam, (int)style, (float)size, new PointF(0, 0), sf);
+			CirclePath.AddString  ( szData, fam, (int)style, size, new PointF(0, 0), sf);
 			PointF[] linepos = CirclePath.PathPoints;
 			var realBounds = CirclePath.GetBounds();
 
@@ -762,7 +762,7 @@ namespace SurferBuddy.ActionObjects
 			}
 			PointF center = new PointF();
 			float size = (float)obj.Height;
-			CirclePath.AddString ( szData, fam, (int)style, (float)size, new PointF(0, 0), sf);
+			CirclePath.AddString ( szData, fam, (int)style, size, new PointF(0, 0), sf);
 			PointF[] linepos = CirclePath.PathPoints;
 
 			var realBounds = CirclePath.GetBounds();
