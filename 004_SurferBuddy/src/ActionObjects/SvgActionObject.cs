@@ -79,7 +79,7 @@ namespace SurferBuddy.ActionObjects
                         {
                             zValue = 0;
                         }
-                        processDxfChildInfo(child, zValue);
+                        processSvgChildInfo(child, zValue);
                     }
                 }
                 return true;
@@ -94,7 +94,7 @@ namespace SurferBuddy.ActionObjects
         /// Recurses through groups and switches, carrying the layer height, and turns each stroked
         /// shape into one Segment.
         /// </summary>
-        public void processDxfChildInfo(SvgElement obj, float zValue = 0.0f)
+        public void processSvgChildInfo(SvgElement obj, float zValue = 0.0f)
         {
             foreach (SvgElement item in obj.Children)
             {
@@ -104,7 +104,7 @@ namespace SurferBuddy.ActionObjects
                 {
                     if (item.Children.Count > 0)
                     {
-                        processDxfChildInfo(item, zValue);
+                        processSvgChildInfo(item, zValue);
                     }
                     continue;
                 }
