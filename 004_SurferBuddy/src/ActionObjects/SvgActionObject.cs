@@ -389,18 +389,15 @@ namespace SurferBuddy.ActionObjects
                     int[] indices = new int[2 * LineCount];
 
                     int curIdx = 0;
-                    int indicesIndex = 0;
                     int count = 0;
                     // The bounds start reversed so the first endpoint sets them; with no lines
                     // they stay reversed.
                     XMin = YMin = ZMin = float.MaxValue;
                     XMax = YMax = ZMax = float.MinValue;
-                    int debugTmpCnt = 0;
                     foreach (Segment list in segments)
                     {
                         foreach (GLLine gl in list.lines)
                         {
-                            debugTmpCnt++;
                             // Indices just count upward, since every line has its own two
                             // vertices.
                             indices[curIdx++] = count++;
@@ -421,7 +418,6 @@ namespace SurferBuddy.ActionObjects
                             YMax = YMax > gl.p2.Y ? YMax : gl.p2.Y;
                             ZMin = ZMin < gl.p2.Z ? ZMin : gl.p2.Z;
                             ZMax = ZMax > gl.p2.Z ? ZMax : gl.p2.Z;
-                            indicesIndex++;
                         }
                     }
 
