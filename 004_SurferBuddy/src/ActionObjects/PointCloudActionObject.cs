@@ -161,35 +161,35 @@ namespace SurferBuddy.ActionObjects
 
         public bool IsValidateMesh(Mesh mesh)
         {
-            bool[] sucess = new bool[3]{ false, false, false };
+            bool[] success = new bool[3]{ false, false, false };
             foreach (var vec in ListVectors)
             {
                 // Vertices are matched to loaded points by exact float equality on X and Y only.
                 // The first matching point wins, so duplicate XY points with different Z values
                 // resolve to the earliest one in file order.
-                if (sucess[0]==false && vec.X==mesh.p0.X && vec.Y==mesh.p0.Y)
+                if (success[0]==false && vec.X==mesh.p0.X && vec.Y==mesh.p0.Y)
                 {
-                    sucess[0] = true;
+                    success[0] = true;
                     mesh.p0.Z = vec.Z; 
                 }
-                if (sucess[1] == false && vec.X == mesh.p1.X && vec.Y == mesh.p1.Y)
+                if (success[1] == false && vec.X == mesh.p1.X && vec.Y == mesh.p1.Y)
                 {
-                    sucess[1] = true;
+                    success[1] = true;
                     mesh.p1.Z = vec.Z;
                 }
-                if (sucess[2] == false && vec.X == mesh.p2.X && vec.Y == mesh.p2.Y)
+                if (success[2] == false && vec.X == mesh.p2.X && vec.Y == mesh.p2.Y)
                 {
-                    sucess[2] = true;
+                    success[2] = true;
                     mesh.p2.Z = vec.Z;  
                 }
-                if (sucess[0] == true && sucess[1] == true && sucess[2] == true)
+                if (success[0] == true && success[1] == true && success[2] == true)
                 {
                     break;
                 }
             }
 
             //check if all 3 vectors found
-            if (!sucess[0] || !sucess[1] || !sucess[2])
+            if (!success[0] || !success[1] || !success[2])
             {
                 return false;
             }
@@ -217,7 +217,7 @@ namespace SurferBuddy.ActionObjects
             GL.PopMatrix();
         }
 
-        public List<Mesh> SubDividMesh(Mesh tri)
+        public List<Mesh> SubDivideMesh(Mesh tri)
         {
             List<Mesh> meshs = new List<Mesh>();
             // The new points are edge midpoints, interpolated linearly in Z as well. They
@@ -255,7 +255,7 @@ namespace SurferBuddy.ActionObjects
             return meshs;
         }
 
-        public List<Mesh> SubDividMesh()
+        public List<Mesh> SubDivideMesh()
         {
             List<Mesh> list = listMesh;
             // Level 1 leaves the mesh unsubdivided. Each extra level splits every triangle into 4,
@@ -265,7 +265,7 @@ namespace SurferBuddy.ActionObjects
                 List<Mesh> meshs = new List<Mesh>();
                 foreach (Mesh mesh in list)
                 {
-                    meshs.AddRange(SubDividMesh(mesh));
+                    meshs.AddRange(SubDivideMesh(mesh));
                 }
                 list = meshs;
             }
@@ -284,7 +284,7 @@ namespace SurferBuddy.ActionObjects
             if (renderSettings.EdgeLevel != EdgeLevel)
             {
                 EdgeLevel = renderSettings.EdgeLevel;
-                list = SubDividMesh();
+                list = SubDivideMesh();
             }
             else
             {
