@@ -318,9 +318,6 @@ namespace SurferBuddy.ActionObjects
                 buf = null;
             }
 
-            // Ten equal bands across the height range. With ZMin 0 and ZMax 50, each band is 5
-            // units.
-            var colorchange = (ZMax - ZMin) / 10.0f;
             if (!hasBuf || buf == null)
             {
                 buf = new int[7];
@@ -578,18 +575,12 @@ namespace SurferBuddy.ActionObjects
             // The weights W solve A·W = Z, which makes the surface pass through every sample
             // height.
             W = RBFInterpolation.MatrixProduct(inverse, C);
-            for (int i = 0; i < level; i++)
-            {
-               var z = this.GetZ(vecs[i].X, vecs[i].Y);
-               var v= vecs[i].Z;
-            }
         }
 
         public double GetZ(double x, double y)
         {
             double z = 0;
             var v = W.Length;
-            var v1 = W[0].Length;
             for (int i = 0; i < v; i++)
             {
                 // The interpolated height is the weighted sum of kernel values from the query
