@@ -132,12 +132,12 @@ namespace SurferBuddy.ActionObjects
 		/// </summary>
 		public void SetGLMaterialColor(Color DesiredColor, bool shine)
 		{
-			GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Ambient, new Color4((byte)DesiredColor.R, (byte)DesiredColor.G, (byte)DesiredColor.B, (byte)DesiredColor.A));
-			GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Diffuse, new Color4((byte)DesiredColor.R, (byte)DesiredColor.G, (byte)DesiredColor.B, (byte)DesiredColor.A));
+			GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Ambient, new Color4(DesiredColor.R, DesiredColor.G, DesiredColor.B, DesiredColor.A));
+			GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Diffuse, new Color4(DesiredColor.R, DesiredColor.G, DesiredColor.B, DesiredColor.A));
 			GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Specular, new float[4] { 0.5f, 0.5f, 0.5f, 0.5f });
 			if (shine)
 			{
-				GL.Material(MaterialFace.Front, MaterialParameter.Emission, new Color4((byte)DesiredColor.R, (byte)DesiredColor.G, (byte)DesiredColor.B, (byte)DesiredColor.A));
+				GL.Material(MaterialFace.Front, MaterialParameter.Emission, new Color4(DesiredColor.R, DesiredColor.G, DesiredColor.B, DesiredColor.A));
 			}
 		}
 

@@ -71,9 +71,9 @@ namespace SurferBuddy.ActionObjects
                     {
                         Vector3 vec = new Vector3()
                         {
-                            X = (gc.hasX) ? (float)gc.x : 0,
-                            Y = (gc.hasX) ? (float)gc.y : 0,
-                            Z = (gc.hasX) ? (float)gc.z : 0
+                            X = (gc.hasX) ? gc.x : 0,
+                            Y = (gc.hasX) ? gc.y : 0,
+                            Z = (gc.hasX) ? gc.z : 0
                         };
                         ListVectors.Add(vec);
                         points.Add(new Point3D(vec.X, vec.Y, vec.Z));
@@ -357,17 +357,17 @@ namespace SurferBuddy.ActionObjects
 
                     // The same facet normal is written for all three vertices, which gives flat
                     // shading per triangle.
-                    facet[counter] = (float)list[i].normal.X;
-                    facet[counter + 1] = (float)list[i].normal.Y;
-                    facet[counter + 2] = (float)list[i].normal.Z;
+                    facet[counter] = list[i].normal.X;
+                    facet[counter + 1] = list[i].normal.Y;
+                    facet[counter + 2] = list[i].normal.Z;
 
-                    facet[counter + 3] = (float)list[i].normal.X;
-                    facet[counter + 4] = (float)list[i].normal.Y;
-                    facet[counter + 5] = (float)list[i].normal.Z;
+                    facet[counter + 3] = list[i].normal.X;
+                    facet[counter + 4] = list[i].normal.Y;
+                    facet[counter + 5] = list[i].normal.Z;
 
-                    facet[counter + 6] = (float)list[i].normal.X;
-                    facet[counter + 7] = (float)list[i].normal.Y;
-                    facet[counter + 8] = (float)list[i].normal.Z;
+                    facet[counter + 6] = list[i].normal.X;
+                    facet[counter + 7] = list[i].normal.Y;
+                    facet[counter + 8] = list[i].normal.Z;
                         
 
                     // Indices are sequential because vertices are not shared between triangles.
