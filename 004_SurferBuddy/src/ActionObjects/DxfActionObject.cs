@@ -299,7 +299,7 @@ namespace SurferBuddy.ActionObjects
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
-			Vector3 cameraPos3d = new Vector3();
+			Vector3 penPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
 			int idx = 0;
 			foreach (netDxf.Entities.PolylineVertex iter in obj.Vertexes)
@@ -308,14 +308,14 @@ namespace SurferBuddy.ActionObjects
 				// previous point.
 				if (0 == idx)
 				{
-					cameraPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);
-					FirstPos3d = cameraPos3d;
+					penPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);
+					FirstPos3d = penPos3d;
 					idx++;
 					continue;
 				}
 
-				GLLine line = new GLLine(cameraPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
-				cameraPos3d = line.p2;
+				GLLine line = new GLLine(penPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
+				penPos3d = line.p2;
 				s.lines.Add(line);
 				idx++;
 			}
@@ -323,7 +323,7 @@ namespace SurferBuddy.ActionObjects
 			// A closed polyline gets one more edge back to its first vertex. With no vertices,
 			// this adds a zero-length line at the origin.
 			if( obj.IsClosed ){
-				GLLine line = new GLLine(cameraPos3d, FirstPos3d);
+				GLLine line = new GLLine(penPos3d, FirstPos3d);
 				s.lines.Add(line);
 				idx++;
 			}
@@ -343,7 +343,7 @@ namespace SurferBuddy.ActionObjects
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
-			Vector3 cameraPos3d = new Vector3();
+			Vector3 penPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
 			
 			float bulge = 0.0f;
@@ -353,7 +353,7 @@ namespace SurferBuddy.ActionObjects
 			{
 				if (0 == idx)
 				{
-					cameraPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);
+					penPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);
 					FirstPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);					
 				}
 				else
@@ -366,24 +366,24 @@ namespace SurferBuddy.ActionObjects
 						// a chord of length 2, MidArg = 1, r = 1, x2 = 0, and the center is the
 						// chord midpoint.
 						double angle = 4 * Math.Atan(bulge);
-						double MidArg = Math.Sqrt( (cameraPos3d.X - tp.X) *(cameraPos3d.X - tp.X)  + (cameraPos3d.Y - tp.Y) * (cameraPos3d.Y - tp.Y)  ) / 2;
+						double MidArg = Math.Sqrt( (penPos3d.X - tp.X) *(penPos3d.X - tp.X)  + (penPos3d.Y - tp.Y) * (penPos3d.Y - tp.Y)  ) / 2;
 						double r = Math.Abs(MidArg / Math.Sin(angle / 2));						
 						// x2 is how far the center lies right of the chord (seen from the start
 						// vertex): positive for a clockwise (negative) bulge under a half circle,
 						// negative for a counter-clockwise one.
 						double x2 = -MidArg / Math.Tan(angle / 2);
-						double CenterX = ( tp.X + cameraPos3d.X) / 2 + x2 * (tp.Y - cameraPos3d.Y) / (2 * MidArg);
-						double CenterY = ( tp.Y + cameraPos3d.Y) / 2 - x2 * (tp.X - cameraPos3d.X) / (2 * MidArg);
+						double CenterX = ( tp.X + penPos3d.X) / 2 + x2 * (tp.Y - penPos3d.Y) / (2 * MidArg);
+						double CenterY = ( tp.Y + penPos3d.Y) / 2 - x2 * (tp.X - penPos3d.X) / (2 * MidArg);
 						// Atan only returns -90..90 degrees. The 180 added below puts the start
 						// angle in the left half-plane when the start point lies left of the
 						// center.
-						double po = Math.Atan((cameraPos3d.Y - CenterY) / (float)(cameraPos3d.X - CenterX));
+						double po = Math.Atan((penPos3d.Y - CenterY) / (float)(penPos3d.X - CenterX));
 						
 						
 						
 						float start = (float)(po * 180 / Math.PI);						
 						float sweep = (float)(angle * 180 / Math.PI);
-						if( cameraPos3d.X < CenterX )
+						if( penPos3d.X < CenterX )
 							start += 180;
 
 						GraphicsPath CirclePath = new GraphicsPath();
@@ -393,12 +393,12 @@ namespace SurferBuddy.ActionObjects
 						PathToSegLine(s.lines, CirclePath, 0f, false);
 						// The pen continues from the end of the flattened arc, so the next edge
 						// joins whatever point the flattening produced.
-						cameraPos3d = s.lines[s.lines.Count - 1].p2;						
+						penPos3d = s.lines[s.lines.Count - 1].p2;						
 					}
 					else
 					{
-						GLLine line = new GLLine(cameraPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
-						cameraPos3d = line.p2;
+						GLLine line = new GLLine(penPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
+						penPos3d = line.p2;
 						s.lines.Add(line);
 					}
 				}
@@ -528,7 +528,7 @@ namespace SurferBuddy.ActionObjects
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = true;
-			Vector3 cameraPos3d = new Vector3();
+			Vector3 penPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
 
 			FontStyle style = FontStyle.Regular;
@@ -569,7 +569,7 @@ namespace SurferBuddy.ActionObjects
 				breakflag = true;
 			}
 
-			GraphicsPath CirclePath = new GraphicsPath();
+			GraphicsPath TextPath = new GraphicsPath();
 			StringFormat sf = new StringFormat();
 			switch (obj.Alignment)
 			{
@@ -591,9 +591,9 @@ namespace SurferBuddy.ActionObjects
 			}
 			PointF center = new PointF();
 			float size = (float)obj.Height;
-			CirclePath.AddString  ( szData, fam, (int)style, size, new PointF(0, 0), sf);
-			PointF[] linepos = CirclePath.PathPoints;
-			var realBounds = CirclePath.GetBounds();
+			TextPath.AddString  ( szData, fam, (int)style, size, new PointF(0, 0), sf);
+			PointF[] linepos = TextPath.PathPoints;
+			var realBounds = TextPath.GetBounds();
 
 			// The anchor is taken from the real bounds of the glyph outlines, not the layout box,
 			// so alignment follows the visible ink.
@@ -662,23 +662,23 @@ namespace SurferBuddy.ActionObjects
 			int idx2 = 0;
 			foreach (PointF iter in linepos)
 			{
-				if (0 == CirclePath.PathTypes[idx2])
+				if (0 == TextPath.PathTypes[idx2])
 				{
-					cameraPos3d = new Vector3(iter.X, iter.Y, 0f);
+					penPos3d = new Vector3(iter.X, iter.Y, 0f);
 					FirstPos3d = new Vector3(iter.X, iter.Y, 0f);
 				}
 				else
 				{
-					GLLine line = new GLLine(cameraPos3d, new Vector3(iter.X, iter.Y, 0));
-					cameraPos3d = line.p2;
+					GLLine line = new GLLine(penPos3d, new Vector3(iter.X, iter.Y, 0));
+					penPos3d = line.p2;
 					s.lines.Add(line);
 					// These path-type values mark the last point of a closed figure, so a line
 					// back to that figure's first point is added. With a one-character symbol
 					// padded by "#", the loop stops after the first closed figure so the padding
 					// glyph is never drawn.
-					if (CirclePath.PathTypes[idx2] == 161 || CirclePath.PathTypes[idx2] == 129 || CirclePath.PathTypes[idx2] == 163 || CirclePath.PathTypes[idx2] == 131)
+					if (TextPath.PathTypes[idx2] == 161 || TextPath.PathTypes[idx2] == 129 || TextPath.PathTypes[idx2] == 163 || TextPath.PathTypes[idx2] == 131)
 					{
-						line = new GLLine(cameraPos3d, FirstPos3d);
+						line = new GLLine(penPos3d, FirstPos3d);
 						s.lines.Add(line);						
 						if (breakflag)
 							break;
@@ -702,7 +702,7 @@ namespace SurferBuddy.ActionObjects
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = true;
-			Vector3 cameraPos3d = new Vector3();
+			Vector3 penPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
 
 			string szData = RichTextStripper.StripRichTextFormat(obj.Value);
@@ -740,7 +740,7 @@ namespace SurferBuddy.ActionObjects
 			if (szData.Length == 0)
 				return false;
 
-			GraphicsPath CirclePath = new GraphicsPath();
+			GraphicsPath TextPath = new GraphicsPath();
 			StringFormat sf = new StringFormat();
 			switch (obj.AttachmentPoint)
 			{
@@ -762,10 +762,10 @@ namespace SurferBuddy.ActionObjects
 			}
 			PointF center = new PointF();
 			float size = (float)obj.Height;
-			CirclePath.AddString ( szData, fam, (int)style, size, new PointF(0, 0), sf);
-			PointF[] linepos = CirclePath.PathPoints;
+			TextPath.AddString ( szData, fam, (int)style, size, new PointF(0, 0), sf);
+			PointF[] linepos = TextPath.PathPoints;
 
-			var realBounds = CirclePath.GetBounds();
+			var realBounds = TextPath.GetBounds();
 
 			switch (obj.AttachmentPoint)
 			{
@@ -826,19 +826,19 @@ namespace SurferBuddy.ActionObjects
 			int idx2 = 0;
 			foreach (PointF iter in linepos)
 			{
-				if (0 == CirclePath.PathTypes[idx2])
+				if (0 == TextPath.PathTypes[idx2])
 				{
-					cameraPos3d = new Vector3(iter.X, iter.Y, 0f);
+					penPos3d = new Vector3(iter.X, iter.Y, 0f);
 					FirstPos3d = new Vector3(iter.X, iter.Y, 0f);
 				}
 				else
 				{
-					GLLine line = new GLLine(cameraPos3d, new Vector3(iter.X, iter.Y, 0f));
-					cameraPos3d = line.p2;
+					GLLine line = new GLLine(penPos3d, new Vector3(iter.X, iter.Y, 0f));
+					penPos3d = line.p2;
 					s.lines.Add(line);
-					if (CirclePath.PathTypes[idx2] == 161 || CirclePath.PathTypes[idx2] == 129 || CirclePath.PathTypes[idx2] == 163 || CirclePath.PathTypes[idx2] == 131)
+					if (TextPath.PathTypes[idx2] == 161 || TextPath.PathTypes[idx2] == 129 || TextPath.PathTypes[idx2] == 163 || TextPath.PathTypes[idx2] == 131)
 					{
-						line = new GLLine(cameraPos3d, FirstPos3d);
+						line = new GLLine(penPos3d, FirstPos3d);
 						s.lines.Add(line);						
 						if (breakflag)
 							break;
