@@ -575,6 +575,11 @@ namespace SurferBuddy.ActionObjects
             // The weights W solve A·W = Z, which makes the surface pass through every sample
             // height.
             W = RBFInterpolation.MatrixProduct(inverse, C);
+            for (int i = 0; i < level; i++)
+            {
+               var z = this.GetZ(vecs[i].X, vecs[i].Y);
+               var v= vecs[i].Z;
+            }
         }
 
         public double GetZ(double x, double y)
