@@ -28,7 +28,7 @@ namespace SurferBuddy.ActionObjects
 		{
 			try
 			{
-				dxfDocument =  (netDxf.DxfDocument)netDxf.DxfDocument.Load(szpath);
+				dxfDocument =  netDxf.DxfDocument.Load(szpath);
 
 				if (dxfDocument == null)
 					return false;
@@ -146,7 +146,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfPointInfo(netDxf.Entities.Point obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.POINT;
+			s.Type = SHAPE_TYPE.POINT;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
@@ -168,7 +168,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfArcInfo(netDxf.Entities.Arc obj, bool Fill = false)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.ARC;
+			s.Type = SHAPE_TYPE.ARC;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = Fill;
@@ -183,13 +183,10 @@ namespace SurferBuddy.ActionObjects
 			else
 				angleDif = 360.0f - (float)(obj.StartAngle - obj.EndAngle);
 
-			float degree = 360.0f / (float)(2 * Math.PI);
-
-			float angle = (float)angleDif / degree;
 			p.AddArc((float)(obj.Center.X - obj.Radius), (float)(obj.Center.Y - obj.Radius), (float)(obj.Radius * 2.0f), (float)(obj.Radius * 2.0f), (float)obj.StartAngle, angleDif);
 			Matrix mx = new Matrix();
 			mx.Translate(0, 0);
-			p.Flatten(mx, (float)0.1f);
+			p.Flatten(mx, 0.1f);
 			PathToSegLine(s.lines, p, 0f, false);
 			s.idxStart = LineCount;
 			LineCount += s.lines.Count;
@@ -202,7 +199,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfCircleInfo(netDxf.Entities.Circle obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.CIRCLE;
+			s.Type = SHAPE_TYPE.CIRCLE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
@@ -226,7 +223,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfEllipseInfo(netDxf.Entities.Ellipse obj, bool Fill = false)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.ELLIPSE;
+			s.Type = SHAPE_TYPE.ELLIPSE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = Fill;
@@ -244,7 +241,7 @@ namespace SurferBuddy.ActionObjects
 			Matrix mx = new Matrix();
 			// The arc is laid along the X axis, then turned about the centre to the major axis.
 			mx.RotateAt((float)obj.Rotation, new PointF((float)obj.Center.X, (float)obj.Center.Y));
-			p.Flatten(mx, (float)0.1f);
+			p.Flatten(mx, 0.1f);
 			PathToSegLine(s.lines, p, 0f, false);
 			s.idxStart = LineCount;
 			LineCount += s.lines.Count;
@@ -258,7 +255,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfLineInfo(netDxf.Entities.Line obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.LINE;
+			s.Type = SHAPE_TYPE.LINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
@@ -274,7 +271,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfMLineInfo(netDxf.Entities.MLine obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.MLINE;
+			s.Type = SHAPE_TYPE.MLINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;			
@@ -298,38 +295,36 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfPolylineInfo(netDxf.Entities.Polyline obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.POLYLINE;
+			s.Type = SHAPE_TYPE.POLYLINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
-			Vector3 cameraPos3d = new Vector3();
+			Vector3 penPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
-			int idx = 0, idxLines = 0;
+			int idx = 0;
 			foreach (netDxf.Entities.PolylineVertex iter in obj.Vertexes)
 			{
 				// The first vertex only places the pen; every later vertex adds one line from the
 				// previous point.
 				if (0 == idx)
 				{
-					cameraPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);
-					FirstPos3d = cameraPos3d;
+					penPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);
+					FirstPos3d = penPos3d;
 					idx++;
 					continue;
 				}
 
-				GLLine line = new GLLine(cameraPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
-				cameraPos3d = line.p2;
+				GLLine line = new GLLine(penPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
+				penPos3d = line.p2;
 				s.lines.Add(line);
-				idxLines++;
 				idx++;
 			}
 
 			// A closed polyline gets one more edge back to its first vertex. With no vertices,
 			// this adds a zero-length line at the origin.
 			if( obj.IsClosed ){
-				GLLine line = new GLLine(cameraPos3d, FirstPos3d);
+				GLLine line = new GLLine(penPos3d, FirstPos3d);
 				s.lines.Add(line);
-				idxLines++;
 				idx++;
 			}
 
@@ -344,21 +339,21 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfLwPolylineInfo(netDxf.Entities.LwPolyline obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.LWPOLYLINE;
+			s.Type = SHAPE_TYPE.LWPOLYLINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = false;
-			Vector3 cameraPos3d = new Vector3();
+			Vector3 penPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
 			
 			float bulge = 0.0f;
-			int idx = 0, idxLines = 0;
+			int idx = 0;
 			// A closed polyline comes back to its first vertex, through the last vertex's bulge.
 			foreach (netDxf.Entities.LwPolylineVertex iter in obj.IsClosed ? obj.Vertexes.Concat(obj.Vertexes.Take(1)) : obj.Vertexes)
 			{
 				if (0 == idx)
 				{
-					cameraPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);
+					penPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);
 					FirstPos3d = new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0f);					
 				}
 				else
@@ -371,25 +366,24 @@ namespace SurferBuddy.ActionObjects
 						// a chord of length 2, MidArg = 1, r = 1, x2 = 0, and the center is the
 						// chord midpoint.
 						double angle = 4 * Math.Atan(bulge);
-						double MidArg = Math.Sqrt( (cameraPos3d.X - tp.X) *(cameraPos3d.X - tp.X)  + (cameraPos3d.Y - tp.Y) * (cameraPos3d.Y - tp.Y)  ) / 2;
+						double MidArg = Math.Sqrt( (penPos3d.X - tp.X) *(penPos3d.X - tp.X)  + (penPos3d.Y - tp.Y) * (penPos3d.Y - tp.Y)  ) / 2;
 						double r = Math.Abs(MidArg / Math.Sin(angle / 2));						
 						// x2 is how far the center lies right of the chord (seen from the start
 						// vertex): positive for a clockwise (negative) bulge under a half circle,
 						// negative for a counter-clockwise one.
 						double x2 = -MidArg / Math.Tan(angle / 2);
-						double CenterX = ( tp.X + cameraPos3d.X) / 2 + x2 * (tp.Y - cameraPos3d.Y) / (2 * MidArg);
-						double CenterY = ( tp.Y + cameraPos3d.Y) / 2 - x2 * (tp.X - cameraPos3d.X) / (2 * MidArg);
+						double CenterX = ( tp.X + penPos3d.X) / 2 + x2 * (tp.Y - penPos3d.Y) / (2 * MidArg);
+						double CenterY = ( tp.Y + penPos3d.Y) / 2 - x2 * (tp.X - penPos3d.X) / (2 * MidArg);
 						// Atan only returns -90..90 degrees. The 180 added below puts the start
 						// angle in the left half-plane when the start point lies left of the
 						// center.
-						double po = Math.Atan((cameraPos3d.Y - CenterY) / (float)(cameraPos3d.X - CenterX));
+						double po = Math.Atan((penPos3d.Y - CenterY) / (float)(penPos3d.X - CenterX));
 						
 						
 						
-						double angle2 = (Math.PI - angle) / 2;						
 						float start = (float)(po * 180 / Math.PI);						
 						float sweep = (float)(angle * 180 / Math.PI);
-						if( cameraPos3d.X < CenterX )
+						if( penPos3d.X < CenterX )
 							start += 180;
 
 						GraphicsPath CirclePath = new GraphicsPath();
@@ -399,14 +393,13 @@ namespace SurferBuddy.ActionObjects
 						PathToSegLine(s.lines, CirclePath, 0f, false);
 						// The pen continues from the end of the flattened arc, so the next edge
 						// joins whatever point the flattening produced.
-						cameraPos3d = s.lines[s.lines.Count - 1].p2;						
+						penPos3d = s.lines[s.lines.Count - 1].p2;						
 					}
 					else
 					{
-						GLLine line = new GLLine(cameraPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
-						cameraPos3d = line.p2;
+						GLLine line = new GLLine(penPos3d, new Vector3((float)iter.Position.X, (float)iter.Position.Y, 0));
+						penPos3d = line.p2;
 						s.lines.Add(line);
-						idxLines++;
 					}
 				}
 
@@ -427,7 +420,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfSplineInfo(netDxf.Entities.Spline obj, bool Fill = false)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.SPLINE;
+			s.Type = SHAPE_TYPE.SPLINE;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = Fill;
@@ -461,7 +454,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfSolidInfo(netDxf.Entities.Solid obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.TEXT;
+			s.Type = SHAPE_TYPE.TEXT;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = true;
@@ -480,7 +473,7 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfHatchInfo(netDxf.Entities.Hatch obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.HATCH;
+			s.Type = SHAPE_TYPE.HATCH;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			if (obj.Pattern.Name == "SOLID")
@@ -531,11 +524,11 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfTextInfo(netDxf.Entities.Text obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.TEXT;
+			s.Type = SHAPE_TYPE.TEXT;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = true;
-			Vector3 cameraPos3d = new Vector3();
+			Vector3 penPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
 
 			FontStyle style = FontStyle.Regular;
@@ -576,7 +569,7 @@ namespace SurferBuddy.ActionObjects
 				breakflag = true;
 			}
 
-			GraphicsPath CirclePath = new GraphicsPath();
+			GraphicsPath TextPath = new GraphicsPath();
 			StringFormat sf = new StringFormat();
 			switch (obj.Alignment)
 			{
@@ -598,9 +591,9 @@ namespace SurferBuddy.ActionObjects
 			}
 			PointF center = new PointF();
 			float size = (float)obj.Height;
-			CirclePath.AddString  ( szData, fam, (int)style, (float)size, new PointF(0, 0), sf);
-			PointF[] linepos = CirclePath.PathPoints;
-			var realBounds = CirclePath.GetBounds();
+			TextPath.AddString  ( szData, fam, (int)style, size, new PointF(0, 0), sf);
+			PointF[] linepos = TextPath.PathPoints;
+			var realBounds = TextPath.GetBounds();
 
 			// The anchor is taken from the real bounds of the glyph outlines, not the layout box,
 			// so alignment follows the visible ink.
@@ -649,7 +642,6 @@ namespace SurferBuddy.ActionObjects
 			// the text position. MText uses the same value, so both text kinds come out the same
 			// size.
 			float Factor = (float)(25.4 / 17.5);
-			float Xmin = 100000, Ymin = 100000, Xmax = -100000, Ymax = -100000;
 			for (int idx = 0; idx < linepos.Length; idx++)
 			{
 				linepos[idx].X = (float)((linepos[idx].X - center.X) * Factor + obj.Position.X);
@@ -657,10 +649,6 @@ namespace SurferBuddy.ActionObjects
 				// grow upward. The anchor from the alignment switch is subtracted first, so that
 				// point lands exactly on obj.Position.
 				linepos[idx].Y = (float)((-linepos[idx].Y + center.Y) * Factor + obj.Position.Y);
-				Xmin = Xmin < linepos[idx].X ? Xmin : linepos[idx].X;
-				Xmax = Xmax > linepos[idx].X ? Xmax : linepos[idx].X;
-				Ymin = Ymin < linepos[idx].Y ? Ymin : linepos[idx].Y;
-				Ymax = Ymax > linepos[idx].Y ? Ymax : linepos[idx].Y;
 			}
 
 			float XPos = (float)(obj.Position.X);
@@ -671,29 +659,27 @@ namespace SurferBuddy.ActionObjects
 				matrix.RotateAt((float)obj.Rotation, new PointF(XPos, YPos), MatrixOrder.Append);
 
 			matrix.TransformPoints(linepos);
-			int idx2 = 0, idxLines=0;
+			int idx2 = 0;
 			foreach (PointF iter in linepos)
 			{
-				if (0 == CirclePath.PathTypes[idx2])
+				if (0 == TextPath.PathTypes[idx2])
 				{
-					cameraPos3d = new Vector3(iter.X, iter.Y, 0f);
+					penPos3d = new Vector3(iter.X, iter.Y, 0f);
 					FirstPos3d = new Vector3(iter.X, iter.Y, 0f);
 				}
 				else
 				{
-					GLLine line = new GLLine(cameraPos3d, new Vector3(iter.X, iter.Y, 0));
-					cameraPos3d = line.p2;
+					GLLine line = new GLLine(penPos3d, new Vector3(iter.X, iter.Y, 0));
+					penPos3d = line.p2;
 					s.lines.Add(line);
-					idxLines++;
 					// These path-type values mark the last point of a closed figure, so a line
 					// back to that figure's first point is added. With a one-character symbol
 					// padded by "#", the loop stops after the first closed figure so the padding
 					// glyph is never drawn.
-					if (CirclePath.PathTypes[idx2] == 161 || CirclePath.PathTypes[idx2] == 129 || CirclePath.PathTypes[idx2] == 163 || CirclePath.PathTypes[idx2] == 131)
+					if (TextPath.PathTypes[idx2] == 161 || TextPath.PathTypes[idx2] == 129 || TextPath.PathTypes[idx2] == 163 || TextPath.PathTypes[idx2] == 131)
 					{
-						line = new GLLine(cameraPos3d, FirstPos3d);
+						line = new GLLine(penPos3d, FirstPos3d);
 						s.lines.Add(line);						
-						idxLines++;
 						if (breakflag)
 							break;
 					}
@@ -712,11 +698,11 @@ namespace SurferBuddy.ActionObjects
 		public bool processDxfMTextInfo(netDxf.Entities.MText obj)
 		{
 			Segment s = new Segment();
-			s.Type = SHARP_TYPE.MTEXT;
+			s.Type = SHAPE_TYPE.MTEXT;
 			s.color = obj.Color.ToColor();
 			s.lineWidth = ConvLineWidth(obj.Lineweight);
 			s.IsFill = true;
-			Vector3 cameraPos3d = new Vector3();
+			Vector3 penPos3d = new Vector3();
 			Vector3 FirstPos3d = new Vector3();
 
 			string szData = RichTextStripper.StripRichTextFormat(obj.Value);
@@ -754,10 +740,7 @@ namespace SurferBuddy.ActionObjects
 			if (szData.Length == 0)
 				return false;
 
-			// The split result is not used; AddString lays out the newlines in szData itself.
-			string[] texts = szData.Split(new[] { '\n' });
-
-			GraphicsPath CirclePath = new GraphicsPath();
+			GraphicsPath TextPath = new GraphicsPath();
 			StringFormat sf = new StringFormat();
 			switch (obj.AttachmentPoint)
 			{
@@ -779,10 +762,10 @@ namespace SurferBuddy.ActionObjects
 			}
 			PointF center = new PointF();
 			float size = (float)obj.Height;
-			CirclePath.AddString ( szData, fam, (int)style, (float)size, new PointF(0, 0), sf);
-			PointF[] linepos = CirclePath.PathPoints;
+			TextPath.AddString ( szData, fam, (int)style, size, new PointF(0, 0), sf);
+			PointF[] linepos = TextPath.PathPoints;
 
-			var realBounds = CirclePath.GetBounds();
+			var realBounds = TextPath.GetBounds();
 
 			switch (obj.AttachmentPoint)
 			{
@@ -840,25 +823,23 @@ namespace SurferBuddy.ActionObjects
 				matrix.RotateAt((float)obj.Rotation, new PointF(XPos, YPos), MatrixOrder.Append);
 			matrix.TransformPoints(linepos);
 
-			int idx2 = 0,idxLines = 0;
+			int idx2 = 0;
 			foreach (PointF iter in linepos)
 			{
-				if (0 == CirclePath.PathTypes[idx2])
+				if (0 == TextPath.PathTypes[idx2])
 				{
-					cameraPos3d = new Vector3(iter.X, iter.Y, 0f);
+					penPos3d = new Vector3(iter.X, iter.Y, 0f);
 					FirstPos3d = new Vector3(iter.X, iter.Y, 0f);
 				}
 				else
 				{
-					GLLine line = new GLLine(cameraPos3d, new Vector3(iter.X, iter.Y, 0f));
-					cameraPos3d = line.p2;
+					GLLine line = new GLLine(penPos3d, new Vector3(iter.X, iter.Y, 0f));
+					penPos3d = line.p2;
 					s.lines.Add(line);
-					idxLines++;
-					if (CirclePath.PathTypes[idx2] == 161 || CirclePath.PathTypes[idx2] == 129 || CirclePath.PathTypes[idx2] == 163 || CirclePath.PathTypes[idx2] == 131)
+					if (TextPath.PathTypes[idx2] == 161 || TextPath.PathTypes[idx2] == 129 || TextPath.PathTypes[idx2] == 163 || TextPath.PathTypes[idx2] == 131)
 					{
-						line = new GLLine(cameraPos3d, FirstPos3d);
+						line = new GLLine(penPos3d, FirstPos3d);
 						s.lines.Add(line);						
-						idxLines++;
 						if (breakflag)
 							break;
 					}
@@ -955,7 +936,7 @@ namespace SurferBuddy.ActionObjects
 				float[] vdata = new float[totalValues];
 				int[] idata = new int[2 * LineCount];
 
-				int idx2 = 0, idx3 = 0, idx4 = 0;
+				int idx3 = 0, idx4 = 0;
 				// The bounds are computed again here over every line so the bounding box matches
 				// what is uploaded.
 				XMin = YMin = ZMin = float.MaxValue;
@@ -990,7 +971,6 @@ namespace SurferBuddy.ActionObjects
 						YMax = YMax > line.p2.Y ? YMax : line.p2.Y;
 						ZMin = ZMin < line.p2.Z ? ZMin : line.p2.Z;
 						ZMax = ZMax > line.p2.Z ? ZMax : line.p2.Z;
-						idx2++;
 					}
 				}				
 

@@ -16,9 +16,9 @@ namespace SurferBuddy.ActionObjects
         public GCodeActionObject()
         {
             this.Type = OBJECT_TYPE.GCODE;
-            // The array length 8 must match MaxExtruder. Every head slot gets an empty list, so
+            // One slot per head, MaxExtruder in all. Every head slot gets an empty list, so
             // later code can index segments by head without a null check.
-            this.segments = new LinkedList<GCodePath>[8];
+            this.segments = new LinkedList<GCodePath>[MaxExtruder];
             this.seglines = new List<GcodeSegLine>();
             for (int i = 0; i < MaxExtruder; i++)
             {
@@ -103,9 +103,7 @@ namespace SurferBuddy.ActionObjects
 
             float oldx, oldy, oldz, newx, newy, newz;
 
-            float cc = GS.z;
-            float dd = LastGcodeZ;
-            desiredz = cc - dd;
+            desiredz = GS.z - LastGcodeZ;
 
             if (GS.hasZ == false)
             {
@@ -141,7 +139,7 @@ namespace SurferBuddy.ActionObjects
             // The sweep is signed: negative for CW, positive for CCW. Example: a start angle of 90
             // and an end angle of 0 give -90 for CW and 270 for CCW. When the end equals the
             // start, and X/Y default to the start when absent, the arc is a full ±360 circle.
-            if (GS.compressedCommand == 2)//DIR == CW
+            if (GS.compressedCommand == (int)oldGCODE_COMMAND.CWARC)//DIR == CW
             {
                 if (LastGcodeX == x && LastGcodeY == y)
                 {
@@ -247,14 +245,14 @@ namespace SurferBuddy.ActionObjects
 
             // The per-segment step is signed like the sweep. Example: -90 over 45 segments is -2
             // degrees, so the first point lies 2 degrees clockwise of the start.
-            circlePercent = (float)circleAngle / numberOfCurveSegmentsToCreate;
+            circlePercent = circleAngle / numberOfCurveSegmentsToCreate;
             circleAngle = angle + circlePercent;
             //circleAngle is now the start of the arc, desiredAngle is the end
             desiredz = desiredz / numberOfCurveSegmentsToCreate;
             numPoints = numberOfCurveSegmentsToCreate;
             for (int step = 0; step < numPoints; step++)
             {
-                radiansPercent = (float)circleAngle / 57.29578f;//(180.0f/(float)M_PI);
+                radiansPercent = circleAngle / 57.29578f;//(180.0f/(float)M_PI);
 
 
                 deltax = (float)(radius * Math.Cos(radiansPercent));
@@ -265,8 +263,8 @@ namespace SurferBuddy.ActionObjects
 
                 // After the loop, the position is the last sampled circle point, not the commanded
                 // X/Y. Rounding may leave it slightly off the target.
-                LastGcodeX = (float)(cx + deltax);
-                LastGcodeY = (float)(cy + deltay);
+                LastGcodeX = cx + deltax;
+                LastGcodeY = cy + deltay;
 
                 newx = (LastGcodeX) + G92OffsetX;
                 newy = (LastGcodeY) + G92OffsetY;
@@ -328,7 +326,7 @@ namespace SurferBuddy.ActionObjects
             int numPoints = numberOfCurveSegmentsToCreate;
             for (int step = 0; step < numPoints; step++)
             {
-                radiansPercent = (float)CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
+                radiansPercent = CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
 
                 deltax = (float)(Radius * Math.Cos(radiansPercent));
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
@@ -339,7 +337,7 @@ namespace SurferBuddy.ActionObjects
                 CircleAngle += Theta;
                 CircleAngle %= 360.0f;
 
-                radiansPercent = (float)CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
+                radiansPercent = CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
                 deltax = (float)(Radius * Math.Cos(radiansPercent));
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
                 newx = CenterX + deltax + G92OffsetX;
@@ -508,44 +506,44 @@ namespace SurferBuddy.ActionObjects
             float CircleAngle = 0.0f;
             float deltax = 0;
             float deltay = 0;
-            int numberOfCurveSegmentsToCreate = (int) (36);
+            int numberOfCurveSegmentsToCreate = 36;
             int step;
             float Theta = 10.0f;
 
-            float circleAngle = 0;
+            float spiralZ = 0;
             float oldx, oldy, oldz, newx, newy, newz, radiansPercent;
 
-            // Lower-case circleAngle holds a Z height in this method, not an angle. The angle is
-            // CircleAngle. Z starts at LastGcodeI plus the Z offset.
-            circleAngle = LastGcodeI + G92OffsetZ;
+            // spiralZ is the Z height along the spiral; the angle is CircleAngle. Z starts at
+            // LastGcodeI plus the Z offset.
+            spiralZ = LastGcodeI + G92OffsetZ;
             float desiredZ_Offset = desiredZ - LastGcodeI;
             // 36 chords of 10 degrees make one turn, so 144 chords draw four full turns.
             numberOfCurveSegmentsToCreate *= 4;
             int numPoints = numberOfCurveSegmentsToCreate;
             // Z moves evenly over all chords. Example: LastGcodeI 10 and desiredZ 2 give -8/144,
             // about -0.056 per chord, so Z ends at desiredZ plus the Z offset.
-            float zStep = (float)desiredZ_Offset / numPoints;
+            float zStep = desiredZ_Offset / numPoints;
 
             for (step = 0; step < numPoints; step++)
             {
-                radiansPercent = (float)CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
+                radiansPercent = CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
                 deltax = (float)(Radius * Math.Cos(radiansPercent));
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
 
                 oldx = CenterX + deltax + G92OffsetX;
                 oldy = CenterY + deltay + G92OffsetY;
-                oldz = circleAngle;
-                circleAngle += zStep;
+                oldz = spiralZ;
+                spiralZ += zStep;
 
                 CircleAngle += Theta;
                 CircleAngle %= 360.0f;
 
-                radiansPercent = (float)CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
+                radiansPercent = CircleAngle / RadToDegree;//(180.0f/(float)M_PI);
                 deltax = (float)(Radius * Math.Cos(radiansPercent));
                 deltay = (float)(Radius * Math.Sin(radiansPercent));
                 newx = CenterX + deltax + G92OffsetX;
                 newy = CenterY + deltay + G92OffsetY;
-                newz = circleAngle;
+                newz = spiralZ;
 
 
                 double dist = Math.Sqrt((newx - oldx) * (newx - oldx) + (newy - oldy) * (newy - oldy) + (newz - oldz) * (newz - oldz));
@@ -766,10 +764,9 @@ namespace SurferBuddy.ActionObjects
                 int CurrentLayer = 0;
                 bool IsFirstLayer = true;
                 string line;
-                float LayerRelativeSpeed = 0;
-                float RelativeExtrusion = 0;
+                float CircleDiameter = 0;
+                float FeedPerSecond = 0;
                 bool isNew = false;
-                int idx;
                 while ((line = fr.ReadLine()) != null)
                 {
                     GCodeShort GS = new GCodeShort(line);
@@ -796,7 +793,6 @@ namespace SurferBuddy.ActionObjects
                         // HeadsUsed has 15 slots. A head index outside 0 to 14 throws here and
                         // makes LoadFile return false.
                         this.HeadsUsed[GS.HEADINDEX] = true;
-                        idx = GS.HEADINDEX;
                     }
                     this.ListGcodeShorts.Add(GS);
                 }
@@ -814,7 +810,6 @@ namespace SurferBuddy.ActionObjects
 
                 // Second pass: commands are turned into geometry in file order. Position, offsets,
                 // feed and active head carry over from one command to the next.
-                idx = 0;
                 foreach (GCodeShort GS in this.ListGcodeShorts)
                 {
 
@@ -822,12 +817,12 @@ namespace SurferBuddy.ActionObjects
                     {
                         // F is a per-minute feed. Dividing by 60 gives per second, so F1200
                         // becomes 20.
-                        RelativeExtrusion = GS.f / 60.0F;
+                        FeedPerSecond = GS.f / 60.0F;
                     }
                     if ((GS.hasD))
                     {
                         // D is reused as the circle diameter by HELICAL_RISE and HELIX_FALL.
-                        LayerRelativeSpeed = GS.d;
+                        CircleDiameter = GS.d;
                     }
                     if ((GS.hasHeadNumber))
                     {
@@ -901,17 +896,17 @@ namespace SurferBuddy.ActionObjects
                                 }
                                 else
                                 {
-                                    AddLineToSegment(GS, false, RelativeExtrusion, isNew);
+                                    AddLineToSegment(GS, false, FeedPerSecond, isNew);
                                 }
                             }
                             else
                             {
-                                AddLineToSegment(GS, false, RelativeExtrusion);
+                                AddLineToSegment(GS, false, FeedPerSecond);
                             }
                             break;
                         case (int)oldGCODE_COMMAND.CWARC:
                         case (int)oldGCODE_COMMAND.CCWARC:
-                            AddArcToSegment(GS, RelativeExtrusion);
+                            AddArcToSegment(GS, FeedPerSecond);
                             break;
                         case (int)oldGCODE_COMMAND.SET_ZERO:
                             if (GS.hasX)
@@ -962,15 +957,15 @@ namespace SurferBuddy.ActionObjects
                             float HelixEndZ = GS.j - GS.d;
                             while (HelixInitiateRadius < HelixEndZ)
                             {
-                                AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixInitiateRadius, RelativeExtrusion);
+                                AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixInitiateRadius, FeedPerSecond);
                                 HelixInitiateRadius += HelixInitiateDZ;
                                 if ((HelixEndZ < HelixInitiateRadius))
                                 {
                                     HelixInitiateRadius = HelixEndZ;
                                 }
                             }
-                            AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixEndZ, RelativeExtrusion);
-                            AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixInitiateZ, RelativeExtrusion);
+                            AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixEndZ, FeedPerSecond);
+                            AddCircleToSegment(GS, HelixCenterX, HelixCenterY, HelixInitiateZ, FeedPerSecond);
                             this.LastGcodeX = HelixCenterX;
                             this.LastGcodeY = HelixCenterY;
                             break;
@@ -1099,18 +1094,18 @@ namespace SurferBuddy.ActionObjects
                             }
                             float riseCenterX = this.LastGcodeX;
                             float riseCenterY = this.LastGcodeY;
-                            float currenty = LastGcodeZ;
+                            float currentz = LastGcodeZ;
                             if (GS.hasI)
                             {
                                 this.LastGcodeZ = GS.i;
-                                // The D value, kept in LayerRelativeSpeed, is passed as the circle
-                                // diameter. The first circle is drawn at Z = I.
-                                this.AddCircleToSegment(GS, riseCenterX, riseCenterY, LayerRelativeSpeed, RelativeExtrusion);
+                                // CircleDiameter holds the D value. The first circle is drawn at
+                                // Z = I.
+                                this.AddCircleToSegment(GS, riseCenterX, riseCenterY, CircleDiameter, FeedPerSecond);
                             }
                             // Z is restored after the circle at I, so the second circle and later
                             // moves use the Z that was current before this command.
-                            this.LastGcodeZ = currenty;
-                            this.AddCircleToSegment(GS, riseCenterX, riseCenterY, LayerRelativeSpeed, RelativeExtrusion);
+                            this.LastGcodeZ = currentz;
+                            this.AddCircleToSegment(GS, riseCenterX, riseCenterY, CircleDiameter, FeedPerSecond);
                             break;
                         case (int)oldGCODE_COMMAND.HELIX_FALL:
                             if ((GS.hasI))
@@ -1127,7 +1122,7 @@ namespace SurferBuddy.ActionObjects
                             }
                             // The spiral is centred on the current X/Y, with diameter D. It runs
                             // from Z = LastGcodeI to the current Z.
-                            this.AddSpiralToSegment(GS, this.LastGcodeX, this.LastGcodeY, this.LastGcodeZ, LayerRelativeSpeed, RelativeExtrusion);
+                            this.AddSpiralToSegment(GS, this.LastGcodeX, this.LastGcodeY, this.LastGcodeZ, CircleDiameter, FeedPerSecond);
                             break;
                     }
                 }
@@ -1169,7 +1164,7 @@ namespace SurferBuddy.ActionObjects
             float[] VertexArray = new float[numberpoints];
             int[] IndexArray = new int[2 * SegmentCount];
             int countv = 0;
-            int count = 0, count2 = 0;
+            int count = 0;
             int curIndex = 0;
             // The loop variable GL hides OpenTK's GL class inside this loop body. Any OpenGL call
             // must stay outside the loop, and after the loop GL again means the class.
@@ -1185,7 +1180,6 @@ namespace SurferBuddy.ActionObjects
                 VertexArray[countv++] = GL.p2.X;
                 VertexArray[countv++] = GL.p2.Y;
                 VertexArray[countv++] = GL.p2.Z;
-                count2++;
             }
             GL.GenBuffers(2, this.travelBuf);
             GL.BindBuffer(BufferTarget.ArrayBuffer, this.travelBuf[0]);
@@ -1220,7 +1214,7 @@ namespace SurferBuddy.ActionObjects
             int numberpoints = 6 * SegmentCount;
             float[] VertexArray = new float[numberpoints];
             int[] IndexArray = new int[2 * SegmentCount];
-            int count = 0, count2 = 0;
+            int count = 0;
             int curIndex = 0;
             // The loop variable GL hides OpenTK's GL class inside this loop body. Any OpenGL call
             // must stay outside the loop, and after the loop GL again means the class.
@@ -1236,7 +1230,6 @@ namespace SurferBuddy.ActionObjects
                 VertexArray[countVertexs++] = GL.p2.X;
                 VertexArray[countVertexs++] = GL.p2.Y;
                 VertexArray[countVertexs++] = GL.p2.Z;
-                count2++;
             }
             GL.GenBuffers(2, this.ncBuf);
             GL.BindBuffer(BufferTarget.ArrayBuffer, this.ncBuf[0]);

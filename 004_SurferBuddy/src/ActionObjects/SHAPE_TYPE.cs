@@ -13,7 +13,7 @@ namespace SurferBuddy.ActionObjects
     /// <summary>
     /// Shape kind kept on each Segment so the source element type stays known.
     /// </summary>
-    public enum SHARP_TYPE
+    public enum SHAPE_TYPE
     {
         POINT,
         LINE,
@@ -31,16 +31,5 @@ namespace SurferBuddy.ActionObjects
         RECTANGLE,
         TEXT,
         MTEXT,
-    }
-    /// <summary>
-    /// File format of a loaded action object; the SVG loader sets SVG.
-    /// </summary>
-    public enum OBJECT_TYPE
-    {
-        GCODE,
-        DXF,
-        SVG,
-        STL,
-        POINTCLOUD
     }
 }
