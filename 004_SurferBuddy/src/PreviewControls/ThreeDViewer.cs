@@ -203,10 +203,10 @@ namespace SurferBuddy.PreviewControls
             GL.Normal3(0, 0, 0.2f);
             {
 
-                SetGLolor(Color.Cyan);
+                SetGLColor(Color.Cyan);
                 if (SHowPrintBed == true)
                 {
-                    SetGLolor(Color.Red);
+                    SetGLColor(Color.Red);
                     // A 16-segment disc of radius 2.5 (22.5° per segment) standing in the XZ plane
                     // at the back edge, 20 units in from the right and 8 below the bed.
                     for (i = 0; i < 16; i++)
@@ -216,7 +216,7 @@ namespace SurferBuddy.PreviewControls
                         GL.Vertex3(PrintBedRadius * Math.Sin((i + 1) * deltaAngle) + PrintBedWidth - 20, PrintBedDepth, PrintBedRadius * Math.Cos((i + 1) * deltaAngle) - 8);
 
                     }
-                    SetGLolor(BedGridColor);
+                    SetGLColor(BedGridColor);
                     // The same disc lying flat at the bed's (0, 0) corner.
                     for (i = 0; i < 16; i++)
                     {
@@ -294,7 +294,7 @@ namespace SurferBuddy.PreviewControls
                     if (i == centerGridLineX)
                     {
                         System.Drawing.Color CenterMark = System.Drawing.Color.FromArgb(90, 224, 255);
-                        SetGLolor(CenterMark);
+                        SetGLColor(CenterMark);
                         GL.Vertex3(value, 0, 0);
                         GL.Vertex3(value, PrintBedDepth, 0);
                         GL.Vertex3(value + 0.1f, 0, 0);
@@ -303,7 +303,7 @@ namespace SurferBuddy.PreviewControls
                         GL.Vertex3(value + 0.1f, PrintBedDepth, 0);
                         GL.Vertex3(value - 0.1f, 0, 0);
                         GL.Vertex3(value - 0.1f, PrintBedDepth, 0);
-                        SetGLolor(BedGridColor);
+                        SetGLColor(BedGridColor);
                     }
                     else
                     {
@@ -325,14 +325,14 @@ namespace SurferBuddy.PreviewControls
                     if (i == centerGridLineY)
                     {
                         System.Drawing.Color CenterMark = System.Drawing.Color.Yellow;
-                        SetGLolor(CenterMark);
+                        SetGLColor(CenterMark);
                         GL.Vertex3(0, valueDepth, 0);
                         GL.Vertex3(PrintBedWidth, valueDepth, 0);
                         GL.Vertex3(0, valueDepth + 0.1f, 0);
                         GL.Vertex3(PrintBedWidth, valueDepth + 0.1f, 0);
                         GL.Vertex3(0, valueDepth - 0.1f, 0);
                         GL.Vertex3(PrintBedWidth, valueDepth - 0.1f, 0);
-                        SetGLolor(BedGridColor);
+                        SetGLColor(BedGridColor);
                     }
                     else
                     {
@@ -500,7 +500,7 @@ namespace SurferBuddy.PreviewControls
                 RequestRedraw = true;
             }
         }
-        public void SetGLolor(Color DesiredColor)
+        public void SetGLColor(Color DesiredColor)
         // Sets ambient and diffuse to the color and emission to 0
         {
             GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Ambient, new Color4(DesiredColor.R, DesiredColor.G, DesiredColor.B, DesiredColor.A));
