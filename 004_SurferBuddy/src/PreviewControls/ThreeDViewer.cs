@@ -53,7 +53,7 @@ namespace SurferBuddy.PreviewControls
        
 
       
-        public bool SHowPrintBed { get; set; } = true;
+        public bool ShowPrintBed { get; set; } = true;
 
       
         public float PrintBedGridSpace { get; set; } = 10;
@@ -204,7 +204,7 @@ namespace SurferBuddy.PreviewControls
             {
 
                 SetGLColor(Color.Cyan);
-                if (SHowPrintBed == true)
+                if (ShowPrintBed == true)
                 {
                     SetGLColor(Color.Red);
                     // A 16-segment disc of radius 2.5 (22.5° per segment) standing in the XZ plane
@@ -236,7 +236,7 @@ namespace SurferBuddy.PreviewControls
             // pair.
             GL.LineWidth(1);
             GL.Begin(PrimitiveType.Lines);
-            if (SHowPrintBed == true)
+            if (ShowPrintBed == true)
             {
                 GL.Vertex3(0, 0, 0);
                 GL.Vertex3(0, 0, PrintBedHeight);
