@@ -523,16 +523,16 @@ namespace SurferBuddy.PreviewControls
 
             float distanceToCenter = (float)Math.Sqrt(diffX * diffX + diffY * diffY + diffZ * diffZ);
             float aspectRatio = (float)glControl.Width / glControl.Height;
-            // zFar is passed as the near plane and zFarSafer as the far plane, bracketing the
-            // camera distance by two bed depths. Default: distance ≈ 892, so near ≈ 252 and far ≈
-            // 1532. The floor of 10 keeps the near plane positive when the camera is close.
-            float zFar = Math.Max(10, distanceToCenter - 2 * PrintAreaDepth);
-            float zFarSafer = distanceToCenter + 2 * PrintAreaDepth;
+            // zNear and zFar bracket the camera distance by two bed depths. Default: distance ≈
+            // 892, so near ≈ 252 and far ≈ 1532. The floor of 10 keeps the near plane positive
+            // when the camera is close.
+            float zNear = Math.Max(10, distanceToCenter - 2 * PrintAreaDepth);
+            float zFar = distanceToCenter + 2 * PrintAreaDepth;
 
             // Field of view is zoom × 30°, so a smaller zoom magnifies. The wheel limits give
             // 0.075° to 87°; the drag limit of 5.90 gives 177°, still under the 180° a perspective
             // projection allows.
-            Matrix4 m = Matrix4.CreatePerspectiveFieldOfView((float)(zoom * 30 * Math.PI) / 180, aspectRatio, zFar, zFarSafer);
+            Matrix4 m = Matrix4.CreatePerspectiveFieldOfView((float)(zoom * 30 * Math.PI) / 180, aspectRatio, zNear, zFar);
             GL.LoadMatrix(ref m);
         }
 
