@@ -268,7 +268,7 @@ namespace SurferBuddy.PreviewControls
                 GL.Vertex3(PrintBedWidth, PrintBedDepth, -15);
              
 
-                float gridSpacing = (float)PrintBedGridSpace;
+                float gridSpacing = PrintBedGridSpace;
                 float gridDepthSpacing = gridSpacing;
                 float value;
                 float valueDepth;
@@ -577,7 +577,7 @@ namespace SurferBuddy.PreviewControls
             if (backgroundWorker.IsBusy)
             {
                 // Recentred on every tick so it follows resizes of the viewer.
-                waitControl.Location = new System.Drawing.Point((int)((this.Width - waitControl.Width) / 2), (int)((this.Height - waitControl.Height) / 2));
+                waitControl.Location = new System.Drawing.Point((this.Width - waitControl.Width) / 2, (this.Height - waitControl.Height) / 2);
                 waitControl.Show();
             }
             else
@@ -762,9 +762,9 @@ namespace SurferBuddy.PreviewControls
             // Z is the mean of the two end Z values, not the plane's 0; the caller reads only X
             // and Y.
             var z = (v1.Z + v2.Z) / 2;
-            output.X = (float)x;
-            output.Y = (float)y;
-            output.Z = (float)z;
+            output.X = x;
+            output.Y = y;
+            output.Z = z;
             return output;
 
         }
