@@ -776,7 +776,6 @@ namespace SurferBuddy.PreviewControls
         public bool calculate_eye_info(float mouseX, float mouseY, out Vector3 eye_start, out Vector3 eye_end)
         {
 
-            bool ret;
             int[] viewport = new int[4];
             OpenTK.Matrix4 modelview,projection;
 
@@ -798,9 +797,8 @@ namespace SurferBuddy.PreviewControls
             Glu.UnProject(new Vector3(mouseX, mouseY, 1), modelview, projection, viewport, ref ee);
             eye_start = es;
             eye_end = ee;
-            ret = true;
 
-            return ret;
+            return true;
 
         }
         private void GlControl_MouseDown(object sender, MouseEventArgs e)
