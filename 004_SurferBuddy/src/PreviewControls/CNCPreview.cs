@@ -50,7 +50,7 @@ namespace SurferBuddy.PreviewControls
             Atext = Atext.Substring(nIndex, Atext.Length - nIndex);
             Text = Atext;
             colorizeLineNumbers();
-            colorizeXYZParamters();
+            colorizeXYZParameters();
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace SurferBuddy.PreviewControls
         /// Runs after colorizeLineNumbers and tests every character, so address letters are found
         /// anywhere in a line.
         /// </summary>
-        public void colorizeXYZParamters()
+        public void colorizeXYZParameters()
         {
             int L = this.Text.Length;
             int charIndex = 0;
