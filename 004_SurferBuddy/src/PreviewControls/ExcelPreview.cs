@@ -55,7 +55,7 @@ namespace SurferBuddy.PreviewControls
             object optionalValue = System.Reflection.Missing.Value;
             // Passed third to Open, which is its ReadOnly argument.
             object readOnly = false;
-            Microsoft.Office.Interop.Excel.Application oWord = null;
+            Microsoft.Office.Interop.Excel.Application oExcel = null;
             // The caller's culture is saved here so the finally block can restore it.
             CultureInfo oldCI = System.Threading.Thread.CurrentThread.CurrentCulture;
 
@@ -64,9 +64,9 @@ namespace SurferBuddy.PreviewControls
                 // Excel is driven under en-US, and the culture is switched before the Excel
                 // application is created.
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                oWord = new Microsoft.Office.Interop.Excel.ApplicationClass();
+                oExcel = new Microsoft.Office.Interop.Excel.ApplicationClass();
 
-                Microsoft.Office.Interop.Excel.Workbook workbook = oWord.Workbooks.Open(fileName, 
+                Microsoft.Office.Interop.Excel.Workbook workbook = oExcel.Workbooks.Open(fileName, 
                     optionalValue,readOnly,optionalValue,optionalValue,optionalValue,optionalValue,optionalValue,
                     optionalValue,optionalValue,optionalValue,optionalValue,optionalValue,optionalValue,optionalValue );
 
@@ -82,9 +82,9 @@ namespace SurferBuddy.PreviewControls
             {
                 // Excel is asked to quit even when Open or SaveAs throws, and the exception still
                 // reaches Preview, so no page is loaded.
-                if (oWord != null)
+                if (oExcel != null)
                 {
-                    oWord.Quit();
+                    oExcel.Quit();
                 }
 
                 Thread.CurrentThread.CurrentCulture = oldCI;

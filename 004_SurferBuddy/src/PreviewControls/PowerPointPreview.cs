@@ -49,7 +49,7 @@ namespace SurferBuddy.PreviewControls
         private void ConvertDocument(Guid g, String fileName)
         {
             object optionalValue = System.Reflection.Missing.Value;
-            Microsoft.Office.Interop.PowerPoint.Application oWord = null;
+            Microsoft.Office.Interop.PowerPoint.Application oPowerPoint = null;
             // The caller's culture is saved here so the finally block can restore it.
             CultureInfo oldCI = System.Threading.Thread.CurrentThread.CurrentCulture;
 
@@ -58,11 +58,11 @@ namespace SurferBuddy.PreviewControls
                 // PowerPoint is driven under en-US, and the culture is switched before the
                 // application is created.
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                oWord = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
+                oPowerPoint = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
 
                 // The three msoFalse arguments open the file as not read-only, not untitled and
                 // without a window.
-                Microsoft.Office.Interop.PowerPoint.Presentation presentation = oWord.Presentations.Open(fileName,
+                Microsoft.Office.Interop.PowerPoint.Presentation presentation = oPowerPoint.Presentations.Open(fileName,
                     Microsoft.Office.Core.MsoTriState.msoFalse,
                     Microsoft.Office.Core.MsoTriState.msoFalse,
                     Microsoft.Office.Core.MsoTriState.msoFalse);
@@ -78,9 +78,9 @@ namespace SurferBuddy.PreviewControls
             {
                 // PowerPoint is asked to quit even when Open or SaveAs throws, and the exception
                 // still reaches Preview, so no page is loaded.
-                if (oWord != null)
+                if (oPowerPoint != null)
                 {
-                    oWord.Quit();
+                    oPowerPoint.Quit();
                 }
 
                 Thread.CurrentThread.CurrentCulture = oldCI;
