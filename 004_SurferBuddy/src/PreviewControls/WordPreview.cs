@@ -50,10 +50,10 @@ namespace SurferBuddy.PreviewControls
             object optionalValue = System.Reflection.Missing.Value;
             // Holds the file path. Word's Open takes every argument by ref, so each value needs an
             // object variable.
-            object readOnly = fileName;
+            object fileNameObject = fileName;
             // False is passed third to Open, its ReadOnly argument, and first to Quit, its
             // SaveChanges argument.
-            object readOnly2 = false;
+            object readOnly = false;
             Microsoft.Office.Interop.Word.Application oWord = null;
 
             try
@@ -61,8 +61,8 @@ namespace SurferBuddy.PreviewControls
                 oWord = new Microsoft.Office.Interop.Word.ApplicationClass();
 
                 // Missing.Value makes Word use its default for every optional argument left out.
-                Microsoft.Office.Interop.Word.Document document = oWord.Documents.Open(ref readOnly,
-                    ref optionalValue, ref readOnly2, ref optionalValue, ref optionalValue,
+                Microsoft.Office.Interop.Word.Document document = oWord.Documents.Open(ref fileNameObject,
+                    ref optionalValue, ref readOnly, ref optionalValue, ref optionalValue,
                     ref optionalValue, ref optionalValue, ref optionalValue, ref optionalValue,
                     ref optionalValue, ref optionalValue, ref optionalValue, ref optionalValue,
                     ref optionalValue, ref optionalValue, ref optionalValue);
@@ -82,7 +82,7 @@ namespace SurferBuddy.PreviewControls
                 // exception still reaches Preview.
                 if (oWord != null)
                 {
-                    oWord.Quit(ref readOnly2, ref optionalValue, ref optionalValue);
+                    oWord.Quit(ref readOnly, ref optionalValue, ref optionalValue);
                 }
             }
         }
