@@ -137,12 +137,12 @@ namespace SurferBuddy.PreviewControls
         private void RelocateBookMarkItems()
         {
             int top = 0;
-            string keyward = textBoxBookmarkSearch.Text;
+            string keyword = textBoxBookmarkSearch.Text;
             foreach (BookmarkItem item in bookMarkContainer.Controls)
             {
                 // An empty search text matches every item, since IndexOf of an empty string
                 // returns 0.
-                if (item.bookMark.url.IndexOf(keyward, StringComparison.OrdinalIgnoreCase) >= 0 || item.bookMark.text.IndexOf(keyward, StringComparison.OrdinalIgnoreCase) >= 0)
+                if (item.bookMark.url.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0 || item.bookMark.text.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0)
                     item.Visible = true;
                 else
                     item.Visible = false;
