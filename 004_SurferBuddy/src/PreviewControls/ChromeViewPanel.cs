@@ -212,7 +212,7 @@ namespace SurferBuddy.PreviewControls
         }
         private void Chrome_OnClickBookmark(ChromePreview sender)
         {
-            KTabPage ktabPage = (KTabPage)ktabPages[SelectedTabIndex];
+            KTabPage ktabPage = ktabPages[SelectedTabIndex];
             string url = ktabPage.chrome.Url;
             int index = BookMarks.FindIndex(site => site.url == url);
             if (index < 0)
