@@ -481,8 +481,8 @@ namespace SurferBuddy.PreviewControls
             var menu = (ToolStripItem)sender;
             SelectTab((int)menu.Tag);
         }
-        public delegate void stringDelegate(string abc);
-        public delegate void galleryDelegate(GalleryImage abc);
+        public delegate void stringDelegate(string path);
+        public delegate void galleryDelegate(GalleryImage image);
         public stringDelegate SendFileToUsb;
         public galleryDelegate SendToGallery;
     }
