@@ -18,7 +18,7 @@ namespace SurferBuddy.PreviewControls
         {
             InitializeComponent();
             // Field initializers run before the constructor body, so this path replaces the one
-            // set at 268 and is the one in effect.
+            // the bookmarkcsvfile initializer sets and is the one in effect.
             bookmarkcsvfile = frmMain.main.appDataPath + "/bookmark.csv";
             LoadBookmarks();
             RefreshBookmarks();
