@@ -64,7 +64,7 @@ namespace SurferBuddy.PreviewControls
         public delegate void IntDelegate(int id);
         public IntDelegate GetFocused;
 
-        List<ToolStripItem> OrigialBookMarks;
+        List<ToolStripItem> OriginalBookMarks;
 
 
         public Bitmap snapshot;
