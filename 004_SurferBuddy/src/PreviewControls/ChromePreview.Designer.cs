@@ -119,7 +119,7 @@ namespace SurferBuddy.PreviewControls
             this.textUrl.Size = new System.Drawing.Size(975, 37);
             this.textUrl.TabIndex = 6;
             this.textUrl.TabStop = false;
-            this.textUrl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.textBoxAddress_KeyUp);
+            this.textUrl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.textUrl_KeyUp);
             this.textUrl.MouseDown += new System.Windows.Forms.MouseEventHandler(this.textUrl_MouseDown);
             // 
             // webView2

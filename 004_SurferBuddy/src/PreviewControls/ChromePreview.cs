@@ -512,7 +512,7 @@ namespace SurferBuddy.PreviewControls
 
         #endregion
 
-        private void textBoxAddress_KeyUp(object sender, KeyEventArgs e)
+        private void textUrl_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)
             {
