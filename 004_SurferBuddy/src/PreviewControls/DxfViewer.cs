@@ -309,7 +309,7 @@ namespace SurferBuddy.PreviewControls
             }
         }
 
-        #region deligate methods
+        #region delegate methods
         /// <summary>
         /// These setters are called through Invoke so that a call from the load worker runs on the
         /// UI thread that owns the control.

@@ -44,7 +44,7 @@ namespace SurferBuddy.PreviewControls
         /// web browser control
         /// </summary>
         /// <param name="g">A unique ID used to reference the html document</param>
-        /// <param name="fileName">the name of the file to be convereted (the path)</param>
+        /// <param name="fileName">the name of the file to be converted (the path)</param>
         private void ConvertDocument(Guid g, String fileName)
         {
             object optionalValue = System.Reflection.Missing.Value;
