@@ -18,7 +18,7 @@ namespace SurferBuddy.PreviewControls
         {
             InitializeComponent();
             // Field initializers run before the constructor body, so this path replaces the one
-            // set at 268 and is the one in effect.
+            // the bookmarkcsvfile initializer sets and is the one in effect.
             bookmarkcsvfile = frmMain.main.appDataPath + "/bookmark.csv";
             LoadBookmarks();
             RefreshBookmarks();
@@ -137,12 +137,12 @@ namespace SurferBuddy.PreviewControls
         private void RelocateBookMarkItems()
         {
             int top = 0;
-            string keyward = textBoxBookmarkSearch.Text;
+            string keyword = textBoxBookmarkSearch.Text;
             foreach (BookmarkItem item in bookMarkContainer.Controls)
             {
                 // An empty search text matches every item, since IndexOf of an empty string
                 // returns 0.
-                if (item.bookMark.url.IndexOf(keyward, StringComparison.OrdinalIgnoreCase) >= 0 || item.bookMark.text.IndexOf(keyward, StringComparison.OrdinalIgnoreCase) >= 0)
+                if (item.bookMark.url.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0 || item.bookMark.text.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0)
                     item.Visible = true;
                 else
                     item.Visible = false;
@@ -212,7 +212,7 @@ namespace SurferBuddy.PreviewControls
         }
         private void Chrome_OnClickBookmark(ChromePreview sender)
         {
-            KTabPage ktabPage = (KTabPage)ktabPages[SelectedTabIndex];
+            KTabPage ktabPage = ktabPages[SelectedTabIndex];
             string url = ktabPage.chrome.Url;
             int index = BookMarks.FindIndex(site => site.url == url);
             if (index < 0)
@@ -481,8 +481,8 @@ namespace SurferBuddy.PreviewControls
             var menu = (ToolStripItem)sender;
             SelectTab((int)menu.Tag);
         }
-        public delegate void stringDelegate(string abc);
-        public delegate void galleryDelegate(GalleryImage abc);
+        public delegate void stringDelegate(string path);
+        public delegate void galleryDelegate(GalleryImage image);
         public stringDelegate SendFileToUsb;
         public galleryDelegate SendToGallery;
     }

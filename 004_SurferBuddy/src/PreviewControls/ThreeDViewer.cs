@@ -53,7 +53,7 @@ namespace SurferBuddy.PreviewControls
        
 
       
-        public bool SHowPrintBed { get; set; } = true;
+        public bool ShowPrintBed { get; set; } = true;
 
       
         public float PrintBedGridSpace { get; set; } = 10;
@@ -203,10 +203,10 @@ namespace SurferBuddy.PreviewControls
             GL.Normal3(0, 0, 0.2f);
             {
 
-                SetGLolor(Color.Cyan);
-                if (SHowPrintBed == true)
+                SetGLColor(Color.Cyan);
+                if (ShowPrintBed == true)
                 {
-                    SetGLolor(Color.Red);
+                    SetGLColor(Color.Red);
                     // A 16-segment disc of radius 2.5 (22.5° per segment) standing in the XZ plane
                     // at the back edge, 20 units in from the right and 8 below the bed.
                     for (i = 0; i < 16; i++)
@@ -216,7 +216,7 @@ namespace SurferBuddy.PreviewControls
                         GL.Vertex3(PrintBedRadius * Math.Sin((i + 1) * deltaAngle) + PrintBedWidth - 20, PrintBedDepth, PrintBedRadius * Math.Cos((i + 1) * deltaAngle) - 8);
 
                     }
-                    SetGLolor(BedGridColor);
+                    SetGLColor(BedGridColor);
                     // The same disc lying flat at the bed's (0, 0) corner.
                     for (i = 0; i < 16; i++)
                     {
@@ -236,7 +236,7 @@ namespace SurferBuddy.PreviewControls
             // pair.
             GL.LineWidth(1);
             GL.Begin(PrimitiveType.Lines);
-            if (SHowPrintBed == true)
+            if (ShowPrintBed == true)
             {
                 GL.Vertex3(0, 0, 0);
                 GL.Vertex3(0, 0, PrintBedHeight);
@@ -268,7 +268,7 @@ namespace SurferBuddy.PreviewControls
                 GL.Vertex3(PrintBedWidth, PrintBedDepth, -15);
              
 
-                float gridSpacing = (float)PrintBedGridSpace;
+                float gridSpacing = PrintBedGridSpace;
                 float gridDepthSpacing = gridSpacing;
                 float value;
                 float valueDepth;
@@ -294,7 +294,7 @@ namespace SurferBuddy.PreviewControls
                     if (i == centerGridLineX)
                     {
                         System.Drawing.Color CenterMark = System.Drawing.Color.FromArgb(90, 224, 255);
-                        SetGLolor(CenterMark);
+                        SetGLColor(CenterMark);
                         GL.Vertex3(value, 0, 0);
                         GL.Vertex3(value, PrintBedDepth, 0);
                         GL.Vertex3(value + 0.1f, 0, 0);
@@ -303,7 +303,7 @@ namespace SurferBuddy.PreviewControls
                         GL.Vertex3(value + 0.1f, PrintBedDepth, 0);
                         GL.Vertex3(value - 0.1f, 0, 0);
                         GL.Vertex3(value - 0.1f, PrintBedDepth, 0);
-                        SetGLolor(BedGridColor);
+                        SetGLColor(BedGridColor);
                     }
                     else
                     {
@@ -325,14 +325,14 @@ namespace SurferBuddy.PreviewControls
                     if (i == centerGridLineY)
                     {
                         System.Drawing.Color CenterMark = System.Drawing.Color.Yellow;
-                        SetGLolor(CenterMark);
+                        SetGLColor(CenterMark);
                         GL.Vertex3(0, valueDepth, 0);
                         GL.Vertex3(PrintBedWidth, valueDepth, 0);
                         GL.Vertex3(0, valueDepth + 0.1f, 0);
                         GL.Vertex3(PrintBedWidth, valueDepth + 0.1f, 0);
                         GL.Vertex3(0, valueDepth - 0.1f, 0);
                         GL.Vertex3(PrintBedWidth, valueDepth - 0.1f, 0);
-                        SetGLolor(BedGridColor);
+                        SetGLColor(BedGridColor);
                     }
                     else
                     {
@@ -500,7 +500,7 @@ namespace SurferBuddy.PreviewControls
                 RequestRedraw = true;
             }
         }
-        public void SetGLolor(Color DesiredColor)
+        public void SetGLColor(Color DesiredColor)
         // Sets ambient and diffuse to the color and emission to 0
         {
             GL.Material(MaterialFace.FrontAndBack, MaterialParameter.Ambient, new Color4(DesiredColor.R, DesiredColor.G, DesiredColor.B, DesiredColor.A));
@@ -523,16 +523,16 @@ namespace SurferBuddy.PreviewControls
 
             float distanceToCenter = (float)Math.Sqrt(diffX * diffX + diffY * diffY + diffZ * diffZ);
             float aspectRatio = (float)glControl.Width / glControl.Height;
-            // zFar is passed as the near plane and zFarSafer as the far plane, bracketing the
-            // camera distance by two bed depths. Default: distance ≈ 892, so near ≈ 252 and far ≈
-            // 1532. The floor of 10 keeps the near plane positive when the camera is close.
-            float zFar = Math.Max(10, distanceToCenter - 2 * PrintAreaDepth);
-            float zFarSafer = distanceToCenter + 2 * PrintAreaDepth;
+            // zNear and zFar bracket the camera distance by two bed depths. Default: distance ≈
+            // 892, so near ≈ 252 and far ≈ 1532. The floor of 10 keeps the near plane positive
+            // when the camera is close.
+            float zNear = Math.Max(10, distanceToCenter - 2 * PrintAreaDepth);
+            float zFar = distanceToCenter + 2 * PrintAreaDepth;
 
             // Field of view is zoom × 30°, so a smaller zoom magnifies. The wheel limits give
             // 0.075° to 87°; the drag limit of 5.90 gives 177°, still under the 180° a perspective
             // projection allows.
-            Matrix4 m = Matrix4.CreatePerspectiveFieldOfView((float)(zoom * 30 * Math.PI) / 180, aspectRatio, zFar, zFarSafer);
+            Matrix4 m = Matrix4.CreatePerspectiveFieldOfView((float)(zoom * 30 * Math.PI) / 180, aspectRatio, zNear, zFar);
             GL.LoadMatrix(ref m);
         }
 
@@ -577,7 +577,7 @@ namespace SurferBuddy.PreviewControls
             if (backgroundWorker.IsBusy)
             {
                 // Recentred on every tick so it follows resizes of the viewer.
-                waitControl.Location = new System.Drawing.Point((int)((this.Width - waitControl.Width) / 2), (int)((this.Height - waitControl.Height) / 2));
+                waitControl.Location = new System.Drawing.Point((this.Width - waitControl.Width) / 2, (this.Height - waitControl.Height) / 2);
                 waitControl.Show();
             }
             else
@@ -762,9 +762,9 @@ namespace SurferBuddy.PreviewControls
             // Z is the mean of the two end Z values, not the plane's 0; the caller reads only X
             // and Y.
             var z = (v1.Z + v2.Z) / 2;
-            output.X = (float)x;
-            output.Y = (float)y;
-            output.Z = (float)z;
+            output.X = x;
+            output.Y = y;
+            output.Z = z;
             return output;
 
         }
@@ -776,7 +776,6 @@ namespace SurferBuddy.PreviewControls
         public bool calculate_eye_info(float mouseX, float mouseY, out Vector3 eye_start, out Vector3 eye_end)
         {
 
-            bool ret;
             int[] viewport = new int[4];
             OpenTK.Matrix4 modelview,projection;
 
@@ -798,9 +797,8 @@ namespace SurferBuddy.PreviewControls
             Glu.UnProject(new Vector3(mouseX, mouseY, 1), modelview, projection, viewport, ref ee);
             eye_start = es;
             eye_end = ee;
-            ret = true;
 
-            return ret;
+            return true;
 
         }
         private void GlControl_MouseDown(object sender, MouseEventArgs e)
